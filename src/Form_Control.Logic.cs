@@ -1,0 +1,479 @@
+using System;
+using System.Windows.Forms;
+using EvlaZo.PublicComponents;
+using EvlaZo.Setting;
+using EvlaZo.Common;
+using EvlaZo.Storage.Settings;
+using EvlaZo.Environment;
+using System.Drawing;
+using EvlaZo.Download;
+using System.Threading;
+using EvlaZo.ServerActions;
+using System.Threading.Tasks;
+using EvlaZo.WebBrowserCEF.Implement;
+using EvlaZo.WebBrowserCEF.Interface;
+using Newtonsoft.Json.Linq;
+using EvlaZo.Dailog;
+using EvlaZo.Dailog.ChildDialog;
+using System.Net.NetworkInformation;
+using System.IO;
+using CefSharp;
+using EvlaZo.OpenApi;
+using System.Drawing.Imaging;
+using System.Threading.Tasks.Schedulers;
+using EvlaZo.WebBrowserCEF.Implement.JsBridge.AndroidApi.WebSocket;
+using EvlaZo.Dailog.Notice;
+using EvlaZo.Common.Download.data;
+using EvlaZo.WebBrowser.API.Enum;
+using EvlaZo.WebBrowser.API.Share.Bean;
+using EvlaZo.WebBrowserCEF.Implement.JsBridge.AndroidApi;
+
+namespace EvlaZo
+{
+    //所有逻辑组件
+    public partial class Form_Control : Form
+    {
+        #region 设置显隐鼠标
+        public void setShowOrHideMouseOnMobile(bool isSetShow, bool isNeedShow)
+        {
+            // Nothing is sent unless a connection pointer exists, the display panel is visible and
+            // isSetShow is true; only the final log line runs in every case.
+            if (getConnectionLogic() != null && getConnectionLogic().getConnectPtr() != null && getPanelDisplay().Visible && isSetShow)
+            {
+                try
+                {
+                    if (isNeedShow)
+                    {
+                        getConnectionLogic().getConnectPtr().ctr_set_mouse_show(true);
+                        // Mirrors the state just sent to the phone, and decides whether computer
+                        // mouse coordinates are sent there.
+                        mousePointerIsSendPoint = true;
+                    }
+                    else
+                    {
+                        getConnectionLogic().getConnectPtr().ctr_set_mouse_show(false);
+                        mousePointerIsSendPoint = false;
+                    }
+                    // The hotkey dialog is updated through its own Dispatcher, so the call is
+                    // queued for the dialog's thread and not run here.
+                    new System.Threading.Thread(() =>
+                        {
+                            if (getGameHotKeyShowDlg() != null)
+                            {
+                                getGameHotKeyShowDlg().Dispatcher.BeginInvoke(new Action(delegate { getGameHotKeyShowDlg().ChangeShowMobileMouse(isNeedShow); }), null);
+                            }
+                        }) { IsBackground = true
+                    }.Start();
+                }
+                catch (Exception e){
+                    Log.SystemErr("setShowOrHideMouseOnMobile err=" + e.Message);
+                }
+                Log.SystemInfo("Whether to send computer mouse coordinates to phone:" + mousePointerIsSendPoint.ToString());
+            }
+            Log.SystemInfo("Is Set/Need Show Mouse On Mobile:[***Is Set=" + isSetShow.ToString() + "][***Is Need=" + isNeedShow.ToString() + "]");
+        }
+        #endregion 
+
+        #region 锁屏
+        public void CallbackScreenLocked()
+        {
+            if (!IsDeviceConnected())
+            {
+                Log.SystemWarning("Locked failed, The Device is not connected.");
+                return; 
+            }
+
+            if (IsScreenLocked)
+            {
+                Log.SystemWarning("The screen is locked and no repeating is allowed.");
+                return; 
+            }
+
+            // The flag is set before the minimized or IsGameCore return, so the next lock callback
+            // is rejected as a repeat even though no overlay was shown.
+            IsScreenLocked = true;
+            Log.SystemInfo("-------------------ScreenLocked-------------");
+            if (WindowState == FormWindowState.Minimized || IsGameCore())
+            {
+                return;
+            }
+
+            // The outer task runs on the thread pool and only it blocks on Wait, so this callback
+            // returns at once while the inner task does the control work on
+            // Constants.syncContextTaskScheduler.
+            Task.Factory.StartNew(() =>
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    ShowSleepImage();
+
+                    if (getGameHotKeyShowDlg() != null && getGameHotKeyShowDlg().IsVisible)//窗口是否可视
+                        {
+                            getGameHotKeyShowDlg().ShowGridHideOrShow(false);
+                        }
+
+                    if (getGameHotKeyDragDlg() != null && getGameHotKeyDragDlg().IsVisible)//窗口是否可视
+                    {
+                        getGameHotKeyDragDlg().directClose();
+                    }
+
+                    if (getGameHotKeyShowDlg() != null && getGameHotKeyShowDlg().ThaBuyWnd != null && getGameHotKeyShowDlg().ThaBuyWnd.IsVisible)//窗口购买三选一购买券是否可视
+                    {
+                        getGameHotKeyShowDlg().ThaBuyWnd.CloseWnd();
+                    }
+
+                    // Control mode restarts with the keys disabled and the phone click state
+                    // reset, so key presses made while locked reach nothing on the phone.
+                    if (getGameControlMode() != null)
+                    {
+                        startControlMode(null, true, false);
+                        getGameControlMode().resetMobileClickState("device-ScreenLocked");
+                        getGameControlMode().setKeyEnabled(false);
+                    }
+                },
+                new System.Threading.CancellationTokenSource().Token, TaskCreationOptions.None, Constants.syncContextTaskScheduler).Wait();
+            });
+        }
+
+        public void CallbackScreenUnlocked()
+        {
+            if (!IsDeviceConnected())
+            {
+                Log.SystemWarning("Unlocked failed, The Device is not connected.");
+                return;
+            }
+            if (!IsScreenLocked)
+            {
+                Log.SystemWarning("The screen is unlocked and no repeating is allowed.");
+                return;
+            }
+
+            IsScreenLocked = false;
+            Log.SystemInfo("-------------------ScreenUnlocked-------------");
+            // Same pattern as the lock callback: pool task waiting on an inner task that runs on
+            // Constants.syncContextTaskScheduler.
+            Task.Factory.StartNew(() =>
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    HideSleepImage();
+                     // Control mode restarts on its own background thread so the 3 s sleep below
+                     // never holds the scheduler that ran the inner task.
+                     new System.Threading.Thread(() => {
+                        // With a hotkey lock, the locked app's pack name is used at once;
+                        // otherwise the current app is read only after a 3000 ms wait.
+                        if(KeysLock != null && KeysLock.IsGameHotkeyLocked){
+                            // The stored pack name is cleared right before startControlMode is
+                            // given the pack name to use.
+                            getGameControlMode().setPackName(null);
+                            startControlMode(keysLock.getLockedAppObject().getPackName(), true, true);
+                        }
+                        else{
+                            System.Threading.Thread.Sleep(3000);
+                            getGameControlMode().setPackName(null);
+                            startControlMode(getCurrentAppObject().getPackName(), true, true); 
+                        }
+                    }) { Name = "CallbackScreenUnlocked", IsBackground = true }.Start();
+                },
+                new System.Threading.CancellationTokenSource().Token, TaskCreationOptions.None, Constants.syncContextTaskScheduler).Wait();
+            });
+        }
+
+        #endregion
+
+        #region 网络监测
+        public void ShowNoNetWorkPanel()
+        {
+            Task.Factory.StartNew(() =>
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    // The wait image is treated as 100 px square, placed 50 px above centre.
+                    // Example: a gameCenter of 800x600 gives Left 350 and Top 200, with the label
+                    // at Top 330.
+                    WaitImage.Left = (this.gameCenter.Width - 100) / 2;
+                    WaitImage.Top = (this.gameCenter.Height - 100) / 2 - 50;
+                    NoNetworkLabel.Left = (this.gameCenter.Width - NoNetworkLabel.Width) / 2;
+                    NoNetworkLabel.Top = WaitImage.Top + 100 + 30;
+                    RefreshBtn.Left = (this.gameCenter.Width - RefreshBtn.Width) / 2;
+                    RefreshBtn.Top = NoNetworkLabel.Top + NoNetworkLabel.Height + 20;
+                    NoNetworkPanel.Visible = true;
+                    if (getWebUserHandler() != null)
+                    {
+                        getWebUserHandler().doNetUnconnectable();
+                    }
+                },
+                new CancellationTokenSource().Token, TaskCreationOptions.None, Constants.syncContextTaskScheduler).Wait();
+            });
+        }
+
+        public void HideNoNetWorkPanel()
+        {
+            Task.Factory.StartNew(() =>
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    NoNetworkPanel.Visible = false;
+                },
+                new CancellationTokenSource().Token, TaskCreationOptions.None, Constants.syncContextTaskScheduler).Wait();
+            });
+        }
+
+        private void RefreshBtn_MouseDown(object sender, MouseEventArgs e)
+        {
+            GetAppCenterWebBrowser().LoadPage(true);
+        }
+
+        private void RefreshBtn_MouseEnter(object sender, EventArgs e)
+        {
+            RefreshBtn.BackgroundImage = EvlaZo.Properties.Resources.icon_button_bg_hover;
+        }
+
+        private void RefreshBtn_MouseLeave(object sender, EventArgs e)
+        {
+            RefreshBtn.BackgroundImage = EvlaZo.Properties.Resources.icon_button_bg;
+        }
+        #endregion
+
+        #region 创建手机应用安装目录
+        public void InitMobileInfoFloder(string Imei)
+        {
+            if (!System.IO.Directory.Exists(Common.Constants.TG_MOBILEINFO_PATH))
+            {
+                System.IO.Directory.CreateDirectory(Common.Constants.TG_MOBILEINFO_PATH);
+            }
+            // Plain concatenation, so TG_MOBILEINFO_PATH must end with a path separator for the
+            // IMEI folder to land inside it.
+            string path = Common.Constants.TG_MOBILEINFO_PATH + Imei;
+            if (!System.IO.Directory.Exists(path))
+            {
+                System.IO.Directory.CreateDirectory(path);
+            }
+            string MobileIconPath = string.Format(Common.Constants.MOBILE_ICON_DIR_LOCATION, Imei);
+            if (!System.IO.Directory.Exists(MobileIconPath))
+            {
+                System.IO.Directory.CreateDirectory(MobileIconPath);
+            }
+
+            //保证处于连接状态下 然后获取手机端目录列表
+            if (IsDeviceConnected())
+            {
+                string dirMobile = string.Format(Constants.MOBILE_DIR_LOCATION, Imei);
+                // MOBILE_DIR_LOCATION is checked as a file; initAppsFrop runs only when that file
+                // is already on disk.
+                if (System.IO.File.Exists(dirMobile) && KeysLock != null)
+                {
+                    KeysLock.initAppsFrop();
+                }
+                // Downloads the phone's app folder into the per-IMEI folder created above.
+                getConnectionLogic().ConnectApiPtr.ctr_download_app_folder(path); 
+            }
+        }
+        #endregion
+
+        #region DPI
+        public double DpiRatio_X
+        {
+            get
+            {
+                return m_dpiRatio_X;
+            }
+        }
+        public double DpiRatio_Y
+        {
+            get
+            {
+                return m_dpiRatio_Y;
+            }
+        }
+
+        /// <summary>
+        /// Form values are divided by the ratio and WPF values multiplied. Example: 150 at a ratio
+        /// of 1.5 gives 100 for a Form and 225 for WPF.
+        /// </summary>
+        public double SwitchDpiXForForm(int val)
+        {
+            try
+            {
+                // Double division by zero returns Infinity or NaN without throwing, so a zero
+                // ratio does not reach the fallback return.
+                return val / DpiRatio_X;
+            }
+            catch (System.Exception)
+            {
+            }
+            return val;
+        }
+
+        public double SwitchDpiYForForm(int val)
+        {
+            try
+            {
+                return val / DpiRatio_Y;
+            }
+            catch (System.Exception)
+            {
+            }
+            return val;
+        }
+
+        public double SwitchDpiXForWpf(int val)
+        {
+            try
+            {
+                return val * DpiRatio_X;
+            }
+            catch (System.Exception)
+            {
+            }
+            return val;
+        }
+
+        public double SwitchDpiYForWpf(int val)
+        {
+            try
+            {
+                return val * DpiRatio_Y;
+            }
+            catch (System.Exception)
+            {
+            }
+            return val;
+        }
+        #endregion
+
+        private void SleepImage_Click(object sender, EventArgs e)
+        {
+            if (IsDeviceConnected())
+            {
+                // Clicking the sleep overlay asks the phone to wake, only while the device is
+                // connected.
+                getConnectionLogic().ConnectApiPtr.ctr_wakeup((uint)0);
+            }
+        }
+
+        private void SleepImage_MouseEnter(object sender, EventArgs e)
+        {
+            SleepImage.Image = EvlaZo.Properties.Resources.icon_sleep_hover;
+        }
+
+        private void pictureBox_ConnectLoading_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void SleepImage_MouseLeave(object sender, EventArgs e)
+        {
+            SleepImage.Image = EvlaZo.Properties.Resources.icon_sleep;
+        }
+
+        #region 设置手机黑屏
+        private void HideSleepImage()
+        {
+            if (SleepImage != null && SleepImage.Visible)
+            {
+                SleepImage.Visible = false;
+            } 
+        }
+        private void ShowSleepImage()
+        {
+            if (SleepImage != null)
+            {
+                SleepImage.Visible = true;
+            } 
+        }
+        public EvlaZo.Main.NewsAndHelp.FormNewsAndHelpHandler NewsAndHelpHandler
+        {
+            get { return newsAndHelpHandler; }
+            set { newsAndHelpHandler = value; }
+        }
+
+        private void tab_Display_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            var cur = (TabControl)sender;
+            // Moves focus to the newly selected tab page.
+            cur.TabPages[cur.SelectedIndex].Focus();
+        }
+
+        public override System.Drawing.Rectangle DisplayRectangle
+        {
+            get
+            {
+                System.Drawing.Rectangle rect = base.DisplayRectangle;
+                // Widens the client area 2 px to the left and makes it 1 px taller than the base
+                // rectangle.
+                return new System.Drawing.Rectangle(rect.Left - 2, rect.Top, rect.Width + 2, rect.Height + 1 );
+            }
+        }
+
+        private void tab_Display_DrawItem(object sender, DrawItemEventArgs e)
+        {
+           
+        }
+
+        public bool IsScreenLocked
+        {
+            get { return isScreenLocked; }
+            set { isScreenLocked = value; }
+        }
+        #endregion
+
+        private void pictureBox_SwitchConnectMode_Click(object sender, EventArgs e)
+        {
+           
+        }
+
+        private void button_SwitchConnectMode_Click(object sender, EventArgs e)
+        {
+           
+        }
+
+        #region 
+        public void ShowNoNetWorkMessageBox(String text)
+        {
+            // Nothing is shown when the dialog was never created; otherwise the text is passed
+            // through the dialog's Dispatcher.
+            if (m_notNetTipDialog != null)
+            {
+                new System.Threading.Thread(() =>
+                {
+                    m_notNetTipDialog.Dispatcher.BeginInvoke(new Action(delegate { m_notNetTipDialog.SetTextAndShowMessageWindow(text); }), null);
+                }).Start();
+            }
+        }
+        #endregion
+
+        #region 统计
+        public void ApkInstallInegral(String PackName)
+        {
+            String username = getWebUserHandler().getAccount();
+            // Install points are reported only for a non-empty account name.
+            if (!Common.StringHelper.IsNullOrEmpty(username))
+            {
+                Statistics.Model.IntegralBean bean = new Statistics.Model.IntegralBean();
+                bean.username = username;
+                EvlaZo.Statistics.StatisticsOperation.getInstance().addInstallInegral(bean);
+            }
+        }
+        #endregion
+        #region RecommendGPU
+        public string GetGUPName() 
+        {
+            return GPU;
+        }
+        #endregion
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

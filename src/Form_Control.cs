@@ -1,0 +1,1111 @@
+using System;
+using System.Drawing;
+using System.Web;
+using System.IO;
+using System.Text;
+using System.Windows;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Management;
+using System.Windows.Input;
+using System.Security;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
+using System.Drawing.Imaging;
+using System.Windows.Media.Imaging;
+using System.Windows.Forms.Integration;
+
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using CefSharp;
+using CefSharp.WinForms;
+
+
+using EvlaZo.UpData;
+using EvlaZo.PC;
+using EvlaZo.UserInfo;
+using EvlaZo.Purchase;
+using EvlaZo.IosLocalHouse;
+using EvlaZo.ProjectionHandel;
+using EvlaZo.Common;
+using EvlaZo.HSCloudPc;
+using EvlaZo.HSCloudUser;
+using EvlaZo.HSConfig;
+using EvlaZo.UpDataServer;
+using EvlaZo.HSLogin;
+using EvlaZo.ExchangeCode;
+using EvlaZo.HSCloudAppStore;
+using EvlaZo.HSAccessibility;
+using EvlaZo.MyUserLogin;
+using EvlaZo.HSLoginManage;
+using EvlaZo.Dialog;
+using EvlaZo.Dialog.Window;
+using EvlaZo.Dialog.Alert;
+using EvlaZo.Dialog.Prompt;
+using EvlaZo.HSModifyPasswd;
+using EvlaZo.GameHotKey;
+using EvlaZo.Main;
+using EvlaZo.Main.IniConfig;
+using EvlaZo.Main.ScreenStop;
+using EvlaZo.Main.ScreenRecord;
+using EvlaZo.TouchingOrPointHandel;
+using EvlaZo.DataListAST;
+using EvlaZo.GameHotKey.Editor;
+using EvlaZo.GameHotKey.Lock;
+using EvlaZo.GameMacro.Operate;
+using EvlaZo.GameHotKey.Choice;
+using EvlaZo.PrivateHotKey.AppStore;
+using EvlaZo.PrivateHotKey.GameStore;
+using EvlaZo.PrivateHotKey.MyAccount;
+using EvlaZo.PrivateHotKey.MyDevice;
+using OpenCvSharp;
+
+
+
+using EvlaZo.Base;
+
+using EvlaZo.APIManagement;
+using EvlaZo.ConnectionLogic;
+
+namespace EvlaZo 
+{
+    public partial class Form_Control : System.Windows.Forms.Form
+    {
+        public void KeyMapSet()
+        {
+            // Form pixels are divided by the DPI ratio to get WPF device-independent units for the
+            // WPF editor window.
+            int X = (int)(this.Location.X / DpiRatio_X);
+            int Y = (int)(this.Location.Y / DpiRatio_Y);
+            int W = (int)(this.Width / DpiRatio_X);
+            int H = (int)(this.Height / DpiRatio_Y);
+            if (getConnectionLogic() == null)
+            {
+                return;
+            }
+            else
+            {
+                if (getGameHotKeyShowDlg() != null)
+                {
+                    // The key overlay and smart image are cleared before editing, so the editor
+                    // starts from the current app's keys.
+                    getGameHotKeyShowDlg().hideWndAndClear();
+                    getGameHotKeyShowDlg().RightGridHideOrShow(false);
+                }
+                if (getGameControlMode().getControlMacro() != null)
+                {
+                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(0);
+                }
+                if (null != m_gameHotKeyDragDlg && m_gameHotKeyDragDlg.IsVisible)
+                {
+                    m_gameHotKeyDragDlg.directClose();
+                    m_gameHotKeyDragDlg = null;
+                }
+                // Any visible editor is closed first, and a new one is always created, so only one
+                // editor window exists at a time.
+                m_gameHotKeyDragDlg = new GameHotKeyDragDlg(this);
+                if (MaximizationMode)
+                {
+                    m_gameHotKeyDragDlg.Left = X;
+                    m_gameHotKeyDragDlg.Top = Y;
+                    m_gameHotKeyDragDlg.Width = W;
+                    m_gameHotKeyDragDlg.Height = H;
+                    m_gameHotKeyDragDlg.HotKeyDragGrid.Width = m_gameHotKeyDragDlg.Width;
+                    m_gameHotKeyDragDlg.HotKeyDragGrid.Height = m_gameHotKeyDragDlg.Height;
+                    m_gameHotKeyDragDlg.c_ExpandBtn.Visibility = System.Windows.Visibility.Visible;
+                    m_gameHotKeyDragDlg.c_MacroExpandBtn.Visibility = System.Windows.Visibility.Visible;
+                    m_gameHotKeyDragDlg.IsNeedDragMove = false;
+                }
+                else
+                {
+                    // When not maximised, the editor is 280 units wider than the form to make room
+                    // for a side panel. If that would pass the primary working-area width, it
+                    // keeps the form's width plus 2 and shows the expand buttons instead.
+                    int offsetW = 280;
+                    int maxW = (int)(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / DpiRatio_X);
+                    // Example: W=800 gives 1080. With maxW=1024 that is too wide, so the width
+                    // becomes 802.
+                    if (W + offsetW > maxW)
+                    {
+                        m_gameHotKeyDragDlg.Width = W + 2;
+                        m_gameHotKeyDragDlg.c_ExpandBtn.Visibility = System.Windows.Visibility.Visible;
+                        m_gameHotKeyDragDlg.c_MacroExpandBtn.Visibility = System.Windows.Visibility.Visible;
+                    }
+                    else
+                    {
+                        m_gameHotKeyDragDlg.Width = W + offsetW;
+                    }
+                    // The extra 2 in size and the -1 offset make the editor overlap the form by
+                    // one unit on each side.
+                    m_gameHotKeyDragDlg.Height = H + 2;
+                    m_gameHotKeyDragDlg.Left = X - 1;
+                    m_gameHotKeyDragDlg.Top = Y - 1;
+                    m_gameHotKeyDragDlg.HotKeyDragGrid.Width = m_gameHotKeyDragDlg.Width;
+                    m_gameHotKeyDragDlg.HotKeyDragGrid.Height = m_gameHotKeyDragDlg.Height;
+                    m_gameHotKeyDragDlg.IsNeedDragMove = true;
+                }
+                // This is needed so that keyboard input reaches a modeless WPF window owned by a
+                // WinForms form.
+                ElementHost.EnableModelessKeyboardInterop(m_gameHotKeyDragDlg);
+                m_gameHotKeyDragDlg.ShowDragDlg(Location.X / m_dpiRatio_X, Location.Y / m_dpiRatio_Y,
+                    this.Width / m_dpiRatio_X, this.Height / m_dpiRatio_Y, panel_Display.Location.X / m_dpiRatio_X,
+                    panel_Display.Location.Y / m_dpiRatio_Y, panel_Display.Width / m_dpiRatio_X, panel_Display.Height / m_dpiRatio_Y);
+                m_gameHotKeyDragDlg.startShowKeys(getCurrentAppObject());
+            }
+        }
+
+        private void button_Keyboard_Click(object sender, EventArgs e)
+        {
+            KeyMapSet();
+        }
+
+        private void button_FullScreen_Click(object sender, EventArgs e)
+        {
+            EnterFullScreenMode();
+        }
+
+        public void EnterFullScreenMode()
+        {
+            // Aim mode and a manual mouse lock are released before resizing. Otherwise the stored
+            // click state and the lock area would refer to the old window size.
+            if (getGameControlMode() != null && getGameControlMode().IsOperAim())
+            {
+                getGameControlMode().resetMobileClickState("Form-EnterFullScreenMode");
+            }
+            if (getGameControlMode() != null && getGameControlMode().IsManualOpenMouseLock())
+            {
+                getGameControlMode().mouseUnLockInWin(false);
+            }
+            panel_top.Hide();
+            FullScreen = true;
+            ShowESCTip();
+            isProhibitWindowZoom = true;
+            // The size is set before the location and before the display panel is recalculated, so
+            // the panel rect is computed from the full-screen size.
+            Size = new System.Drawing.Size(ScreenWidth, ScreenHeight);
+            Location = new System.Drawing.Point(0, 0);
+            ProrataCalculateDisplayPanelRect(true);
+            RefreshDeviceScreen();
+            if (getGameHotKeyShowDlg() != null)
+            {
+                getGameHotKeyShowDlg().RightGridHideOrShow(false);
+            }
+        }
+
+        public void ExitFullScreenMode()
+        {
+            if (getGameControlMode() != null && getGameControlMode().IsOperAim())
+            {
+                getGameControlMode().resetMobileClickState("Form-ExitFullScreenMode");
+            }
+            if (getGameControlMode() != null && getGameControlMode().IsManualOpenMouseLock())
+            {
+                getGameControlMode().mouseUnLockInWin(false);
+            }
+            isProhibitWindowZoom = false;
+            HideESCTip();
+            panel_top.Show();
+            FullScreen = false;
+            // The game-core view uses a fixed app-center size and skips the display panel
+            // recalculation.
+            if (IsGameCore())
+            {
+                this.Width = EvlaZo.Common.Constants.TG_APPCENTER_WIDTH;
+                this.Height = EvlaZo.Common.Constants.TG_APPCENTER_HEIGHT;
+            }
+            else
+            {
+                if (MaximizationMode)
+                {
+                    Size = new System.Drawing.Size(WorkingAreaW, WorkingAreaH);
+                    ProrataCalculateDisplayPanelRect(false);
+                }
+                else
+                {
+                    // These are the defaults, portrait 640x960 or landscape 960x640 when Ratio is
+                    // above 1. Saved values from the ini file override them.
+                    int tmpX = 100; int tmpY = 50; int tmpW = 640; int tmpH = 960;
+                    if (Ratio > 1)
+                    {
+                        tmpW = 960; tmpH = 640;
+                    }
+                    GetSizeFromIniFile(Ratio, ref tmpX, ref tmpY, ref tmpW, ref tmpH);
+                    Size = new System.Drawing.Size(tmpW, tmpH);
+                    Location = new System.Drawing.Point(tmpX, tmpY);
+                    DirectCalculateDisplayPanelRect();
+                }
+            }
+            if (getGameHotKeyShowDlg() != null)
+            {
+                syncHandleKeyShowDlg();
+                getGameHotKeyShowDlg().RightGridHideOrShow(true);
+                getGameHotKeyShowDlg().showWnd();
+            }
+            RefreshDeviceScreen();
+        }
+
+        public bool IsMaximization
+        {
+            get { return MaximizationMode; }
+        }
+        private void EnterMaximization()
+        {
+            // The border is 0 when maximised and 5 otherwise.
+            border = 0;
+            MaximizationMode = true;
+            isProhibitWindowZoom = true;
+            Size = new System.Drawing.Size(WorkingAreaW, WorkingAreaH);
+            Location = new System.Drawing.Point(0, 0);
+            if (!IsGameCore())
+            {
+                ProrataCalculateDisplayPanelRect(false);
+                RefreshDeviceScreen();
+            }
+        }
+
+        private void ExitMaximization()
+        {
+            border = 5;
+            MaximizationMode = false;
+            int tmpX = 100; int tmpY = 50; int tmpW = 640; int tmpH = 960;
+            if (Ratio > 1)
+            {
+                tmpW = 960; tmpH = 640;
+            }
+            GetSizeFromIniFile(Ratio, ref tmpX, ref tmpY, ref tmpW, ref tmpH);
+            Size = new System.Drawing.Size(tmpW, tmpH);
+            Location = new System.Drawing.Point(tmpX, tmpY);
+            if (IsGameCore())
+            {
+                this.Width = EvlaZo.Common.Constants.TG_APPCENTER_WIDTH;
+                this.Height = EvlaZo.Common.Constants.TG_APPCENTER_HEIGHT;
+            }
+            else
+            {
+                DirectCalculateDisplayPanelRect();
+                RefreshDeviceScreen();
+                if (getGameHotKeyShowDlg() != null)
+                {
+                    syncHandleKeyShowDlg();
+                    getGameHotKeyShowDlg().showWnd();
+                }
+            }
+            // Zoom is allowed again only after all the resizing is done, so these size changes are
+            // not treated as user zooms.
+            isProhibitWindowZoom = false;
+        }
+
+        private void ShowESCTip()
+        {
+            // Any existing tip is closed first, so that repeated full-screen entries never stack
+            // tips.
+            HideESCTip();
+            escTip = new EvlaZo.Main.FullScreenESCTip(this);
+            escTip.ShowWnd();
+        }
+
+        private void HideESCTip()
+        {
+            if (escTip != null)
+            {
+                escTip.Close();
+                escTip = null;
+            }
+        }
+
+        //暂停
+        private void button_Suspend_Click(object sender, EventArgs e)
+        {
+            Suspend();
+        }
+        ///////////////////////////////////////////////////////////////////
+        public void Suspend()
+        {
+            // The toggle runs on a background thread. Its UI work goes through the UI scheduler,
+            // so the click handler returns at once.
+            Thread tmpThread = new Thread(doSuspendHandler);
+            tmpThread.IsBackground = true;
+            tmpThread.Start();
+        }
+
+        public void doSuspendHandler()
+        {
+            // Any stop tip is closed first, so that toggling never leaves a stale tip behind after
+            // resuming.
+            HideStopTip();
+            if (PauseState == false)
+            {
+                // The icon is swapped on the UI scheduler, but the pause itself is sent from this
+                // worker thread. The outer task is not awaited, so SetPause may run before the
+                // icon changes.
+                Task.Factory.StartNew(() =>
+                Task.Factory.StartNew(() =>
+                    {
+                        if (getGameHotKeyShowDlg() != null)
+                        {
+                            getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_PlayScreenIcon;
+                        }
+
+                    }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+
+                // 1 pauses and 2 resumes. PauseState is flipped only after the request, so a
+                // second toggle arriving during the call reads the old state.
+                if(ConnectionLogicObj != null)
+                ConnectionLogicObj.SetPause(1);
+                PauseState = true;
+                // Smart image recognition is stopped while paused and re-initialised on resume.
+                // The stop tip is shown only when smart functions are on.
+                if (getGameControlMode() != null && getGameControlMode().IsOpenSmartFunc())
+                {
+                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(0);
+                    ShowStopTip();
+                }
+            }
+            else
+            {
+                Task.Factory.StartNew(() =>
+                Task.Factory.StartNew(() =>
+                    {
+                        if (getGameHotKeyShowDlg() != null)
+                        {
+                            getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_StopScreenIcon;
+                        }
+                    }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+
+                if (ConnectionLogicObj != null)
+                    ConnectionLogicObj.SetPause(2);
+                PauseState = false;
+                if (getGameControlMode() != null && getGameControlMode().IsOpenSmartFunc())
+                {
+                    getGameControlMode().getControlMacro().doSmartKeyInit();
+                }
+            }
+
+            TroubleshootFocus();
+        }
+
+        private void ShowStopTip()
+        {
+            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
+            {
+                screenStopTip = new EvlaZo.Main.ScreenStop.ScreenStopTip(this);
+                screenStopTip.ShowWnd();
+            }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+        }
+
+        private void HideStopTip()
+        {
+            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
+            {
+                if (screenStopTip != null)
+                {
+                    screenStopTip.CloseWnd();
+                    screenStopTip = null;
+                }
+            }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+        }
+
+        //最佳大小
+        public void BestDisplay()
+        {
+            WindowState = System.Windows.Forms.FormWindowState.Normal;
+            // A landscape picture is fitted into the working area minus 500 on each axis and then
+            // centred. A portrait picture uses the full working area.
+            if (PictureW > PictureH)
+            {
+                CalculateControlFormRect(Ratio, WorkingAreaW - 500, WorkingAreaH - 500, true, false);
+                CenterToScreen();
+            }
+            else
+            {
+                CalculateControlFormRect(Ratio, WorkingAreaW, WorkingAreaH, true, true);
+            }
+            if (getGameHotKeyShowDlg() != null)
+            {
+                syncHandleKeyShowDlg();
+                getGameHotKeyShowDlg().showWnd();
+            }
+            TroubleshootFocus();
+            DirectCalculateDisplayPanelRect();
+            RefreshDeviceScreen();
+        }
+
+        private void button_BestDisplay_Click(object sender, EventArgs e)
+        {
+            BestDisplay();
+        }
+
+        private void button_KeyTransparencySetting_Click(object sender, EventArgs e)
+        {
+            KeyTransparencySetting();
+        }
+        public void KeyTransparencySetting()
+        {
+            // The dialog is created once and reused. Each call toggles its visibility.
+            if (null == keymapDiaphaneity)
+            {
+                keymapDiaphaneity = new GameHotKey.KeymapDiaphaneityDlg(this);
+            }
+            if (!keymapDiaphaneity.IsVisible)
+            {
+                // The panel is 270x40. Its right edge sits TG_RIGHT_PANEL_W units inside the
+                // form's right edge, and it is 43 units below the title bar. All values are in
+                // DPI-scaled units.
+                keymapDiaphaneity.changeWindowPos(Location.X / m_dpiRatio_X +
+                   this.Width / m_dpiRatio_X - EvlaZo.Common.Constants.TG_RIGHT_PANEL_W - 270,
+                    Location.Y / m_dpiRatio_Y + EvlaZo.Common.Constants.TG_TOP_TITLE_H + 43, 270, 40);
+                keymapDiaphaneity.showWnd();
+            }
+            else
+            {
+                keymapDiaphaneity.hideWnd();
+            }
+
+            TroubleshootFocus();
+        }
+
+        private void button_HotkeyLock_Click(object sender, EventArgs e)
+        {
+            HotkeyLock();
+        }
+
+        public void HotkeyLock()
+        {
+            KeysLock.setGameHotkeyLocked(!KeysLock.IsGameHotkeyLocked);
+            TroubleshootFocus();
+        }
+
+        public void StoreComputerID()
+        {
+            string tempKeyFile = EvlaZo.Common.Constants.TG_TEMP_PATH +
+                   System.IO.Path.DirectorySeparatorChar + "flag" + System.IO.Path.DirectorySeparatorChar +
+                   EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO;
+            // There are three cases. If the file is missing, it is created with the id. If the key
+            // is missing, the id is added. If the key is present but empty, the id is updated. An
+            // id that is already set is never changed.
+            if (!File.Exists(tempKeyFile))
+            {
+                if (!Directory.GetParent(tempKeyFile).Exists)
+                {//创建文件存储路径
+                    Directory.CreateDirectory(Directory.GetParent(tempKeyFile).FullName);
+                }
+                string strDeviceId = EvlaZo.Common.DeviceIdentifier.Value();//获取机器码
+                Log.UserInfo("File.NotExists - Store computer Add id " + strDeviceId + ".");
+
+                // File.Create returns an open stream. It is closed here so that PropertyOper can
+                // open the file.
+                File.Create(tempKeyFile).Close();
+                PropertyOper tmpmPropertyOper = new PropertyOper(tempKeyFile);
+                tmpmPropertyOper.Add(EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO_KEY_COMPUTER_ID, strDeviceId);
+                tmpmPropertyOper.Save();
+            }
+            else
+            {
+                PropertyOper tmpmPropertyOper = new PropertyOper(tempKeyFile);
+                if (tmpmPropertyOper.ContainsKey(EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO_KEY_COMPUTER_ID))
+                {
+                    if (StringHelper.IsNullOrEmpty(tmpmPropertyOper[EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO_KEY_COMPUTER_ID]))
+                    {
+                        string strDeviceId = EvlaZo.Common.DeviceIdentifier.Value();//获取机器码
+                        Log.UserInfo("File.Exists - Store computer Update id " + strDeviceId + ".");
+                        tmpmPropertyOper.Update(EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO_KEY_COMPUTER_ID, strDeviceId);
+                        tmpmPropertyOper.Save();
+                    }
+                }
+                else
+                {
+                    string strDeviceId = EvlaZo.Common.DeviceIdentifier.Value();//获取机器码
+                    Log.UserInfo("File.Exists - Store computer Add id " + strDeviceId + ".");
+                    tmpmPropertyOper.Add(EvlaZo.Common.Constants.PROPERTY_FLAG_FILE_INFO_KEY_COMPUTER_ID, strDeviceId);
+                    tmpmPropertyOper.Save();
+                }
+            }
+        }
+
+        public void PhoneBackMouseDown()
+        {
+            // Each phone button sends 2 on mouse down and 1 on mouse up. A held button therefore
+            // stays held on the device until release.
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65307, 2);
+            if (null != keymapDiaphaneity)
+            {
+                keymapDiaphaneity.hideWnd();
+            }
+        }
+
+        private void button_Back_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneBackMouseDown();
+        }
+
+        public void PhoneBackMouseUp()
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65307, 1);
+            TroubleshootFocus();
+        }
+
+        private void button_Back_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneBackMouseUp();
+        }
+
+        public void PhoneHomeMouseDown()
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65360, 2);
+            if (null != keymapDiaphaneity)
+            {
+                keymapDiaphaneity.hideWnd();
+            }
+        }
+
+        private void button_Home_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneHomeMouseDown();
+        }
+
+        public void PhoneHomeMouseUp()
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65360, 1);
+            TroubleshootFocus();
+        }
+        private void button_Home_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneHomeMouseUp();
+        }
+
+        public void PhoneMenuMouseDown()
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65440, 2);
+            if (null != keymapDiaphaneity)
+            {
+                keymapDiaphaneity.hideWnd();
+            }
+        }
+
+        private void button_Menu_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneMenuMouseDown();
+        }
+
+        public void PhoneMenuMouseUp()
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.SendKeyEvents(65440, 1);
+            TroubleshootFocus();
+        }
+        private void button_Menu_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            PhoneMenuMouseUp();
+        }
+        #region Sigma Input Box
+        private void SigmaInputBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            // ProcessKey is what the IME reports while it is composing. Ignoring it stops a
+            // half-composed character from being sent as a backspace or enter.
+            if (System.Windows.Forms.Keys.ProcessKey == e.KeyCode)
+            {
+                return;
+            }
+            System.Windows.Forms.Keys iKey = e.KeyCode;
+            // Key code 8 is the value of Keys.Back. It is sent as type 3 with no text. Enter is
+            // sent as type 2. Typed characters come through TextChanged as type 1.
+            if ((int)(iKey) == 8)
+            {
+                sendTextToDevice("", 3);
+            }
+            else if ((int)(iKey) == EvlaZo.Common.GameHotkeyConstant.NATIVE_KEY_SPECIAL_VK_ENTER)
+            {
+                sendTextToDevice("", 2);
+            }
+
+        }
+        private void SigmaInputBox_TextChanged(object sender, System.EventArgs e)
+        {
+            string text = SigmaInputBox.Text;
+            if (text.Length > 0)
+            {
+                sendTextToDevice(text, 1);
+            }
+            // Clearing the box raises TextChanged again with an empty string. The length check
+            // above stops that second call from sending anything, so each typed chunk is sent only
+            // once.
+            SigmaInputBox.Text = "";
+        }
+
+        public void displayInput(bool flag)
+        {
+            Log.SystemInfo("the display input is [" + flag + "]");
+            startSigmaInput = flag;
+            doHandlerSigmaInput(flag);
+        }
+
+        private void doHandlerSigmaInput(bool flag)
+        {
+            // The new thread only queues the change with BeginInvoke, so all control access
+            // happens on the UI thread.
+            Thread thread = new Thread(delegate()
+            {
+                SigmaInputBox.BeginInvoke(new Action(() =>
+                {
+                    SigmaInputBox.Visible = flag;
+                    if (flag)
+                    {
+                        SigmaInputBox.Focus();
+                    }
+                    else
+                    {
+                        TroubleshootFocus();
+                    }
+                }));
+            });
+            thread.Start();
+        }
+
+        public void sendTextToDevice(string text, int type)
+        {
+            if (getConnectionLogic() != null && getConnectionLogic().IsConnected())
+            {
+                try
+                {
+                    // The text is URL-encoded as UTF-8 before it goes to the device. An empty
+                    // string stays empty, so the backspace and enter calls (types 3 and 2) send no
+                    // text, only their type.
+                    text = HttpUtility.UrlEncode(text, Encoding.UTF8);
+                    getConnectionLogic().ConnectApiPtr.ctr_input_text(type, text);
+                }
+                catch (Exception e)
+                {
+                    Log.SystemErr("sendTextToDevice encode error. " + e.ToString());
+                }
+            }
+        }
+
+        public void forceSigmaInput()
+        {
+            //如果设置界面为显示，获取不到输入框焦点
+            if (getSettingWin() != null && getSettingWin().Visible)
+            {
+                return;
+            }
+            // Focus is reasserted only when text input was turned on through displayInput.
+            if (isStartSigmaInput())
+            {
+                doHandlerSigmaInput(isStartSigmaInput());
+            }
+        }
+
+        protected override bool ProcessDialogKey(System.Windows.Forms.Keys keyData)
+        {
+            // Returning true tells WinForms the key was already handled, so the base dialog-key
+            // processing never runs. While text input is active, false is returned instead, so
+            // those keys reach the input box.
+            if (isStartSigmaInput())
+            {//forbid system KeyDown 
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        private void panel_right_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            if (null != keymapDiaphaneity)
+            {
+                keymapDiaphaneity.hideWnd();
+            }
+            forceSigmaInput();
+        }
+
+        //解决就是把键盘的焦点放在label_EvlaZo这个label身上
+        public void TroubleshootFocus()
+        {
+            // The outer task runs on the thread pool and waits there for the inner task, which
+            // runs on the UI scheduler. The caller therefore never blocks, even when it is already
+            // on the UI thread.
+            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
+                {
+                    label_EvlaZo.Focus();
+                    forceSigmaInput();
+                }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+        }
+
+        private void Form_Control_Activated(object sender, EventArgs e)
+        {
+            forceSigmaInput();
+        }
+        public void TroubleshootDisplayFocus()
+        {
+            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
+                {
+                    panel_Display.Focus();
+                    forceSigmaInput();
+                }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+        }
+
+        private void RefreshDeviceScreen()
+        {
+            if (ConnectionLogicObj != null)
+            {
+                ConnectionLogicObj.RefreshScreen();
+                forceSigmaInput();
+            }
+        }
+
+        private void timer_RadioButtonDisEnable_Tick(object sender, EventArgs e)
+        {
+            
+        }
+
+
+        //获取设备旋转角度
+        public Int32 getRotateType()
+        {
+            Int32 mVirtualDeviceAngle = 0;
+            if (getConnectionLogic() != null && getConnectionLogic().IsConnected())
+            {
+                // The angle is 0 whenever the device is not connected.
+                mVirtualDeviceAngle = getConnectionLogic().deviceInfo.Angle;
+            }
+            return mVirtualDeviceAngle;
+        }
+
+        public bool IsProjection()
+        {
+            // Screen mode 0 counts as not projecting. Mode 1 is the AVC case.
+            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode != 0;
+        }
+
+        public bool IsProjectionAVC()
+        {
+            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode == 1;
+        }
+
+        public bool IsDeviceConnected()
+        {
+            return getConnectionLogic() != null && getConnectionLogic().IsConnected();
+        }
+
+        public void handleDeviceFloatingMouseEvent(System.Drawing.Point point, bool isOut, bool drag)
+        {
+            //检查
+            if (mousePointerIsSendPoint == false) return;
+            if (getConnectionLogic() != null && getConnectionLogic().getConnectPtr() != null && getGameControlMode().IsOperAim() == false)
+            {
+                getConnectionLogic().getConnectPtr().ctr_set_mouse_location(isOut, drag, point.X, point.Y);
+            }
+        }
+
+        private void ToolStripMenuItem_Diagnosis_Click(object sender, EventArgs e)
+        {
+            // The dialog must already exist and be hidden. Device info is refreshed off the UI
+            // thread before it is shown.
+            if (null != m_dialogForDiagnosis && !m_dialogForDiagnosis.IsVisible)
+            {
+                Thread thread_ModifyMouseStyle = new Thread(delegate()
+                {
+                    if (getConnectionLogic() != null)
+                    {
+                        getConnectionLogic().GetDeviceInfo();
+                        m_dialogForDiagnosis.RefreshTextValueAndShow(ConnectionLogicObj);
+                    }
+                    else
+                    {
+                        m_dialogForDiagnosis.RefreshTextValueAndShow(null);
+                    }
+                    m_dialogForDiagnosis.DiagnosisShowDialog();
+                                      
+                });
+                thread_ModifyMouseStyle.Start();
+            }
+        }
+
+        public bool IsOnPopWnd()
+        {
+            if (SettingWin != null && SettingWin.Visible)
+            {
+                return true;
+            }
+            else if (getGameHotKeyDragDlg() != null && getGameHotKeyDragDlg().IsVisible)
+            {
+                return true;
+            }
+            return false;
+
+        }
+
+        public static BitmapImage BitmapToBitmapImage(Bitmap bitmap)
+        {
+            // Each pixel is copied with alpha forced to 255, so transparency is dropped. The
+            // result is encoded as BMP into a separate stream for the WPF image.
+            Bitmap SrcBitmap = new Bitmap(bitmap.Width, bitmap.Height);
+            for (int iWidth = 0; iWidth < bitmap.Width; iWidth++)
+            {
+                for (int iHeight = 0; iHeight < bitmap.Height; iHeight++)
+                {
+                    System.Drawing.Color pixel = bitmap.GetPixel(iWidth, iHeight);
+                    System.Drawing.Color newColor = System.Drawing.Color.FromArgb(pixel.R, pixel.G, pixel.B);
+                    SrcBitmap.SetPixel(iWidth, iHeight, newColor);
+                }
+            }
+            MemoryStream ms = new MemoryStream();
+            SrcBitmap.Save(ms, ImageFormat.Bmp);
+            BitmapImage bitmapimage = new BitmapImage();
+            bitmapimage.BeginInit();
+            bitmapimage.StreamSource = new MemoryStream(ms.ToArray());
+            bitmapimage.EndInit();
+            return bitmapimage;
+        }
+
+        #region 录制Mp4
+
+        void SetRecordingTimePos()
+        {
+            if (null != Mp4Tip)
+            {
+                // The tip is anchored at the form's right edge, just below the top panel, in
+                // DPI-scaled units.
+                Mp4Tip.SetPos((int)(SwitchDpiXForForm(this.Location.X) + SwitchDpiXForForm(this.Width)), (int)(SwitchDpiXForForm(this.Location.Y + panel_top.Height)));
+            }
+        }
+
+        void ShowMp4Time()
+        {
+            Mp4Tip = new RecordingTimeTip(this);
+            Mp4Tip.ShowWnd();
+            SetRecordingTimePos();
+        }
+
+        void HideMp4Time()
+        {
+            if (null != Mp4Tip)
+            {
+                Mp4Tip.Close();
+                Mp4Tip = null;
+            }
+        }
+
+        public void StartRecording()
+        {
+            if (!StopRecordingComplete) {
+                Log.UserWarning("Recording did not complete stop");
+                return;
+            }
+            // ConnectionLogicObj is dereferenced here without a null check.
+            if (ConnectionLogicObj.deviceInfo.EncodMode == 7){
+                Log.UserWarning("Recording is not allowed because it is SFC encoding mode");
+                return;
+            }
+            if (!isRecording)
+            {
+                // The recording tip is shown only to a connected, non-VIP user.
+                if (IsDeviceConnected() && getWebUserHandler() != null && !getWebUserHandler().isVip())
+                {
+                    ScreenRecordTip m_ScreenRecordTip = new ScreenRecordTip(this, getConnectionLogic().deviceInfo.Serial);
+                    m_ScreenRecordTip.ShowWnd();
+                }
+                var screenMode = 0;
+                // The mode is read from the ini file, with 0 used when no value is found.
+                screenMode = EvlaZo.Main.IniConfig.IniConfig.ReadIni("MOBILE_SETTINGS", "CurrentScreenMode", screenMode, DstIniFilePath);
+                TmpScreenMode = screenMode;
+                // Screen mode 3 lowers the projection quality to 1 for the recording.
+                // TmpScreenMode keeps the mode so that stopping can restore quality 3.
+                if (screenMode == 3)
+                {
+                    SettingWin.SetProjectionQuality(1); //3 的时候给 1
+                }
+                StartMp4();
+            }
+            else
+            {
+                // The flag is cleared here, before stopping, so a start request that comes in
+                // during the stop is rejected.
+                StopRecordingComplete = false;
+                StopMp4(true);
+                if (TmpScreenMode == 3)
+                {
+                    SettingWin.SetProjectionQuality(3);
+                }
+            }
+        }
+        
+        #region 录制Mp4
+        void StartMp4()
+        {
+            // If there is no connection, or the connection has not completed, nothing starts and
+            // isRecording stays false. The VIP tip may already have been shown by then.
+            if (getConnectionLogic() == null || !ConnectSuccessComplete) return;
+            getConnectionLogic().StartRecordingClient();
+            isRecording = true;
+            ShowMp4Time();
+            strStatus = "●";
+
+            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
+            {
+                if (getGameHotKeyShowDlg() != null)
+                {
+                    getGameHotKeyShowDlg().c_RecordBtn.Icon = m_StartRecordingIcon;
+                    getGameHotKeyShowDlg().s_RecordBtn.Icon = m_StartRecordingIcon;
+                }
+            }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+
+            TroubleshootFocus();
+            timer_Mp4.Start();
+        }
+
+        void StopMp4(bool flag)
+        {
+            // Stopping needs the timer tip. If Mp4Tip is null, nothing changes and isRecording
+            // stays true.
+            if (getConnectionLogic() != null && isRecording && Mp4Tip != null)
+            {
+                SaveFileTip = null;
+                // The save tip is created now but only shown when timer_StopRecording finishes.
+                SaveFileTip = new ScreenRecordSuccess(this);
+                getConnectionLogic().StopRecordingClient();
+                isRecording = false;
+                TroubleshootFocus();
+                strStatus = "■";
+                Mp4Tip.SetTime(false, strStatus, strTmpTime);
+
+                // The count timer is stopped before the stop timer starts, so the two timers never
+                // both toggle the tip.
+                timer_Mp4.Stop();
+                if (flag)
+                    timer_StopRecording.Start();
+                // s is reset to -2, not 0, so the next recording starts with two blink ticks
+                // before counting.
+                h = 0; m = 0; s = -2;
+                Task.Factory.StartNew(() =>
+                    Task.Factory.StartNew(() =>
+                    {
+                        if (getGameHotKeyShowDlg() != null)
+                        {
+                            getGameHotKeyShowDlg().c_RecordBtn.Icon = m_StopRecordingIcon;
+                            getGameHotKeyShowDlg().s_RecordBtn.Icon = m_StopRecordingIcon;
+                            getGameHotKeyShowDlg().s_RecordBtn.IsEnabled = false;
+                            getGameHotKeyShowDlg().c_RecordBtn.IsEnabled = false;
+                        }
+                    }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+                TroubleshootFocus();
+            }
+        }
+        private void timer_Mp4_Tick(object sender, EventArgs e)
+        {
+            //-2 < s 可能因为第一次开启录制，有个延迟，所以拉长2s到4s，获取关键帧
+            if (-2 < s && s < 4 && getConnectionLogic() != null)
+            {
+                getConnectionLogic().GetKeyFrame();
+            }
+
+            // While s is negative the tip blinks: it is hidden or shown on each tick, and no time
+            // is displayed.
+            if (s < 0)//两秒闪烁
+            {
+                if (Mp4Tip.IsShow())
+                    Mp4Tip.HideWnd();
+                else
+                    Mp4Tip.ShowWnd();
+            }
+
+            else if (Mp4Tip.IsShow() == false)
+            {
+                Mp4Tip.ShowWnd();
+            }
+
+            // Example: after the reset s is -2. The first tick blinks and gives -1, then returns.
+            // The second tick blinks, gives 0, and shows 00:00:00. When s reaches 60 it wraps to
+            // 00:01:00.
+            s++;
+            if (s < 0) return;
+            if (s == 60)
+            { m++; s = 0; }
+            if (m == 60)
+            { h++; m = 0; }
+
+            string strTime = string.Format("{0:D2}", h) + ":" + string.Format("{0:D2}", m) + ":" + string.Format("{0:D2}", s);
+            if (null != Mp4Tip)
+                Mp4Tip.SetTime(true, strStatus, strTime);
+            strTmpTime = strTime;
+            // Non-VIP users are stopped as soon as the minute rolls over, so their clips last at
+            // most 00:01:00 of counted ticks.
+            if (m == 1 && !IsVipTmp)
+            {
+                StopMp4(true);
+            }
+        }
+        private void timer_StopRecording_Tick(object sender, EventArgs e)
+        {
+            // StopRecordingComplete stays false until the blink sequence ends. StartRecording
+            // refuses to start again until then.
+            StopRecordingComplete = false;
+            if (Mp4Tip != null)
+            {
+                if (Mp4Tip.IsShow())
+                    Mp4Tip.HideWnd();
+                else
+                    Mp4Tip.ShowWnd();
+            }
+            // The stop timer blinks the tip and finishes on its seventh tick, when the count goes
+            // above 6. Only then is the save tip shown and the record buttons re-enabled.
+            MptStopCount++;
+            if (MptStopCount > 6)
+            {
+                MptStopCount = 0;
+                timer_StopRecording.Stop();
+                SaveFileTip.ShowWnd();
+                HideMp4Time();
+                Task.Factory.StartNew(() =>
+                    Task.Factory.StartNew(() =>
+                       {
+                           if (getGameHotKeyShowDlg() != null)
+                           {
+                               getGameHotKeyShowDlg().s_RecordBtn.IsEnabled = true;
+                               getGameHotKeyShowDlg().c_RecordBtn.IsEnabled = true;
+                           }
+                       }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
+                TroubleshootFocus();
+                StopRecordingComplete = true;
+            }
+        }
+        #endregion
+
+        #endregion
+
+        #region 悬浮球
+
+        public void requestFloatingWindowPermission(bool isNeedRequest)
+        {
+            // The request is made only when the caller asks for it and a connection pointer
+            // exists. Failures are logged and not rethrown.
+            if (getConnectionLogic() != null && getConnectionLogic().getConnectPtr() != null && isNeedRequest)
+            {//申请悬浮窗权限
+                try
+                {
+                    getConnectionLogic().getConnectPtr().ctr_get_mouse_suspension();
+                    Log.SystemInfo("Start Request TC-GAME Floating Window Permission");
+                }
+                catch (System.Exception er)
+                {
+                    Log.SystemErr("requestFloatingWindowPermission err=" + er.Message);
+                }
+
+            }
+        }
+        #endregion
+
+    }
+}
