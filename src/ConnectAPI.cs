@@ -9,8 +9,6 @@ namespace EvlaZo
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System.Web;
-    using EvlaZo.Objects;
-    using EvlaZo.Helpers;
     using System.Diagnostics;
 
     using Process = System.Diagnostics.Process;

@@ -3,30 +3,15 @@ using System.Windows.Forms;
 using EvlaZo.PublicComponents;
 using EvlaZo.Setting;
 using EvlaZo.Common;
-using EvlaZo.Storage.Settings;
-using EvlaZo.Environment;
 using System.Drawing;
-using EvlaZo.Download;
 using System.Threading;
-using EvlaZo.ServerActions;
 using System.Threading.Tasks;
-using EvlaZo.WebBrowserCEF.Implement;
-using EvlaZo.WebBrowserCEF.Interface;
 using Newtonsoft.Json.Linq;
-using EvlaZo.Dailog;
-using EvlaZo.Dailog.ChildDialog;
 using System.Net.NetworkInformation;
 using System.IO;
 using CefSharp;
-using EvlaZo.OpenApi;
 using System.Drawing.Imaging;
-using System.Threading.Tasks.Schedulers;
-using EvlaZo.WebBrowserCEF.Implement.JsBridge.AndroidApi.WebSocket;
 using EvlaZo.Dailog.Notice;
-using EvlaZo.Common.Download.data;
-using EvlaZo.WebBrowser.API.Enum;
-using EvlaZo.WebBrowser.API.Share.Bean;
-using EvlaZo.WebBrowserCEF.Implement.JsBridge.AndroidApi;
 
 namespace EvlaZo
 {

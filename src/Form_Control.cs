@@ -25,50 +25,20 @@ using CefSharp;
 using CefSharp.WinForms;
 
 
-using EvlaZo.UpData;
-using EvlaZo.PC;
-using EvlaZo.UserInfo;
-using EvlaZo.Purchase;
-using EvlaZo.IosLocalHouse;
-using EvlaZo.ProjectionHandel;
 using EvlaZo.Common;
-using EvlaZo.HSCloudPc;
-using EvlaZo.HSCloudUser;
-using EvlaZo.HSConfig;
-using EvlaZo.UpDataServer;
-using EvlaZo.HSLogin;
-using EvlaZo.ExchangeCode;
-using EvlaZo.HSCloudAppStore;
-using EvlaZo.HSAccessibility;
-using EvlaZo.MyUserLogin;
-using EvlaZo.HSLoginManage;
 using EvlaZo.Dialog;
-using EvlaZo.Dialog.Window;
-using EvlaZo.Dialog.Alert;
 using EvlaZo.Dialog.Prompt;
-using EvlaZo.HSModifyPasswd;
 using EvlaZo.GameHotKey;
 using EvlaZo.Main;
 using EvlaZo.Main.IniConfig;
 using EvlaZo.Main.ScreenStop;
 using EvlaZo.Main.ScreenRecord;
-using EvlaZo.TouchingOrPointHandel;
-using EvlaZo.DataListAST;
-using EvlaZo.GameHotKey.Editor;
 using EvlaZo.GameHotKey.Lock;
-using EvlaZo.GameMacro.Operate;
-using EvlaZo.GameHotKey.Choice;
-using EvlaZo.PrivateHotKey.AppStore;
-using EvlaZo.PrivateHotKey.GameStore;
-using EvlaZo.PrivateHotKey.MyAccount;
-using EvlaZo.PrivateHotKey.MyDevice;
 using OpenCvSharp;
 
 
 
-using EvlaZo.Base;
 
-using EvlaZo.APIManagement;
 using EvlaZo.ConnectionLogic;
 
 namespace EvlaZo 

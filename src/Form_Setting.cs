@@ -7,7 +7,6 @@ using CefSharp.WinForms;
 using EvlaZo.AppCenter.Event;
 using EvlaZo.Common;
 using EvlaZo.ConnectionLogic;
-using EvlaZo.Logic;
 using EvlaZo.Main.IniConfig;
 using EvlaZo.Properties;
 using EvlaZo.Main.Tips;
@@ -15,7 +14,6 @@ using EvlaZo.Setting;
 using System.Threading;
 using System.Threading.Tasks;
 using EvlaZo.Main;
-using EvlaZo.Report;
 
 
 namespace EvlaZo

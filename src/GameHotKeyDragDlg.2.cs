@@ -80,12 +80,12 @@ namespace EvlaZo
                                             if (HotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE == customVal)
                                             {
                                                 tempResult = HotkeyConstant.MOUSE_MIDDLE_LABEL;
-                                                hotKeyForDiy.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                                                hotKeyForDiy.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                                             }
                                             else if (HotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT == customVal)
                                             {
                                                 tempResult = HotkeyConstant.MOUSE_RIGHT_LABEL;
-                                                hotKeyForDiy.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                                                hotKeyForDiy.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                                             }
                                             else
                                             {
@@ -354,12 +354,12 @@ namespace EvlaZo
                                                 if (HotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE == customVal)
                                                 {
                                                     tempResult = HotkeyConstant.MOUSE_MIDDLE_LABEL;
-                                                    hotKeyForTarget.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                                                    hotKeyForTarget.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                                                 }
                                                 else if (HotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT == customVal)
                                                 {
                                                     tempResult = HotkeyConstant.MOUSE_RIGHT_LABEL;
-                                                    hotKeyForTarget.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                                                    hotKeyForTarget.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                                                 }
                                                 else
                                                 {
@@ -537,12 +537,12 @@ namespace EvlaZo
                                             if (HotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE == customVal)
                                             {
                                                 tempResult = HotkeyConstant.MOUSE_MIDDLE_LABEL;
-                                                continuousClick.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                                                continuousClick.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                                             }
                                             else if (HotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT == customVal)
                                             {
                                                 tempResult = HotkeyConstant.MOUSE_RIGHT_LABEL;
-                                                continuousClick.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                                                continuousClick.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                                             }
                                             else
                                             {

@@ -12,19 +12,14 @@ using Microsoft.Win32;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-using EvlaZo.DialogView;
 using EvlaZo.PublicComponents;
 using EvlaZo.GameHotKey;
-using EvlaZo.GameHotKey.Check;
 using EvlaZo.Common;
 
 using System.Text.RegularExpressions;
-using EvlaZo.GameConfigure.Video;
 using EvlaZo.GameHotKey.Widget;
 using EvlaZo.GameHotKey.Macro;
 using EvlaZo.GameHotKey.Model;
-using EvlaZo.GameHotKey.Editor;
-using EvlaZo.GameConfigure.Main;
 
 namespace EvlaZo
 {

@@ -6,13 +6,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvlaZo.Common;
-using EvlaZo.Common.InterceptorSetting;
 using EvlaZo.GameHotKey;
 using EvlaZo.GameHotKey.Model;
-using EvlaZo.GameHotKey.util;
 using EvlaZo.GameHotKey.Widget;
 using EvlaZo.GameHotKey.Widget.KeysList;
-using EvlaZo.GameHotKey.Widget.Toolbox;
 using HotKVal = EvlaZo.Common.GameHotkeyConstant;
 
 namespace EvlaZo

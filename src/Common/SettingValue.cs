@@ -26,7 +26,9 @@ namespace EvlaZo.Common
                 // Close releases the handle File.Create returns, so Save can later delete and
                 // rewrite the file.
                 File.Create(file).Close();
-                file = Constants.APP_RUN_PATH() + "resource" + Path.DirectorySeparatorChar + Constants.SETTING_FILE;
+                string defaults = Constants.APP_RUN_PATH() + "resource" + Path.DirectorySeparatorChar + Constants.SETTING_FILE;
+                // The shipped defaults seed the user file, so first-run saves land there too.
+                if (File.Exists(defaults)) File.Copy(defaults, file, true);
             }
             settings = new PropertyOper(file);
         }

@@ -220,11 +220,11 @@ namespace EvlaZo.DeviceManagerLogic
                     {
                         if (DeviceHashTable.ContainsKey(device_id))
                         {
-                            EvlaZo.Common.Log.UserWarning("Effective message ... message: " + message + " device_id: " + device_id);
+                            Log.UserWarning("Effective message ... message: " + message + " device_id: " + device_id);
                         }
                         else
                         {
-                            EvlaZo.Common.Log.UserWarning("Invalid message ... message: " + message + " device_id: " + device_id);
+                            Log.UserWarning("Invalid message ... message: " + message + " device_id: " + device_id);
                             return;
                         }
                     }
@@ -232,7 +232,7 @@ namespace EvlaZo.DeviceManagerLogic
                 }
                 catch (Exception ex)
                 {
-                    EvlaZo.Common.Log.UserErr("Exception: " + ex.ToString());
+                    Log.UserErr("Exception: " + ex.ToString());
                     return;
                 }
             }
@@ -252,7 +252,7 @@ namespace EvlaZo.DeviceManagerLogic
             }
             catch (Exception ex)
             {
-                EvlaZo.Common.Log.UserErr("DeviceManager call update UI exception " + ex.ToString());
+                Log.UserErr("DeviceManager call update UI exception " + ex.ToString());
             }
 
         }
@@ -277,7 +277,7 @@ namespace EvlaZo.DeviceManagerLogic
                         // The return code in the high half of wParam becomes readable text here;
                         // any code that is not known reads "Unknown".
                         string sRet     = RetCodeToString(errCode);
-                        EvlaZo.Common.Log.UserInfo(sRet);
+                        Log.UserInfo(sRet);
                         // A zero lParam means there is no device handle, so the event is dropped
                         // before any DeviceAPI call reads from it.
                         if (lParam == 0) return 0;
@@ -529,18 +529,18 @@ namespace EvlaZo.DeviceManagerLogic
                     if (lParam == 0)
                     {
 
-                        EvlaZo.Common.Log.UserErr("UM_USB_DEVICE_ARRIVAL ERR");
+                        Log.UserErr("UM_USB_DEVICE_ARRIVAL ERR");
                     }
                     else
-                        EvlaZo.Common.Log.UserInfo("Detected USB device arrived: vid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam) + ", pid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetPid(lParam) + ", serial=" + GetStringFromIntPtr(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetUSBSerial(lParam)) + ".");
+                        Log.UserInfo("Detected USB device arrived: vid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam) + ", pid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetPid(lParam) + ", serial=" + GetStringFromIntPtr(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetUSBSerial(lParam)) + ".");
                     break;
                 case USB_DEVICE_REMOVED:
                     if (lParam == 0)
                     {
-                        EvlaZo.Common.Log.UserErr("UM_USB_DEVICE_REMOVE ERR");
+                        Log.UserErr("UM_USB_DEVICE_REMOVE ERR");
                     }
                     else
-                        EvlaZo.Common.Log.UserInfo("Detected USB device removed: vid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam) + ", pid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetPid(lParam) + ", serial=" + GetStringFromIntPtr(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetUSBSerial(lParam)) + ".");
+                        Log.UserInfo("Detected USB device removed: vid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam) + ", pid=" + EvlaZo.DeviceInterface.DeviceAPI.DeviceGetPid(lParam) + ", serial=" + GetStringFromIntPtr(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetUSBSerial(lParam)) + ".");
                     break;
                 case USB_WORK_EVENT:
                     switch (wParam)
@@ -605,7 +605,7 @@ namespace EvlaZo.DeviceManagerLogic
                                 }
                                 catch (Exception ex)
                                 {
-                                    EvlaZo.Common.Log.UserErr(" :" + ex.ToString());
+                                    Log.UserErr(" :" + ex.ToString());
                                 }
                             }
                             break;
@@ -1004,7 +1004,7 @@ namespace EvlaZo.DeviceManagerLogic
         private int StartDeviceManager()
         {
 
-            EvlaZo.Common.Log.UserInfo("new DeviceManagerInterface()");
+            Log.UserInfo("new DeviceManagerInterface()");
 
             return 0;
         }
@@ -1137,7 +1137,7 @@ namespace EvlaZo.DeviceManagerLogic
                 Thread.Sleep(1000);
                 Console.WriteLine("adb2.exe devices");
                 string cmd = "adb2.exe devices";
-                EvlaZo.Common.Log.UserInfo(cmd);
+                Log.UserInfo(cmd);
                 string cmd_result = "";
                
                 PublicAPI.RunCMDCommand(cmd, out cmd_result);

@@ -283,7 +283,7 @@ namespace EvlaZo.GameHotKey
                                         if (isLongImage)
                                         {
                                             GameHotKeyShowForDefaultLong keyV4 = new GameHotKeyShowForDefaultLong();
-                                            keyV4.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV4.showLabel.Content = valueV0;
                                             keyV4.Opacity = opacity;
                                             keyV4.HorizontalAlignment = HorizontalAlignment.Left;
@@ -299,7 +299,7 @@ namespace EvlaZo.GameHotKey
                                         else
                                         {
                                             GameHotKeyShowForDefault keyV3 = new GameHotKeyShowForDefault();
-                                            keyV3.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV3.showLabel.Content = valueV0;
                                             keyV3.Opacity = opacity;
                                             keyV3.HorizontalAlignment = HorizontalAlignment.Left;
@@ -387,7 +387,7 @@ namespace EvlaZo.GameHotKey
                             keyV3.HorizontalAlignment = HorizontalAlignment.Left;
                             keyV3.VerticalAlignment = VerticalAlignment.Top;
 
-                            keyV3.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                             keyV3.Opacity = switchOpacity(gameKeyAlpha);
 
                             SetLocationDirection(newX, newY, newW, newH, image, keyV3);
@@ -489,7 +489,7 @@ namespace EvlaZo.GameHotKey
                                         {
                                             // 宏MACRO的相关界面
                                             GameHotKeyShowForMacroLong keyV4 = new GameHotKeyShowForMacroLong();
-                                            keyV4.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV4.showLabel.Content = valueV0;
                                             keyV4.Opacity = opacity;
                                             keyV4.HorizontalAlignment = HorizontalAlignment.Left;
@@ -503,7 +503,7 @@ namespace EvlaZo.GameHotKey
                                         {
                                             // 宏MACRO的相关界面
                                             GameHotKeyShowForMacro keyV4 = new GameHotKeyShowForMacro();
-                                            keyV4.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV4.showLabel.Content = valueV0;
                                             keyV4.Opacity = opacity;
                                             keyV4.HorizontalAlignment = HorizontalAlignment.Left;
@@ -625,7 +625,7 @@ namespace EvlaZo.GameHotKey
                                         if (isLongImage)
                                         {
                                             GameHotKeyShowForDefaultLong keyV4 = new GameHotKeyShowForDefaultLong();
-                                            keyV4.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV4.showLabel.Content = valueV0;
                                             keyV4.Opacity = opacity;
                                             
@@ -636,7 +636,7 @@ namespace EvlaZo.GameHotKey
                                         else
                                         {
                                             GameHotKeyShowForDefault keyV3 = new GameHotKeyShowForDefault();
-                                            keyV3.showImage.Source = ImageHelper.BitmapToBitmapImage(image);
+                                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
                                             keyV3.showLabel.Content = valueV0;
                                             keyV3.Opacity = opacity;
 

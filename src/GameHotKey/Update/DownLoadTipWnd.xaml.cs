@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Sigma.UI;
 
 using EvlaZo.GameHotKey.Control;
 using EvlaZo.Common;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using EvlaZo.Common;
-using EvlaZo.GameHotKey.New;
 
 namespace EvlaZo.GameHotKey.Update
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Text.RegularExpressions;
 using EvlaZo.Common;
-using EvlaZo.Tools;
 using EvlaZo.GameHotKey.Widget.WidgetControl;
 
 namespace EvlaZo.GameHotKey.Widget

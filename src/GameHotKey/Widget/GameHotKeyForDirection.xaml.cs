@@ -644,7 +644,7 @@ namespace EvlaZo.GameHotKey.Widget
 
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
 
                     item.c_InputBox.Text = "";
 
@@ -653,7 +653,7 @@ namespace EvlaZo.GameHotKey.Widget
                 }
                 else if (e.RightButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_RIGHT_LABEL);
@@ -667,7 +667,7 @@ namespace EvlaZo.GameHotKey.Widget
 
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_MIDDLE_LABEL);
@@ -675,7 +675,7 @@ namespace EvlaZo.GameHotKey.Widget
                 }
                 else if (e.RightButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_RIGHT_LABEL);
@@ -688,7 +688,7 @@ namespace EvlaZo.GameHotKey.Widget
 
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_MIDDLE_LABEL);
@@ -696,7 +696,7 @@ namespace EvlaZo.GameHotKey.Widget
                 }
                 else if (e.RightButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_RIGHT_LABEL);
@@ -709,7 +709,7 @@ namespace EvlaZo.GameHotKey.Widget
 
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_middle_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_MIDDLE_LABEL);
@@ -717,7 +717,7 @@ namespace EvlaZo.GameHotKey.Widget
                 }
                 else if (e.RightButton == MouseButtonState.Pressed)
                 {
-                    item.c_ImageName.Source = Common.ImageHelper.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
+                    item.c_ImageName.Source = Form_Control.BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_right_mouse_button_bg);
                     item.c_InputBox.Text = "";
 
                     int key = KeyCodeMap.getKeyCode(GameHotkeyConstant.MOUSE_RIGHT_LABEL);

@@ -499,7 +499,7 @@ namespace EvlaZo.Main.Help
         private static void UpdateQRCorder() {
             new System.Threading.Tasks.Task(() =>
             {
-                EvlaZo.Common.Log.UserInfo("Update QRCoder.");
+                Log.UserInfo("Update QRCoder.");
                 QRCoderEncoder.RefreshAllQRCoder(EvlaZo.InitEnviroment.Initialization.GetAllIpAddress());
             }).Start();
         }

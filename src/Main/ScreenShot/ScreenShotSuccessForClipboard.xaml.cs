@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvlaZo.Common;
-using EvlaZo.Service;
 
 namespace EvlaZo.Main.ScreenShot
 {

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Diagnostics;
 using EvlaZo.Common;
-using EvlaZo.Service;
 using EvlaZo.Setting;
 
 namespace EvlaZo.Main.ScreenShot

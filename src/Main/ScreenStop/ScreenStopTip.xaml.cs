@@ -8,7 +8,6 @@ using CefSharp;
 using CefSharp.WinForms;
 using Newtonsoft.Json;
 using EvlaZo.Common;
-using EvlaZo.update;
 using EvlaZo.Setting;
 
 namespace EvlaZo.Main.ScreenStop

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using EvlaZo.Common;
-using EvlaZo.OutDialog;
-using EvlaZo.PopWindow.PublicWnd;
 using Window = System.Windows.Window;
 
 namespace EvlaZo.Main.THA

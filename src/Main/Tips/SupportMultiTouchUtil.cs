@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvlaZo.Common;
 using System.Threading;
-using EvlaZo.PopWindow.PublicWnd;
 using System.Collections.Generic;
 
 namespace EvlaZo.Main.Tips

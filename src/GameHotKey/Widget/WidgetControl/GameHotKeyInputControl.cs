@@ -288,16 +288,16 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
         void ResetWidgetBackGroundImage(TextBox tb) {
             if (tb.Parent is GameHotKeyForDefault) {
                 GameHotKeyForDefault elem = tb.Parent as GameHotKeyForDefault;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
             } else if (tb.Parent is GameHotKeyForTarget) {
                 GameHotKeyForTarget elem = tb.Parent as GameHotKeyForTarget;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
             } else if (tb.Parent is GameHotKeyForMacro) {
                 GameHotKeyForMacro elem = tb.Parent as GameHotKeyForMacro;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
             } else if (tb.Parent is GameHotKeyForContinuousClick) {
                 GameHotKeyForContinuousClick elem = tb.Parent as GameHotKeyForContinuousClick;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
             }
         }
 
@@ -305,54 +305,54 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
         public void pressToSetBackImage(TextBox tb, MouseButtonEventArgs e) {
             if (tb.Parent is GameHotKeyForDefault) {
                 GameHotKeyForDefault elem = tb.Parent as GameHotKeyForDefault;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 if (e.MiddleButton == MouseButtonState.Pressed) {   // 鼠标中间按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                     // Clearing Text before keyInputCheck stops the earlier key's text from staying
                     // visible, because setText leaves the mouse labels out of tb.Text.
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE);
                 } else if (e.RightButton == MouseButtonState.Pressed) {             // 鼠标右键按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT);
                 }
                 MouseSlideButtonSet(elem.c_InputBox, e);
             } else if (tb.Parent is GameHotKeyForTarget) {
                 GameHotKeyForTarget elem = tb.Parent as GameHotKeyForTarget;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 if (e.MiddleButton == MouseButtonState.Pressed) {   // 鼠标中间按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE);
                 } else if (e.RightButton == MouseButtonState.Pressed) {             // 鼠标右键按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT);
                 }
                 MouseSlideButtonSet(elem.c_InputBox, e);
             } else if (tb.Parent is GameHotKeyForContinuousClick) {
                 GameHotKeyForContinuousClick elem = tb.Parent as GameHotKeyForContinuousClick;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 if (e.MiddleButton == MouseButtonState.Pressed) {   // 鼠标中间按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE);
                 } else if (e.RightButton == MouseButtonState.Pressed) {             // 鼠标右键按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT);
                 }
                 MouseSlideButtonSet(elem.c_InputBox, e);
             } else if (tb.Parent is GameHotKeyForMacro) {
                 GameHotKeyForMacro elem = tb.Parent as GameHotKeyForMacro;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 if (e.MiddleButton == MouseButtonState.Pressed) {   // 鼠标中间按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_middle_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_MIDDLE);
                 } else if (e.RightButton == MouseButtonState.Pressed) {             // 鼠标右键按下
-                    elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
+                    elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_right_mouse_button_bg);
                     elem.c_InputBox.Text = "";
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT);
                 }
@@ -446,7 +446,7 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
             }
             if (tb.Parent is GameHotKeyForDefault) {
                 GameHotKeyForDefault elem = tb.Parent as GameHotKeyForDefault;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 elem.c_InputBox.Text = "";
                 // A Delta of zero clears the text and resets the image but binds nothing.
                 if (e.Delta > 0) {  // 鼠标轮子向前滚
@@ -456,7 +456,7 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                 }
             } else if (tb.Parent is GameHotKeyForTarget) {
                 GameHotKeyForTarget elem = tb.Parent as GameHotKeyForTarget;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 elem.c_InputBox.Text = "";
                 if (e.Delta > 0) {  // 鼠标轮子向前滚
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_WHEEL_UP);
@@ -465,7 +465,7 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                 }
             } else if (tb.Parent is GameHotKeyForMacro) {
                 GameHotKeyForMacro elem = tb.Parent as GameHotKeyForMacro;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 elem.c_InputBox.Text = "";
                 if (e.Delta > 0) {  // 鼠标轮子向前滚
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_WHEEL_UP);
@@ -474,7 +474,7 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                 }
             } else if (tb.Parent is GameHotKeyForContinuousClick) {
                 GameHotKeyForContinuousClick elem = tb.Parent as GameHotKeyForContinuousClick;
-                elem.c_ImageName.Source = ImageHelper.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
+                elem.c_ImageName.Source = Form_Control.BitmapToBitmapImage(Properties.Resources.icon_one_key_bg);
                 elem.c_InputBox.Text = "";
                 if (e.Delta > 0) {  // 鼠标轮子向前滚
                     keyInputCheck(elem.c_InputBox, GameHotkeyConstant.CUSTOM_MOUSE_CODE_WHEEL_UP);
