@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// The settings store and the language texts are process-wide; tests touching them run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace EvlaZo.Tests
 {
     /// <summary>A fresh folder under the system temp folder, removed on Dispose.</summary>

@@ -1,0 +1,37 @@
+using System.IO;
+using System.Linq;
+using EvlaZo.Common;
+using Xunit;
+
+namespace EvlaZo.Tests
+{
+    public class LanguageTextTests
+    {
+        [Fact]
+        public void BothLanguageFilesHoldTheSameKeysAndTheUiReadsThem()
+        {
+            var zh = new PropertyOper(Constants.APP_RUN_RESOURCE_PATH() + "appZH.properties");
+            var en = new PropertyOper(Constants.APP_RUN_RESOURCE_PATH() + "app_en_US.properties");
+            Assert.NotEmpty(zh);
+            Assert.Equal(zh.Keys.Cast<string>().OrderBy(k => k), en.Keys.Cast<string>().OrderBy(k => k));
+            Assert.DoesNotContain(zh.Keys.Cast<string>(), k => k.StartsWith("#"));
+
+            string prompt = PropertiesValue.getMessage("tg.prompt");
+            Assert.Contains(prompt, new[] { zh.getProperty("tg.prompt"), en.getProperty("tg.prompt") });
+            Assert.Equal("", PropertiesValue.getMessage("no.such.key"));
+        }
+
+        [Fact]
+        public void KeyLabelsRoundTripForKeysMouseAndSideButtons()
+        {
+            foreach (int code in new[] { 65, 112, GameHotkeyConstant.CUSTOM_MOUSE_CODE_LEFT, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT, GameHotkeyConstant.CUSTOM_MOUSE_SIDE_CODE_4 })
+            {
+                string label = KeyCodeMap.getKey(code);
+                Assert.False(string.IsNullOrEmpty(label));
+                Assert.Equal(code, KeyCodeMap.getKeyCode(label));
+            }
+            Assert.Equal(GameHotkeyConstant.MOUSE_LEFT_LABEL, KeyCodeMap.getKey(GameHotkeyConstant.CUSTOM_MOUSE_CODE_LEFT));
+            Assert.Equal(GameHotkeyConstant.MOUSE_SIDE_CODE_4_LABEL, KeyCodeMap.getKey(GameHotkeyConstant.CUSTOM_MOUSE_SIDE_CODE_4));
+        }
+    }
+}
