@@ -8,6 +8,7 @@ using EvlaZo.Common;
 using EvlaZo.AppCenter.Download;
 using EvlaZo.AppCenter.Download.Model;
 using EvlaZo.AppCenter.Util;
+using EvlaZo.GameHotKey.Update;
 using System.Collections.Generic;
 
 namespace EvlaZo.AppCenter
@@ -173,22 +174,22 @@ namespace EvlaZo.AppCenter
 
         private void sendDatumToInstallOrDownload(JObject json)
         {
-            var appId = AppUtils.getValueByKey(json, "game_id_secret");
-            var appVersion = AppUtils.getValueByKey(json, "game_version");
-            var appTitle = AppUtils.getValueByKey(json, "game_title");
-            var appSize = AppUtils.getValueByKey(json, "game_size");
-            string md5 = AppUtils.getValueByKey(json, "game_md5");
-            string downloadUrl = AppUtils.getValueByKey(json, "game_download_address");
+            var appId = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_id_secret");
+            var appVersion = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_version");
+            var appTitle = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_title");
+            var appSize = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_size");
+            string md5 = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_md5");
+            string downloadUrl = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_download_address");
 
-            var appScript = AppUtils.getValueByKey(json, "game_script");
+            var appScript = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_script");
 
-            var iconUrl = AppUtils.getValueByKey(json, "game_ico");
+            var iconUrl = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_ico");
 
-            var apkPlatform = AppUtils.getValueByKey(json, "game_platform_name");
+            var apkPlatform = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_platform_name");
 
-            var apkPackagePath = AppUtils.getValueByKey(json, "game_pack_path");
-            var apkVersionCode = AppUtils.getValueByKey(json, "game_version_code");
-            var apkVersionName = AppUtils.getValueByKey(json, "game_version_name");
+            var apkPackagePath = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_pack_path");
+            var apkVersionCode = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_version_code");
+            var apkVersionName = GamehotkeyDownloadListSelectRow.getValueByKey(json, "game_version_name");
 
 
             if (StringHelper.IsNullOrEmpty(appTitle)

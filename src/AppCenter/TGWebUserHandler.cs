@@ -7,6 +7,7 @@ using EvlaZo.Common;
 using EvlaZo.AppCenter.Event;
 using EvlaZo.AppCenter.Util;
 using System.Threading.Tasks;
+using EvlaZo.Http.Client;
 
 namespace EvlaZo.AppCenter
 {
@@ -130,7 +131,7 @@ namespace EvlaZo.AppCenter
                                 }
                             }
                             requestStartTime = Constants.getCurrentTimeMillis();
-                            result = HttpHelper.HttpPost(AppCenterConstant.appCenterUserVipUrl, getReqUserInfoParams(CLIENT_REQ_TYPE_PC), 10000);
+                            result = HttpClient.postHttpStr(AppCenterConstant.appCenterUserVipUrl, getReqUserInfoParams(CLIENT_REQ_TYPE_PC), 10000, null, 0);
                             if (result == null)
                             {
                                 Log.UserInfo("Timer for check vip status and retry getting vip information times - { " + retryCount + " }.");
@@ -375,7 +376,7 @@ namespace EvlaZo.AppCenter
                             }
                         }
                         requestStartTime = Constants.getCurrentTimeMillis();
-                        result = HttpHelper.HttpPost(AppCenterConstant.appCenterUserVipUrl, getReqUserInfoParams(CLIENT_REQ_TYPE_PC), 10000);
+                        result = HttpClient.postHttpStr(AppCenterConstant.appCenterUserVipUrl, getReqUserInfoParams(CLIENT_REQ_TYPE_PC), 10000, null, 0);
                         if (result == null)
                         {
                             Log.UserInfo("request getting vip information times - { " + retryCount + " }.");

@@ -297,7 +297,7 @@ namespace EvlaZo.Statistics
         public static void sendTGUninstall(TGUninstallBean sendBean)
         {
             String json = (JObject.FromObject(sendBean)).ToString();
-            String result = HttpHelper.HttpPost(StatisticsConstant.STATISTICS_URL_TG_UNINSTALL, json, 2000);
+            String result = HttpClient.postHttpStr(StatisticsConstant.STATISTICS_URL_TG_UNINSTALL, json, 2000, null, 0);
 
           
         }
@@ -473,7 +473,7 @@ namespace EvlaZo.Statistics
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(baseBean).ToString();
                 Log.SystemDebug("post statical json: " + json);
 
-                String result = HttpHelper.HttpPost(strUrl, json, Constants.TG_HTTP_GET_TIMEOUT);
+                String result = HttpClient.postHttpStr(strUrl, json, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                 Log.SystemDebug("postSend returned datum: " + result);
                 // A literal "null" body is treated like an empty reply, so it never reaches the
                 // JObject cast.
@@ -617,7 +617,7 @@ namespace EvlaZo.Statistics
             String json = (JObject.FromObject(sendBean)).ToString();
             Log.SystemInfo("post statical json: " + json);
 
-            String result = HttpHelper.HttpPost(StatisticsConstant.STATISTICS_URL_MOBILE_CONNECTED_FAILED, json, Constants.TG_HTTP_GET_TIMEOUT);
+            String result = HttpClient.postHttpStr(StatisticsConstant.STATISTICS_URL_MOBILE_CONNECTED_FAILED, json, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
             Log.SystemInfo("postMobileConnectedFailed returned datum: " + result);
         }
 
@@ -676,7 +676,7 @@ namespace EvlaZo.Statistics
                 // The JSON is serialized a second time only for logging, so the log line shows it
                 // as an escaped string.
                 Log.UserDebug("Request new hot key pars is " + Newtonsoft.Json.JsonConvert.SerializeObject(json));
-                String result = HttpHelper.HttpPost(url, json, Constants.TG_HTTP_GET_TIMEOUT);
+                String result = HttpClient.postHttpStr(url, json, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                 if (!StringHelper.IsNullOrEmpty(result) && !"null".Equals(result))
                 {
                     retJo = (JObject)JsonConvert.DeserializeObject(result);

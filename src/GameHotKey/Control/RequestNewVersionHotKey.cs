@@ -6,6 +6,7 @@ using EvlaZo.Common;
 using EvlaZo.GameHotKey.Update;
 using EvlaZo.Statistics;
 using EvlaZo.Statistics.Model;
+using EvlaZo.Http.Client;
 using Thread = System.Threading.Thread;
 
 namespace EvlaZo.GameHotKey.Control
@@ -196,7 +197,7 @@ namespace EvlaZo.GameHotKey.Control
                 string body = JObject.FromObject(param).ToString();
                 Log.UserDebug("the requestNewVersionHotkey url is " + url);
                 Log.UserDebug("Request new hot key params is " + Newtonsoft.Json.JsonConvert.SerializeObject(body));
-                string response = HttpHelper.HttpPost(url, body, Constants.TG_HTTP_GET_TIMEOUT);
+                string response = HttpClient.postHttpStr(url, body, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
 
                 // A literal "null" body is treated like an empty one. In both cases the caller
                 // gets null, just as on a timeout or a parse error.

@@ -19,6 +19,7 @@ using EvlaZo.GameHotKey.Control;
 using EvlaZo.GameHotKey.Widget.KeysList;
 using EvlaZo.Statistics.Model;
 using EvlaZo.Statistics;
+using EvlaZo.Http.Client;
 
 namespace EvlaZo.GameHotKey.DragControl
 {
@@ -583,7 +584,7 @@ namespace EvlaZo.GameHotKey.DragControl
                         // The POST runs on this dedicated background thread so the network wait
                         // never blocks the UI; only the parsing and row building below are
                         // marshalled back through syncContextTaskScheduler.
-                        String reslutStr = HttpHelper.HttpPost(url, param, Constants.TG_HTTP_GET_TIMEOUT);
+                        String reslutStr = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                         Task.Factory.StartNew(() =>
                         {
                             // The inner task is scheduled on syncContextTaskScheduler and waited
@@ -825,7 +826,7 @@ namespace EvlaZo.GameHotKey.DragControl
                     Log.UserDebug("requestPrivateServer - Request the params is [ " + param + " ]");
                     Thread thread = new Thread(() =>
                     {
-                        String reslutStr = HttpHelper.HttpPost(url, param, Constants.TG_HTTP_GET_TIMEOUT);
+                        String reslutStr = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                         Task.Factory.StartNew(() =>
                         {
                             Task.Factory.StartNew(() =>

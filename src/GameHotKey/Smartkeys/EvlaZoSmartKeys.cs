@@ -26,6 +26,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Net;
 using EvlaZo.GameHotKey.Control;
+using EvlaZo.Http.Client;
 
 namespace EvlaZo.GameHotKey.Smartkeys
 {
@@ -587,7 +588,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     string url = AppCenterConstant.smartDnUrl;
                     string param = JObject.FromObject(requestHotKeyMsg).ToString();
                     //执行http的请求以及返回结果
-                    string result = HttpHelper.HttpPost(url, param, Constants.TG_HTTP_GET_TIMEOUT);
+                    string result = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                     Log.SystemDebug("SmartKeyAndMaterialDownload - Request the url = " + url + ",   params = " + JsonConvert.SerializeObject(param));
                     Log.SystemDebug("SmartKeyAndMaterialDownload - Response the reslutStr = " + result);
 

@@ -12,6 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using System.Collections.Concurrent;
+using EvlaZo.Http.Client;
 
 namespace EvlaZo.GameHotKey.Widget.KeysList
 {
@@ -462,7 +463,7 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
                 + "\", \"app_pack_name\":\"" + escapeJsonValue(NormalList.DragWnd.CurrentAppObject.getPackName())
                 + "\", \"method\":\"delete\", \"version\":\"" + escapeJsonValue(AppCenterConstant.getTGVersion()) + "\"}";
 
-            String result = HttpHelper.HttpPost(url, param, Constants.TG_HTTP_GET_TIMEOUT);
+            String result = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
 
             Log.UserInfo("Request the url=" + url + ",   param=" + param);
             Log.UserInfo("Response the reslutStr=" + result);
@@ -564,7 +565,7 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
                 + "\", \"app_pack_name\":\"" + escapeJsonValue(NormalList.DragWnd.CurrentAppObject.getPackName())
                 + "\", \"method\":\"change\", \"version\":\"" + escapeJsonValue(AppCenterConstant.getTGVersion()) + "\"}";
 
-            String result = HttpHelper.HttpPost(url, param, Constants.TG_HTTP_GET_TIMEOUT);
+            String result = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
 
             Log.UserInfo("Request the url=" + url + ",   param=" + param);
             Log.UserInfo("Response the reslutStr=" + result);
