@@ -1,4 +1,4 @@
-namespace EvlaZo.TabPage
+namespace EvlaZo.TabPages
 {
     using System.Windows.Forms;
     using System.Drawing;
