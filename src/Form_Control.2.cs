@@ -2,6 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using EvlaZo.Http.Client;
+using EvlaZo.Common;
+using EvlaZo.ConnectionLogic;
+using EvlaZo.DeviceManagerLogic;
 
 namespace EvlaZo
 {
@@ -30,6 +33,135 @@ namespace EvlaZo
 
         // 公共代理服务器
         public static ProxySettings proxySettings = null;
+
+        #region 连接
+        private Connection ConnectionLogicObj = null;
+
+        /// <summary>
+        /// Set by the constructor; it reports USB phones through UpdateUI and NewConnectObj.
+        /// </summary>
+        private DeviceManager DeviceManagerObj = null;
+
+        /// <summary>
+        /// Connection progress and errors along the bottom of the display panel, made on the first
+        /// message.
+        /// </summary>
+        private Label label_ConnectState = null;
+
+        // UpdateUI messages from DeviceManager (Connection sends 3, 6 and 7; Initialization 9, the
+        // end of the update check, is only logged)
+        private const int UI_CONNECT_DEVICE = 1;
+        private const int UI_DEVICE_INFO = 2;
+        private const int UI_DISPLAY_APP_ROOM = 5;
+        private const int UI_OTHER_ERROR = 8;
+        private const int UI_CHECK_MA_STATUS = 14;
+
+        public Connection getConnectionLogic()
+        {
+            return ConnectionLogicObj;
+        }
+
+        public DeviceManager GetDeviceManagerObj()
+        {
+            return DeviceManagerObj;
+        }
+
+        /// <summary>
+        /// A new session object; an earlier one is closed first. Called from worker threads.
+        /// </summary>
+        public void NewConnectionLogicObj(ConnectionType type)
+        {
+            if (ConnectionLogicObj != null)
+                ConnectionLogicObj.StopConnect();
+            IntPtr hWnd = (IntPtr)Invoke(new Func<IntPtr>(() => panel_Display.Handle));
+            ConnectionLogicObj = new Connection(this, hWnd, DstIniFilePath, type);
+        }
+
+        /// <summary>
+        /// A USB phone that DeviceManager has prepared (its callback thread). Local ports: [0]
+        /// control, [1] java control, [2] projection screen, [3] native screen, [4] audio,
+        /// [5] push data.
+        /// </summary>
+        public void NewConnectObj(int[] portlist, DeviceManager.DeviceInfo deviceInfo)
+        {
+            NewConnectionLogicObj(ConnectionType.Usb);
+            ConnectionLogicObj.SetUsbDevice(deviceInfo, portlist[2]);
+            ConnectionLogicObj.StartConnect((int)ConnectionType.Usb, "127.0.0.1", portlist[0], portlist[1], portlist[3], portlist[5], portlist[4]);
+        }
+
+        /// <summary>
+        /// Runs on the UI thread. info: a device name or progress text; list: one IErrorConstants
+        /// code for UI_OTHER_ERROR. The loading picture shows while a phone is being prepared.
+        /// </summary>
+        public void UpdateUI(int message, string info, int[] list)
+        {
+            Log.UserInfo("Update UI, message: " + message + " info: " + info);
+            switch (message)
+            {
+                case UI_CONNECT_DEVICE:
+                    if (!IsDeviceConnected())
+                        ShowConnectState(PropertiesValue.getMessage("tg.connect.state.usb"), false);
+                    break;
+                case UI_DEVICE_INFO:
+                    ShowConnectState(string.Format(PropertiesValue.getMessage("tg.connect.state.device"), info), true);
+                    break;
+                case UI_DISPLAY_APP_ROOM:
+                    ShowConnectState(info, true);
+                    break;
+                case UI_CHECK_MA_STATUS:
+                    ShowConnectState(PropertiesValue.getMessage("tg.connect.state.apk"), true);
+                    break;
+                case UI_OTHER_ERROR:
+                    string text = PropertiesValue.getMessage("tg.connect.error." + (-list[0]));
+                    if (StringHelper.IsNullOrEmpty(text))
+                        text = PropertiesValue.getMessage("tg.connect.error");
+                    ShowConnectState(text + " (" + list[0] + ")", false);
+                    break;
+                case Connection.UI_CONNECTED:
+                    ConnectSuccessComplete = true;
+                    pictureBox_ConnectLoading.Visible = false;
+                    if (label_ConnectState != null)
+                        label_ConnectState.Visible = false;
+                    break;
+                case Connection.UI_DISCONNECTED:
+                    ConnectSuccessComplete = false;
+                    ShowConnectState(PropertiesValue.getMessage("tg.connect.state.usb"), false);
+                    break;
+                case Connection.UI_PICTURE_CHANGED:
+                    PictureW = ConnectionLogicObj.deviceInfo.PicWidth;
+                    PictureH = ConnectionLogicObj.deviceInfo.PicHeight;
+                    Ratio = (double)PictureW / PictureH;
+                    if (FullScreen || MaximizationMode)
+                        ProrataCalculateDisplayPanelRect(FullScreen);
+                    else if (!IsGameCore())
+                        BestDisplay();
+                    if (getGameControlMode() != null && getGameControlMode().getControlMacro() != null && getGameControlMode().getControlMacro().RestartSmartKeyInit)
+                        getGameControlMode().getControlMacro().doSmartKeyInit();
+                    break;
+            }
+            // Smart keys follow the picture: 3 and 7 resize, 6 drops the frame buffers.
+            if ((message == Connection.UI_CONNECTED || message == Connection.UI_DISCONNECTED || message == Connection.UI_PICTURE_CHANGED)
+                && ConnectionLogicObj != null && getGameControlMode() != null)
+            {
+                getGameControlMode().getSmartImageSeek().WheelSmartMatchPictures.HandleImageSeekMsg(message, ConnectionLogicObj.deviceInfo);
+            }
+        }
+
+        private void ShowConnectState(string text, bool loading)
+        {
+            if (label_ConnectState == null)
+            {
+                label_ConnectState = new Label();
+                label_ConnectState.Dock = DockStyle.Bottom;
+                label_ConnectState.TextAlign = ContentAlignment.MiddleCenter;
+                label_ConnectState.ForeColor = Color.White;
+                panel_Display.Controls.Add(label_ConnectState);
+            }
+            label_ConnectState.Text = text;
+            label_ConnectState.Visible = true;
+            pictureBox_ConnectLoading.Visible = loading;
+        }
+        #endregion
 
         /// <summary>
         /// Every overridden surface returns the same colour, so menus and toolbars paint flat with
@@ -130,6 +262,52 @@ namespace EvlaZo
                 {
                     return Color.FromArgb(r, g, b);
                 }
+            }
+        }
+
+        private EvlaZo.GameHotKey.Lock.GameKeysHandler gameKeysHandler = null;
+
+        /// <summary>
+        /// Refreshes the key overlay for the app the keys belong to after a lock change.
+        /// </summary>
+        public EvlaZo.GameHotKey.Lock.GameKeysHandler GameKeysHandler
+        {
+            get
+            {
+                if (gameKeysHandler == null)
+                {
+                    gameKeysHandler = new EvlaZo.GameHotKey.Lock.GameKeysHandler(this);
+                }
+                return gameKeysHandler;
+            }
+        }
+
+        /// <summary>
+        /// Starts or stops the raw mouse movement of aiming: each move goes to the key mapping as
+        /// "dx&amp;dy" (getLockedOperation().EnqueueTask). Set up on the UI thread, whose message
+        /// loop the movements arrive through.
+        /// </summary>
+        public void ListenMosueEvent(bool isListen)
+        {
+            Action listen = () =>
+            {
+                if (isListen)
+                {
+                    EvlaZo.GameHotKey.Control.GlobalMouseLlistener.startMouseMoveListener(Handle,
+                        (dx, dy) => getGameControlMode().getLockedOperation().EnqueueTask(dx + GameHotkeyConstant.SEPARATOR + dy));
+                }
+                else
+                {
+                    EvlaZo.GameHotKey.Control.GlobalMouseLlistener.stopMouseMoveListener();
+                }
+            };
+            if (InvokeRequired)
+            {
+                BeginInvoke(listen);
+            }
+            else
+            {
+                listen();
             }
         }
 

@@ -19,6 +19,9 @@ namespace EvlaZo
     public partial class Form_Control : Form
     {
         #region 设置显隐鼠标
+        // Mirrors the pointer state last sent to the phone.
+        private bool mousePointerIsSendPoint = false;
+
         public void setShowOrHideMouseOnMobile(bool isSetShow, bool isNeedShow)
         {
             // Nothing is sent unless a connection pointer exists, the display panel is visible and
@@ -256,6 +259,227 @@ namespace EvlaZo
         }
         #endregion
 
+        #region 窗口大小
+        public Panel getPanelDisplay()
+        {
+            return panel_Display;
+        }
+
+        /// <summary>
+        /// Full screen or maximised: the phone picture keeps its ratio and is centred in the
+        /// display area (the same fit for both).
+        /// </summary>
+        private void ProrataCalculateDisplayPanelRect(bool fullScreen)
+        {
+            Size area = tab_Display.DisplayRectangle.Size;
+            int w = area.Width;
+            int h = (int)(w / Ratio);
+            if (h > area.Height)
+            {
+                h = area.Height;
+                w = (int)(h * Ratio);
+            }
+            panel_Display.Bounds = new Rectangle((area.Width - w) / 2, (area.Height - h) / 2, w, h);
+        }
+
+        /// <summary>
+        /// Normal window: the form is already sized to the picture, so the picture fills the
+        /// display area.
+        /// </summary>
+        private void DirectCalculateDisplayPanelRect()
+        {
+            panel_Display.Bounds = new Rectangle(Point.Empty, tab_Display.DisplayRectangle.Size);
+        }
+
+        /// <summary>
+        /// Sizes the form so the picture keeps the phone ratio within maxW x maxH; the top bar,
+        /// the right panel and the tab border are added around it. isMoveTop puts the form at
+        /// the top of the working area, for a form as high as the working area.
+        /// </summary>
+        private void CalculateControlFormRect(double ratio, int maxW, int maxH, bool isSetSize, bool isMoveTop)
+        {
+            int extraW = Width - tab_Display.DisplayRectangle.Width;
+            int extraH = Height - tab_Display.DisplayRectangle.Height;
+            int h = maxH - extraH;
+            int w = (int)(h * ratio);
+            if (w > maxW - extraW)
+            {
+                w = maxW - extraW;
+                h = (int)(w / ratio);
+            }
+            if (isSetSize)
+            {
+                Size = new Size(w + extraW, h + extraH);
+            }
+            if (isMoveTop)
+            {
+                Location = new Point(Location.X, Screen.PrimaryScreen.WorkingArea.Top);
+            }
+        }
+
+        /// <summary>
+        /// The normal window rectangle saved for the orientation (landscape when ratio is above
+        /// 1); the values passed in stay when nothing is saved.
+        /// </summary>
+        private void GetSizeFromIniFile(double ratio, ref int x, ref int y, ref int w, ref int h)
+        {
+            string section = ratio > 1 ? "WINDOW_LANDSCAPE" : "WINDOW_PORTRAIT";
+            x = EvlaZo.Main.IniConfig.IniConfig.ReadIni(section, "X", x, DstIniFilePath);
+            y = EvlaZo.Main.IniConfig.IniConfig.ReadIni(section, "Y", y, DstIniFilePath);
+            w = EvlaZo.Main.IniConfig.IniConfig.ReadIni(section, "W", w, DstIniFilePath);
+            h = EvlaZo.Main.IniConfig.IniConfig.ReadIni(section, "H", h, DstIniFilePath);
+        }
+
+        private void SaveSizeToIniFile()
+        {
+            if (FullScreen || MaximizationMode || IsGameCore() || WindowState != FormWindowState.Normal)
+            {
+                return;
+            }
+            string section = Ratio > 1 ? "WINDOW_LANDSCAPE" : "WINDOW_PORTRAIT";
+            EvlaZo.Main.IniConfig.IniConfig.WriteIni(section, "X", Location.X, DstIniFilePath);
+            EvlaZo.Main.IniConfig.IniConfig.WriteIni(section, "Y", Location.Y, DstIniFilePath);
+            EvlaZo.Main.IniConfig.IniConfig.WriteIni(section, "W", Width, DstIniFilePath);
+            EvlaZo.Main.IniConfig.IniConfig.WriteIni(section, "H", Height, DstIniFilePath);
+        }
+
+        private void Form_Control_Move(object sender, EventArgs e)
+        {
+            syncHandleKeyShowDlg();
+            doHandlerForAllPopWndMove();
+        }
+
+        private void Form_Control_Resize(object sender, EventArgs e)
+        {
+            syncHandleKeyShowDlg();
+            doHandlerForAllPopWndMove();
+        }
+
+        // The top bar is the title bar of this borderless window: dragging it moves the form.
+        private Point dragOffset;
+
+        private void panel_top_MouseDown(object sender, MouseEventArgs e)
+        {
+            dragOffset = e.Location;
+        }
+
+        private void panel_top_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && !FullScreen && !MaximizationMode)
+            {
+                Location = new Point(Location.X + e.X - dragOffset.X, Location.Y + e.Y - dragOffset.Y);
+            }
+        }
+
+        private void button_Minimize_Click(object sender, EventArgs e)
+        {
+            WindowState = FormWindowState.Minimized;
+        }
+
+        private void button_Close_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+        #endregion
+
+        #region 键盘与鼠标
+        /// <summary>
+        /// Keys go to key mapping first (KeyPreview); a key it takes goes no further. Tab, the
+        /// arrows, Enter and Esc stop in ProcessDialogKey and so reach only KeyUp.
+        /// </summary>
+        private void Form_Control_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (!isStartSigmaInput() && getGameControlMode() != null
+                && getGameControlMode().getGameHotKeyHandler().handlerHotKey(GameHotkeyConstant.NATIVE_KEY_PRESSED, e.KeyValue))
+            {
+                e.Handled = true;
+            }
+        }
+
+        private void Form_Control_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape && FullScreen)
+            {
+                ExitFullScreenMode();
+            }
+            else if (!isStartSigmaInput() && getGameControlMode() != null
+                && getGameControlMode().getGameHotKeyHandler().handlerHotKey(GameHotkeyConstant.NATIVE_KEY_RELEASED, e.KeyValue))
+            {
+                e.Handled = true;
+            }
+        }
+
+        private void panel_Display_MouseDown(object sender, MouseEventArgs e)
+        {
+            getFormMouseHandler().doMouseDownHandler(e, e.X, e.Y);
+        }
+
+        private void panel_Display_MouseUp(object sender, MouseEventArgs e)
+        {
+            getFormMouseHandler().doMouseUpHandler(e, e.X, e.Y);
+        }
+
+        private void panel_Display_MouseMove(object sender, MouseEventArgs e)
+        {
+            getFormMouseHandler().doMouseMoveHandler(e, e.X, e.Y);
+        }
+
+        private void panel_Display_MouseWheel(object sender, MouseEventArgs e)
+        {
+            getFormMouseHandler().handleMouseEventWheel(e.Delta);
+        }
+        #endregion
+
+        #region 退出
+        private bool isExitApp = false;
+
+        /// <summary>
+        /// Frees what the program started, then ends it. Called by FormClosing and by the UDP
+        /// "exit" message on the listener thread, which ClearResource aborts, so the work is done
+        /// on the UI thread, once.
+        /// </summary>
+        public void ExitApp()
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(ExitApp));
+                return;
+            }
+            if (isExitApp)
+            {
+                return;
+            }
+            isExitApp = true;
+            Log.UserInfo("Exit the application.");
+            SaveSizeToIniFile();
+            HideESCTip();
+            if (initialization != null)
+            {
+                initialization.ClearResource();
+            }
+            EvlaZo.BackgroundListener.BackgroundRunnableListener.closeDatagramSocket();
+            if (getConnectionLogic() != null)
+            {
+                getConnectionLogic().StopConnect();
+            }
+            if (getGameControlMode() != null)
+            {
+                getGameControlMode().getGameHotKeyHandler().closeTimer();
+            }
+            if (GetAppCenterWebBrowser() != null)
+            {
+                WebBrowserHelper.CloseBrowser(GetAppCenterWebBrowser().GetWebBrowser());
+            }
+            WebBrowserHelper.CloseCefSharp();
+            Application.Exit();
+        }
+
+        private void Form_Control_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            ExitApp();
+        }
+        #endregion
+
         #region DPI
         public double DpiRatio_X
         {
@@ -376,6 +600,7 @@ namespace EvlaZo
         private void tab_Display_SelectedIndexChanged(object sender, EventArgs e)
         {
             var cur = (TabControl)sender;
+            isGameCore = cur.SelectedTab == tabPage_GameCenter;
             // Moves focus to the newly selected tab page.
             cur.TabPages[cur.SelectedIndex].Focus();
         }
@@ -396,6 +621,8 @@ namespace EvlaZo
            
         }
 
+        private bool isScreenLocked = false;
+
         public bool IsScreenLocked
         {
             get { return isScreenLocked; }
@@ -414,6 +641,8 @@ namespace EvlaZo
         }
 
         #region 
+        private NotNetTipDialog m_notNetTipDialog = null;//无网络提示
+
         public void ShowNoNetWorkMessageBox(String text)
         {
             // Nothing is shown when the dialog was never created; otherwise the text is passed
@@ -445,6 +674,49 @@ namespace EvlaZo
         public string GetGUPName() 
         {
             return GPU;
+        }
+
+        public string GPU_TYPE
+        {
+            get { return GPU; }
+        }
+
+        // The PC decodes AVC in hardware.
+        public bool SupportAVC
+        {
+            get { return supportAVC; }
+        }
+
+        // The smart-key plugin (OpenCV) could not be loaded.
+        public static bool IsLoadSmartPluginFailed()
+        {
+            return loadSmartPluginFailed;
+        }
+        #endregion
+
+        #region 登录状态
+        /// <summary>
+        /// 0 not logged in, 1 logged in, 2 VIP. Called from a worker thread.
+        /// </summary>
+        public void changeUILoginStatus(int status)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new UpdateUILoginStatusCallback(changeUILoginStatus), status);
+                return;
+            }
+            switch (status)
+            {
+                case 1:
+                    pictureBox_Login.Image = EvlaZo.Properties.Resources.icon_logined;
+                    break;
+                case 2:
+                    pictureBox_Login.Image = EvlaZo.Properties.Resources.icon_vip_crown;
+                    break;
+                default:
+                    pictureBox_Login.Image = EvlaZo.Properties.Resources.icon_unlogin;
+                    break;
+            }
         }
         #endregion
 

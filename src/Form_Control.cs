@@ -45,6 +45,207 @@ namespace EvlaZo
 {
     public partial class Form_Control : System.Windows.Forms.Form
     {
+        private Form_Setting SettingWin = null;//设置窗口
+        private GameKeysLock keysLock = null;//按键锁定
+        private EvlaZo.AppCenter.TGWebUserHandler webUserHandler = null;//登录与VIP
+        private EvlaZo.AppCenter.AppCenterWebBrowser appCenterWebBrowser = null;//游戏中心
+        private EvlaZo.Main.NewsAndHelp.FormNewsAndHelpHandler newsAndHelpHandler = null;
+        private GameHotKey.Control.GameControlMode gameControlMode = null;//按键映射
+        private GameHotKeyShowDlg m_gameHotKeyShowDlg = null;//按键显示与右侧工具栏
+        private GameHotKeyDragDlg m_gameHotKeyDragDlg = null;//按键编辑
+        private GameHotKey.KeymapDiaphaneityDlg keymapDiaphaneity = null;
+        private FormMouseHandler formMouseHandler = null;
+        private EvlaZo.InitEnviroment.Initialization initialization = null;
+        private EvlaZo.Statistics.ActiveUsedHearbeat activeUsedHearbeat = null;
+        private DialogForDiagnosis m_dialogForDiagnosis = null;
+        private EvlaZo.Main.FullScreenESCTip escTip = null;
+        private ScreenStopTip screenStopTip = null;
+        private RecordingTimeTip Mp4Tip = null;
+        private ScreenRecordSuccess SaveFileTip = null;
+        private ImageSource m_PlayScreenIcon, m_StopScreenIcon, m_StartRecordingIcon, m_StopRecordingIcon;
+
+        private double m_dpiRatio_X = 1, m_dpiRatio_Y = 1;
+        // Phone picture width / height; above 1 is landscape.
+        private double Ratio;
+        private int ScreenWidth, ScreenHeight, WorkingAreaW, WorkingAreaH, PictureW, PictureH;
+        // Grip width: 5 in a normal window, 0 maximised.
+        private int border = 5;
+        private bool MaximizationMode = false;
+        private bool FullScreen = false;
+        private bool isProhibitWindowZoom = false;
+        private bool PauseState = false;
+        private bool isGameCore = false;//显示游戏中心而不是手机画面
+        private string DstIniFilePath;
+        private string GPU;
+        private bool supportAVC = false;
+        private static bool loadSmartPluginFailed = false;
+
+        #region 录制Mp4 状态
+        private bool StopRecordingComplete = true;
+        private bool isRecording = false;
+        // Set by the connection once the phone picture runs; recording starts only then.
+        private bool ConnectSuccessComplete = false;
+        // VIP state from GetVipState; not VIP until the account check says so.
+        private bool IsVipTmp = false;
+        private int TmpScreenMode = 0;
+        private int h = 0, m = 0, s = -2;
+        private int MptStopCount = 0;
+        private string strStatus = "";
+        private string strTmpTime = "";
+        #endregion
+
+        public Form_Control()
+        {
+            InitializeComponent();
+            // The WinForms synchronization context exists once the first control is created, so
+            // the UI scheduler is taken here; workers and tips post their UI work to it.
+            EvlaZo.Common.Constants.syncContextTaskScheduler = TaskScheduler.FromCurrentSynchronizationContext();
+            System.IO.Directory.CreateDirectory(EvlaZo.Common.Constants.TG_LOG_PATH);
+            Log.SetPath(EvlaZo.Common.Constants.TG_LOG_PATH);
+            ConnectAPI logApi = new ConnectAPI();
+            logApi.ctr_set_log_path(EvlaZo.Common.Constants.TG_LOG_PATH);
+            logApi.scr_set_log_path(EvlaZo.Common.Constants.TG_LOG_PATH);
+            // The saved language must be set before the first text is read.
+            LanguageUtil.loadCurrentLanguage();
+            international = SettingValue.getInstance().getSoftwareNature();
+            tabPage_Phone.Text = PropertiesValue.getMessage("tg.main.tab.phone");
+            tabPage_GameCenter.Text = PropertiesValue.getMessage("tg.main.tab.game.center");
+            ToolStripMenuItem_Diagnosis.Text = PropertiesValue.getMessage("tg.device.device.diagnosis.btn.text");
+            NoNetworkLabel.Text = PropertiesValue.getMessage("tg.app.tip.no.network");
+            RefreshBtn.Text = PropertiesValue.getMessage("tg.app.btn.click.refresh");
+
+            using (Graphics graphics = CreateGraphics())
+            {
+                m_dpiRatio_X = graphics.DpiX / 96;
+                m_dpiRatio_Y = graphics.DpiY / 96;
+            }
+            ScreenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+            ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+            WorkingAreaW = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
+            WorkingAreaH = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
+            // Portrait 9:16 until a phone reports its picture.
+            Ratio = EvlaZo.Common.Constants.RESOLUTION;
+
+            m_PlayScreenIcon = BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_play_screen_transfer);
+            m_StopScreenIcon = BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_stop_screen_transfer);
+            m_StartRecordingIcon = BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_recording_screen);
+            m_StopRecordingIcon = BitmapToBitmapImage(EvlaZo.Properties.Resources.icon_record_screen);
+            DstIniFilePath = EvlaZo.Common.Constants.TG_TEMP_PATH + System.IO.Path.DirectorySeparatorChar + "resource"
+                + System.IO.Path.DirectorySeparatorChar + "config.ini";
+
+            // Form_Setting registers itself with the handler in its ctor, so the handler comes
+            // first. The VIP state known now is passed: not VIP until the account check answers.
+            webUserHandler = new EvlaZo.AppCenter.TGWebUserHandler(this);
+            SettingWin = new Form_Setting(this, getWebUserHandler().isVip());
+            SettingWin.SetIniPath(DstIniFilePath);
+            keysLock = new GameKeysLock(this);
+            m_dialogForDiagnosis = new DialogForDiagnosis(this);
+            m_notNetTipDialog = new EvlaZo.Dailog.Notice.NotNetTipDialog(this);
+            // CEF is initialised once, before the first browser is created.
+            WebBrowserHelper.LoadBaseParams();
+            appCenterWebBrowser = new EvlaZo.AppCenter.AppCenterWebBrowser(this);
+            gameCenter.Controls.Add(appCenterWebBrowser.GetWebBrowser());
+            m_gameHotKeyShowDlg = new GameHotKeyShowDlg(this);
+            newsAndHelpHandler = new EvlaZo.Main.NewsAndHelp.FormNewsAndHelpHandler(this);
+            gameControlMode = new GameHotKey.Control.GameControlMode(this);
+            formMouseHandler = new FormMouseHandler(this);
+            try
+            {
+                new Mat().Dispose();
+            }
+            catch (Exception e)
+            {
+                loadSmartPluginFailed = true;
+                Log.SystemErr("Load the smart key plugin (OpenCV) failed. " + e.ToString());
+            }
+
+            StoreComputerID();
+            initialization = new EvlaZo.InitEnviroment.Initialization(this);
+            initialization.StartInit();
+            // DeviceManager reads the ADB choice from the ini file in its ctor.
+            EvlaZo.DeviceManagerLogic.DeviceManager.SetIniPath(DstIniFilePath);
+            DeviceManagerObj = new EvlaZo.DeviceManagerLogic.DeviceManager(this, SettingWin, Handle, panel_Display.Handle);
+
+            int avc = 0, hevc = 0;
+            GPU = ConnectAPI.scr_check_d3d_info(ref avc, ref hevc);
+            supportAVC = avc > 0;
+            Log.SystemInfo("GPU = { " + GPU + " }, AVC = { " + avc + " }, HEVC = { " + hevc + " }.");
+
+            EvlaZo.Statistics.StatisticsOperation.getInstance().statisticsForTG();
+            activeUsedHearbeat = new EvlaZo.Statistics.ActiveUsedHearbeat(this);
+        }
+
+        #region 获取
+        public GameHotKey.Control.GameControlMode getGameControlMode()
+        {
+            return gameControlMode;
+        }
+
+        public GameHotKeyShowDlg getGameHotKeyShowDlg()
+        {
+            return m_gameHotKeyShowDlg;
+        }
+
+        public GameHotKeyDragDlg getGameHotKeyDragDlg()
+        {
+            return m_gameHotKeyDragDlg;
+        }
+
+        public EvlaZo.AppCenter.TGWebUserHandler getWebUserHandler()
+        {
+            return webUserHandler;
+        }
+
+        public EvlaZo.AppCenter.AppCenterWebBrowser GetAppCenterWebBrowser()
+        {
+            return appCenterWebBrowser;
+        }
+
+        public Form_Setting getSettingWin()
+        {
+            return SettingWin;
+        }
+
+        public FormMouseHandler getFormMouseHandler()
+        {
+            return formMouseHandler;
+        }
+
+        /// <summary>
+        /// The phone's foreground app, as the key-mapping engine knows it.
+        /// </summary>
+        public GameHotKey.Model.CurrentAppObject getCurrentAppObject()
+        {
+            return getGameControlMode().getCurrentAppObject();
+        }
+
+        /// <summary>
+        /// True while the game-center page is shown instead of the phone picture.
+        /// </summary>
+        public bool IsGameCore()
+        {
+            return isGameCore;
+        }
+
+        // 国际化版本
+        public static bool IsInternational()
+        {
+            return international;
+        }
+        #endregion
+
+        /// <summary>
+        /// (Re)loads the key scheme of the package and restarts key mapping; a null package
+        /// clears it (phone locked).
+        /// </summary>
+        public void startControlMode(string packName, bool isShowKeys, bool isRequestNewVersion)
+        {
+            if (getGameControlMode() != null)
+            {
+                getGameControlMode().startControlMode(packName, isShowKeys, isRequestNewVersion);
+            }
+        }
+
         public void KeyMapSet()
         {
             // Form pixels are divided by the DPI ratio to get WPF device-independent units for the
@@ -131,6 +332,19 @@ namespace EvlaZo
         private void button_Keyboard_Click(object sender, EventArgs e)
         {
             KeyMapSet();
+        }
+
+        /// <summary>
+        /// A newer key map exists for the current app: the key-map button is marked.
+        /// </summary>
+        public void updateKeyMapRedIcon()
+        {
+            button_Keyboard.Image = EvlaZo.Properties.Resources.icon_game_keyboard_configure_red;
+        }
+
+        public void resetKeyMapIcon()
+        {
+            button_Keyboard.Image = EvlaZo.Properties.Resources.icon_game_keyboard_configure;
         }
 
         private void button_FullScreen_Click(object sender, EventArgs e)
@@ -222,6 +436,23 @@ namespace EvlaZo
         {
             get { return MaximizationMode; }
         }
+
+        public bool IsFullScreen()
+        {
+            return FullScreen;
+        }
+
+        private void button_Zoom_Click(object sender, EventArgs e)
+        {
+            if (MaximizationMode)
+            {
+                ExitMaximization();
+            }
+            else
+            {
+                EnterMaximization();
+            }
+        }
         private void EnterMaximization()
         {
             // The border is 0 when maximised and 5 otherwise.
@@ -287,10 +518,48 @@ namespace EvlaZo
             }
         }
 
+        /// <summary>
+        /// Keeps the overlay window over the phone picture: from the picture's left edge to the
+        /// form's right edge, so its toolbar stands over panel_right. Pixels are divided by the
+        /// DPI ratio for WPF, as in KeyMapSet.
+        /// </summary>
+        public void syncHandleKeyShowDlg()
+        {
+            if (getGameHotKeyShowDlg() == null)
+            {
+                return;
+            }
+            System.Drawing.Point panelPos = panel_Display.PointToScreen(System.Drawing.Point.Empty);
+            getGameHotKeyShowDlg().Left = panelPos.X / DpiRatio_X;
+            getGameHotKeyShowDlg().Top = panelPos.Y / DpiRatio_Y;
+            getGameHotKeyShowDlg().Width = (Location.X + Width - panelPos.X) / DpiRatio_X;
+            getGameHotKeyShowDlg().Height = panel_Display.Height / DpiRatio_Y;
+        }
+
+        /// <summary>
+        /// After the form moved, the open tips follow it.
+        /// </summary>
+        public void doHandlerForAllPopWndMove()
+        {
+            SetRecordingTimePos();
+            if (screenStopTip != null)
+            {
+                screenStopTip.MoveWnd();
+            }
+            if (SaveFileTip != null && SaveFileTip.IsVisible)
+            {
+                SaveFileTip.moveDialog();
+            }
+        }
+
         //暂停
         private void button_Suspend_Click(object sender, EventArgs e)
         {
             Suspend();
+        }
+        public bool IsStoppedScreen()
+        {
+            return PauseState;
         }
         ///////////////////////////////////////////////////////////////////
         public void Suspend()
@@ -358,6 +627,26 @@ namespace EvlaZo
             TroubleshootFocus();
         }
 
+        private bool isPlaySound = false;//手机声音在电脑播放
+
+        public bool IsPlaySound()
+        {
+            return isPlaySound;
+        }
+
+        /// <summary>
+        /// Turns the phone's sound on the PC on or off.
+        /// </summary>
+        public void Sound()
+        {
+            if (IsDeviceConnected())
+            {
+                isPlaySound = !isPlaySound;
+                getConnectionLogic().ConnectApiPtr.scr_play_audio_client(isPlaySound);
+            }
+            TroubleshootFocus();
+        }
+
         private void ShowStopTip()
         {
             Task.Factory.StartNew(() =>
@@ -415,6 +704,11 @@ namespace EvlaZo
         {
             KeyTransparencySetting();
         }
+        public GameHotKey.KeymapDiaphaneityDlg getKeymapDiaphaneityDlg()
+        {
+            return keymapDiaphaneity;
+        }
+
         public void KeyTransparencySetting()
         {
             // The dialog is created once and reused. Each call toggles its visibility.
@@ -445,10 +739,26 @@ namespace EvlaZo
             HotkeyLock();
         }
 
+        public GameKeysLock KeysLock
+        {
+            get { return keysLock; }
+        }
+
         public void HotkeyLock()
         {
             KeysLock.setGameHotkeyLocked(!KeysLock.IsGameHotkeyLocked);
             TroubleshootFocus();
+        }
+
+        /// <summary>
+        /// After the key editor closes: the toolbar's key-lock tip, shown once to a new user.
+        /// </summary>
+        public void Lcok_Key_Popup_From_Control_Right()
+        {
+            if (getGameHotKeyShowDlg() != null)
+            {
+                getGameHotKeyShowDlg().ShowGameHotKeyLockPop(true);
+            }
         }
 
         public void StoreComputerID()
@@ -613,6 +923,13 @@ namespace EvlaZo
             SigmaInputBox.Text = "";
         }
 
+        private bool startSigmaInput = false;//手机端请求输入文字
+
+        public bool isStartSigmaInput()
+        {
+            return startSigmaInput;
+        }
+
         public void displayInput(bool flag)
         {
             Log.SystemInfo("the display input is [" + flag + "]");
@@ -763,6 +1080,15 @@ namespace EvlaZo
             return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode == 1;
         }
 
+        /// <summary>
+        /// The fast Wi-Fi/USB mode (SFC encoding, 7, which StartRecording refuses too): no smart
+        /// keys, no key-map update requests, no no-device download window.
+        /// </summary>
+        public bool IsSpecialMode()
+        {
+            return IsDeviceConnected() && getConnectionLogic().deviceInfo.EncodMode == 7;
+        }
+
         public bool IsDeviceConnected()
         {
             return getConnectionLogic() != null && getConnectionLogic().IsConnected();
@@ -847,7 +1173,7 @@ namespace EvlaZo
             {
                 // The tip is anchored at the form's right edge, just below the top panel, in
                 // DPI-scaled units.
-                Mp4Tip.SetPos((int)(SwitchDpiXForForm(this.Location.X) + SwitchDpiXForForm(this.Width)), (int)(SwitchDpiXForForm(this.Location.Y + panel_top.Height)));
+                Mp4Tip.SetPos((int)(SwitchDpiXForForm(this.Location.X) + SwitchDpiXForForm(this.Width)), (int)(SwitchDpiYForForm(this.Location.Y + panel_top.Height)));
             }
         }
 
@@ -865,6 +1191,22 @@ namespace EvlaZo
                 Mp4Tip.Close();
                 Mp4Tip = null;
             }
+        }
+
+        /// <summary>
+        /// VIP state changes from TGWebUserHandler (a timer thread): the recording cap follows
+        /// it and the settings window is updated on the UI thread.
+        /// </summary>
+        public void GetVipState(bool isVip)
+        {
+            IsVipTmp = isVip;
+            Task.Factory.StartNew(() =>
+            {
+                if (SettingWin != null)
+                {
+                    SettingWin.UpdateSettingState(0, isVip ? 1 : 0);
+                }
+            }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler);
         }
 
         public void StartRecording()
@@ -892,7 +1234,7 @@ namespace EvlaZo
                 TmpScreenMode = screenMode;
                 // Screen mode 3 lowers the projection quality to 1 for the recording.
                 // TmpScreenMode keeps the mode so that stopping can restore quality 3.
-                if (screenMode == 3)
+                if (screenMode == 3 && ConnectSuccessComplete)
                 {
                     SettingWin.SetProjectionQuality(1); //3 的时候给 1
                 }
@@ -1015,6 +1357,10 @@ namespace EvlaZo
             if (m == 1 && !IsVipTmp)
             {
                 StopMp4(true);
+                if (TmpScreenMode == 3)
+                {
+                    SettingWin.SetProjectionQuality(3);
+                }
             }
         }
         private void timer_StopRecording_Tick(object sender, EventArgs e)

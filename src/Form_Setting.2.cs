@@ -242,8 +242,8 @@ namespace EvlaZo
                 textBox_EffectValue.Text = Convert.ToString(Brightness);
                 if (IsVip)
                     Main.IniConfig.IniConfig.WriteIni("CLIENT_SETTINGS", "Brightness", Brightness, IniPath);
-                // Setting the track bar Value does not raise its Scroll event, so the native
-                // update is sent once at the end of this method.
+                // Setting the track bar Value raises its ValueChanged (trackBar_Effect_Scroll)
+                // only when the value differs; the native update is also sent at the end.
                 trackBar_Brightness.Value = Brightness;
             }
             else if (Convert.ToInt32(textBox_EffectValue.Tag) == 2)
@@ -332,8 +332,8 @@ namespace EvlaZo
 
 
         /// <summary>
-        /// Only the track bars are reset. Their Scroll handlers are not raised, so fields, the
-        /// native side and the ini file keep the old values.
+        /// Resets the track bars to 0. Each ValueChanged runs trackBar_Effect_Scroll, which updates
+        /// the field, the text box, the native side and (for VIP) the ini file.
         /// </summary>
         private void button_Reset_Click(object sender, EventArgs e)
         {
@@ -493,6 +493,7 @@ namespace EvlaZo
             {
                 NativeOrProjection = 1;
                 radioButton_Native.Checked = true;
+                SwitchScreenCastingMode(0, false);
             }
         }
 

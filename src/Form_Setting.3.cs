@@ -665,7 +665,7 @@ namespace EvlaZo
                 // Any label that matches none of the constants is saved as automatic.
                 string language = EvlaZo.Common.LanguageUtil.LANGUAGE_AUTO;
 
-                if (SettingConstant.DIALOG_ITEM_LANGUAGE_SET_ZH.Equals(langValue))
+                if (StringHelper.UnicodeToString(SettingConstant.DIALOG_ITEM_LANGUAGE_SET_ZH).Equals(langValue))
                 {
                     language = EvlaZo.Common.LanguageUtil.LANGUAGE_ZH_CN;
                 }
@@ -689,9 +689,10 @@ namespace EvlaZo
             try
             {
                 Lange_ComboBox.Items.Clear();
-                // The list holds only the converted Chinese label. The loop below then compares
-                // items against the raw constants.
+                // The Chinese label is stored \u-escaped and shown converted.
                 Lange_ComboBox.Items.Add(StringHelper.UnicodeToString(SettingConstant.DIALOG_ITEM_LANGUAGE_SET_ZH));
+                Lange_ComboBox.Items.Add(SettingConstant.DIALOG_ITEM_LANGUAGE_SET_EN);
+                Lange_ComboBox.Items.Add(SettingConstant.DIALOG_ITEM_LANGUAGE_SET_AUTO);
                 string lang = EvlaZo.Common.LanguageUtil.getLanguage();
                 string localLang = EvlaZo.Common.LanguageUtil.LANGUAGE_AUTO;
                 if (lang != null)
@@ -699,17 +700,17 @@ namespace EvlaZo
                     for (int index = 0; index < Lange_ComboBox.Items.Count; index++)
                     {
                         string comboBoxItem = Lange_ComboBox.Items[index].ToString();
-                        if (SettingConstant.DIALOG_ITEM_LANGUAGE_SET_ZH.Equals(comboBoxItem))
+                        if (StringHelper.UnicodeToString(SettingConstant.DIALOG_ITEM_LANGUAGE_SET_ZH).Equals(comboBoxItem))
                         {
                             localLang = LanguageUtil.LANGUAGE_ZH_CN;
                         }
                         else if (SettingConstant.DIALOG_ITEM_LANGUAGE_SET_EN.Equals(comboBoxItem))
                         {
-                            localLang = LanguageUtil.LANGUAGE_ZH_CN;
+                            localLang = LanguageUtil.LANGUAGE_EN_US;
                         }
                         else if (SettingConstant.DIALOG_ITEM_LANGUAGE_SET_AUTO.Equals(comboBoxItem))
                         {
-                            localLang = LanguageUtil.LANGUAGE_ZH_CN;
+                            localLang = LanguageUtil.LANGUAGE_AUTO;
                         }
                         if (StringHelper.EqualsIgnoreCase(localLang, lang))
                         {
@@ -772,8 +773,8 @@ namespace EvlaZo
         public static String getProxyHost()
         {
             string host = "";
-            // proxyAndPort is a static cache. It is read from the IE proxy settings only while it
-            // is null or blank, so later changes to the IE proxy are not picked up once it is set.
+            // proxyAndPort is a static cache. It is read from the IE proxy settings while it is null
+            // or blank; setProxyAndPort empties it, so a proxy saved here is read back.
             if (proxyAndPort == null || proxyAndPort.Trim() == String.Empty)
             {
                 proxyAndPort = IEProxyConfigue.getProxyHostAndPort();
@@ -830,15 +831,17 @@ namespace EvlaZo
         public void initUIStustasThread()
         {
             // The outer task blocks a pool thread on Wait, while the inner task runs on the UI
-            // scheduler. That is why the control updates inside it run on the UI thread. Reading
-            // the proxy also happens on the UI thread.
+            // scheduler. That is why the control updates inside it run on the UI thread. The proxy
+            // is read before, in the constructor, so the HTTP calls that Initialization starts
+            // right after it already use Form_Control.proxySettings.
+            bool ispoxy = IEProxyConfigue.isOpenProxy();
+            String host = getProxyHost();
+            String port = getPort();
+            Form_Control.proxySettings = IEProxyConfigue.toProxySettings(ispoxy, host, port);
             Task.Factory.StartNew(() =>
             {
                 Task.Factory.StartNew(() =>
                 {
-                    bool ispoxy = IEProxyConfigue.isOpenProxy();
-                    String host = getProxyHost();
-                    String port = getPort();
                     // Both branches set the same three properties to ispoxy; the buttons and
                     // fields simply follow the IE proxy state.
                     Net_UCCheckBox.Checked = ispoxy;
@@ -876,6 +879,7 @@ namespace EvlaZo
                     IEProxyConfigue.enableProxy(select);
                     string host = getProxyHost();
                     string port = getPort();
+                    Form_Control.proxySettings = IEProxyConfigue.toProxySettings(select, host, port);
                     Net_Save_Button.Visible = select;
                     if (select)
                     {
@@ -905,6 +909,8 @@ namespace EvlaZo
                     Task.Factory.StartNew(() =>
                     {
                         IEProxyConfigue.setProxy(Net_Adress_TextBoxXP.Text, Net_Port_TextBoxXP.Text);
+                        proxyAndPort = "";
+                        Form_Control.proxySettings = IEProxyConfigue.toProxySettings(Net_UCCheckBox.Checked, Net_Adress_TextBoxXP.Text, Net_Port_TextBoxXP.Text);
 
                     }, new CancellationTokenSource().Token, TaskCreationOptions.None, Constants.syncContextTaskScheduler).Wait();
                 });

@@ -868,7 +868,7 @@ namespace EvlaZo
             mainForm.TroubleshootDisplayFocus();
             // The alias is sent only when the connection logic and its API pointer exist.
             // Otherwise the typed name is dropped.
-            if (comboBox_DeviceName != null && comboBox_DeviceName.Name != string.Empty)
+            if (comboBox_DeviceName != null && comboBox_DeviceName.Text != string.Empty)
             {
                 if (this.mainForm.getConnectionLogic() != null && this.mainForm.getConnectionLogic().ConnectApiPtr != null)
                 {

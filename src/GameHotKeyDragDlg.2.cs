@@ -67,7 +67,7 @@ namespace EvlaZo
                                         {
                                             w = 55;
                                             h = 55;
-                                            this.CompatibleJavaCode(tempResult);
+                                            tempResult = this.CompatibleJavaCode(tempResult);
                                         }
 
                                         int customVal = StringHelper.ConvertToInt(tempResult);
@@ -309,10 +309,9 @@ namespace EvlaZo
                                 foreach (String val in vals)
                                 {
                                     String[] subVals = val.Split(',');
-                                    // Only entries with more than seven fields get here, so the
-                                    // six-field layout below never matches. Only the eight-field
-                                    // form takes effect.
-                                    if (subVals != null && subVals.Length > 7)
+                                    // The old six-field form carries no key code; the form with
+                                    // a key code has eight fields or more.
+                                    if (subVals != null && (subVals.Length == 6 || subVals.Length > 7))
                                     {
                                         int l = 0;
                                         int t = 0;
@@ -329,7 +328,7 @@ namespace EvlaZo
                                             w = StringHelper.ConvertToInt(subVals[4]);
                                             h = StringHelper.ConvertToInt(subVals[5]);
                                         }
-                                        else if (subVals.Length == 8)
+                                        else
                                         {
                                             tempResult = subVals[0];
                                             l = doAdaptiveSize(storageFilePanelW, maxW, StringHelper.ConvertToInt(subVals[4]));
@@ -343,7 +342,7 @@ namespace EvlaZo
                                             {
                                                 w = 134;
                                                 h = 113;
-                                                this.CompatibleJavaCode(tempResult);
+                                                tempResult = this.CompatibleJavaCode(tempResult);
                                             }
 
                                             int customVal = StringHelper.ConvertToInt(tempResult);
@@ -457,9 +456,8 @@ namespace EvlaZo
                                 foreach (String val in vals)
                                 {
                                     String[] subVals = val.Split(',');
-                                    // The guard allows six fields, but fields 6 and 7 are read. An
-                                    // entry with six or seven fields throws and goes to the catch.
-                                    if (subVals != null && subVals.Length > 5)
+                                    // Fields 4 to 7 hold the bounds, so eight fields are needed.
+                                    if (subVals != null && subVals.Length > 7)
                                     {
                                         //取上次保存时窗口界面的尺寸（画布大小）计算与当前窗口大小的比例、
                                         //用计算比例去重绘组件
@@ -472,7 +470,7 @@ namespace EvlaZo
                                         {
                                             w = 55;
                                             h = 55;
-                                            this.CompatibleJavaCode(tempResult);
+                                            tempResult = this.CompatibleJavaCode(tempResult);
                                         }
                                         //冗余系统十六进制的功能 ，补入十进制
                                         if (tempResult != null && !tempResult.Equals(String.Empty))
@@ -516,14 +514,13 @@ namespace EvlaZo
                                         int t = doAdaptiveSize(storageFilePanelH, maxH, StringHelper.ConvertToInt(subVals[5]));
                                         int w = StringHelper.ConvertToInt(subVals[6]);
                                         int h = StringHelper.ConvertToInt(subVals[7]);
-                                        // Field 8 is read from an entry that is only guaranteed
-                                        // eight fields. An eight-field entry throws here.
-                                        int speed = StringHelper.ConvertToInt(subVals[8]);
+                                        // An entry without field 8 gets the default speed below.
+                                        int speed = subVals.Length > 8 ? StringHelper.ConvertToInt(subVals[8]) : 0;
                                         if (w != 55 || h != 55)
                                         {
                                             w = 55;
                                             h = 55;
-                                            this.CompatibleJavaCode(tempResult);
+                                            tempResult = this.CompatibleJavaCode(tempResult);
                                         }
 
                                         int customVal = StringHelper.ConvertToInt(tempResult);
@@ -589,21 +586,20 @@ namespace EvlaZo
                                         {
                                             w = 55;
                                             h = 55;
-                                            this.CompatibleJavaCode(tempResult);
+                                            tempResult = this.CompatibleJavaCode(tempResult);
                                         }
                                         //兼容旧版本/崩溃
                                         Boolean fastCasting = false;
                                         Boolean stopMove = false;
                                         int range = 1;
-                                        // Eleven fields carry fast cast and range. Any other
-                                        // length also reads field 11 for stop-move, so an entry
-                                        // with fewer than twelve fields throws here.
+                                        // Eleven fields carry fast cast and range, twelve also
+                                        // stop-move; a shorter entry keeps the defaults.
                                         if (subVals.Length == 11)
                                         {
                                             fastCasting = Boolean.Parse(subVals[9]);
                                             range = StringHelper.ConvertToInt(subVals[10]);
                                         }
-                                        else
+                                        else if (subVals.Length > 11)
                                         {
                                             fastCasting = Boolean.Parse(subVals[9]);
                                             range = StringHelper.ConvertToInt(subVals[10]);

@@ -173,20 +173,20 @@ namespace EvlaZo
             {
                 RefreshForCharacterIndexNum();
 
-                if (this.c_delay_time.Text != null && this.c_delay_time.Text != string.Empty)
+                if (this.c_delay_time.Text == null || this.c_delay_time.Text == string.Empty)
                 {
                     this.c_delay_time.Text = DELAY_DEFVALUE;
                 }
-                if (this.c_loop_time.Text != null && this.c_loop_time.Text != string.Empty)
+                if (this.c_loop_time.Text == null || this.c_loop_time.Text == string.Empty)
                 {
                     this.c_loop_time.Text = LOOP_DEFVALUE;
                 }
-                if (this.c_click_X.Text != null && this.c_click_X.Text != string.Empty && this.c_click_Y.Text != null && this.c_click_Y.Text != string.Empty)
+                if (this.c_click_X.Text == null || this.c_click_X.Text == string.Empty || this.c_click_Y.Text == null || this.c_click_Y.Text == string.Empty)
                 {
                     this.c_click_X.Text = CLICK_X_DEFVALUE;
                     this.c_click_Y.Text = CLICK_Y_DEFVALUE;
                 }
-                if (this.c_longpress_X.Text != null && this.c_longpress_X.Text != string.Empty && this.c_longpress_Y.Text != null && this.c_longpress_Y.Text != string.Empty && this.c_longpress_time.Text != null && this.c_longpress_time.Text != string.Empty)
+                if (this.c_longpress_X.Text == null || this.c_longpress_X.Text == string.Empty || this.c_longpress_Y.Text == null || this.c_longpress_Y.Text == string.Empty || this.c_longpress_time.Text == null || this.c_longpress_time.Text == string.Empty)
                 {
                     this.c_longpress_X.Text = LONGPRESS_X_DEFVALUE;
                     this.c_longpress_Y.Text = LONGPRESS_Y_DEFVALUE;
@@ -879,7 +879,7 @@ namespace EvlaZo
                     System.Collections.Generic.List<System.Windows.Controls.TextBox> textBoxList = InputTextMap[key] as System.Collections.Generic.List<System.Windows.Controls.TextBox>;
                     // When the last text box for a key code goes, the whole entry is dropped so
                     // ContainsKey stops reporting the key as used.
-                    if (textBoxList != null && textBoxList.Count == 1)
+                    if (textBoxList != null && textBoxList.Count == 1 && (tb == null || textBoxList.Contains(tb)))
                     {
 
                         InputTextMap.Remove(key);
@@ -935,6 +935,7 @@ namespace EvlaZo
             {
                 OptionalSets.Clear();
             }
+            RefreshAdvanceSettingIsChecked();
             //调用此方法，对同一个应用来说，中途改变分屏设置时，可使更改的设置立即生效
             readStoredFilePanelSize();
             // A reset to system settings is marked as unsaved so the user must save it. A plain
@@ -1008,7 +1009,7 @@ namespace EvlaZo
             InputTextMap.Clear();
         }
 
-        private void CompatibleJavaCode(string text)
+        private string CompatibleJavaCode(string text)
         {
             if (text.Equals("10"))
             {
@@ -1026,6 +1027,7 @@ namespace EvlaZo
             {
                 text = "111";
             }
+            return text;
         }
         #endregion
     }

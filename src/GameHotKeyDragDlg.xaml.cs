@@ -17,11 +17,6 @@ namespace EvlaZo
     public partial class GameHotKeyDragDlg : Window
     {
         /// <summary>
-        /// 存储扩展的值 例如鼠标移动瞄准模式
-        /// </summary>
-        private Dictionary<String, Object> OptionalSets { get; set; }
-
-        /// <summary>
         /// 保存键位配置
         /// </summary>
         /// <param name="isClose"></param>

@@ -40,7 +40,7 @@ namespace EvlaZo
                     EvlaZo.Main.ExceptionTools.ExceptionControl.ExceptionControlFun();
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    Application.Run(new Form_Control());
+                    Application.Run(NewMainForm());
                     // Releasing after Application.Run means ownership is held until the main form
                     // closes.
                     m.ReleaseMutex();
@@ -73,5 +73,13 @@ namespace EvlaZo
             }
         }
 
+        /// <summary>
+        /// Form_Control holds WPF-typed fields. Where WPF is missing (Mono) the method that creates
+        /// it cannot be compiled, so it is created here and Main's catch shows the TypeLoadException.
+        /// </summary>
+        static Form NewMainForm()
+        {
+            return new Form_Control();
+        }
     }
 }

@@ -578,6 +578,7 @@ namespace EvlaZo.DeviceManagerLogic
                         if (AdbFormulaInitError)
                         {
                             int[] nlist1 = new int[] { IErrorConstants.USB_ERR_0030 };
+                            CallUpdateUI(UI_OTHER_ERROR, null, null, nlist1);
                         }
                         
                         break;
@@ -611,6 +612,7 @@ namespace EvlaZo.DeviceManagerLogic
                             break;
                         case END_EVENT_WORK_ERROR:
                             qlist = new int[] { IErrorConstants.USB_ERR_003 };
+                            CallUpdateUI(UI_OTHER_ERROR, null, null, qlist);
                             info = "Scanning ADB devices..., failed.";
                             break;
                     }

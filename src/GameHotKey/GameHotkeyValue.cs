@@ -139,9 +139,9 @@ namespace EvlaZo.GameHotKey
             }
             // Otherwise a file counts as similar when the source name is directly followed by "("
             // and at least one non-")" character. Example: source "yys5" matches a name containing
-            // "yys5(2)". The source name goes into the pattern unescaped, so regex characters in
-            // it change the match, and this check is case-sensitive unlike the exact check.
-            return Regex.IsMatch(targetName, "(?<="+ sourceName + @"\()[^\)]+");
+            // "yys5(2)". The source name is matched literally (a package's dots included), and this
+            // check is case-sensitive unlike the exact check.
+            return Regex.IsMatch(targetName, "(?<="+ Regex.Escape(sourceName) + @"\()[^\)]+");
         }
 
         public Dictionary<string, string> readAllSimilarOfficialile()

@@ -21,6 +21,14 @@ namespace EvlaZo.Setting
         public static string HOTKEY_LOCK_CURRENT_APP_PACK = "HOTKEY_LOCK_CURRENT_APP_PACK";
         public static string HOTKEY_LOCK_CURRENT_APP_NAME = "HOTKEY_LOCK_CURRENT_APP_NAME";
 
+        /// <summary>
+        /// 鼠标锁定在窗口内的快捷键. The two modifier parts hold "Ctrl" and "Alt", or "" when that
+        /// modifier is not used; the key part holds its KeyCodeMap label, e.g. "F9".
+        /// </summary>
+        public static string MOUSE_LOCK_IN_WIN_FUNC_KEY_CTRL = "MOUSE_LOCK_IN_WIN_FUNC_KEY_CTRL";
+        public static string MOUSE_LOCK_IN_WIN_FUNC_KEY_ALT = "MOUSE_LOCK_IN_WIN_FUNC_KEY_ALT";
+        public static string MOUSE_LOCK_IN_WIN_FUNC_KEY = "MOUSE_LOCK_IN_WIN_FUNC_KEY";
+
         /// <summary>截图设置</summary>
         public static string SCREEN_SHOT_SAVE_TYPE = "SCREEN_SHOT_SAVE_TYPE";
         public static string SCREEN_SHOT_IMAGE_FORMAT = "SCREEN_SHOT_IMAGE_FORMAT";

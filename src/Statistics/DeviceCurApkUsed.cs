@@ -17,8 +17,8 @@ namespace EvlaZo.Statistics
         {
             Boolean flag = false;
 
-            // The timestamp is stored only the first time a package is seen. Later calls only
-            // compare against it, so any update after a send has to happen outside this method.
+            // The timestamp is stored when a package is first seen and again each time it may be
+            // sent, so the next send is allowed 4 hours after the last one.
             if (packTime.ContainsKey(packName))
             {
                 long time;
@@ -35,6 +35,7 @@ namespace EvlaZo.Statistics
                 else
                 {
                     Log.SystemInfo("time is [" + (curTime - time) + "] and can send");
+                    EvlaZo.Common.Constants.addDataToTable(packTime, packName, curTime);
                     flag = true;
                 }
             }

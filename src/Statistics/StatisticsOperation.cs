@@ -310,11 +310,11 @@ namespace EvlaZo.Statistics
             int level = StringHelper.ParseInt(Environment.GetEnvironmentVariable("TEST_LEVEL"), Constants.DEFAULT_TEST_LEVEL);
             if (level == Constants.TEST_ENV || level == Constants.TEST_ENV_2)
             {
-                url = "http://10.11.0.166/TGServer/public_www/api.ReportUnistallFeedBack";
+                url = HttpClientUrl.FEEDBACK_TEST_SERVER_URL;
             }
             else
             {
-                url = "http://feedback.vendor.example:8022/api.ReportUnistallFeedBack";
+                url = HttpClientUrl.FEEDBACK_RELEASE_SERVER_URL;
             }
             String result = HttpClient.postHttpStr(url, infromation, 2000, null, 0);
 

@@ -5,6 +5,7 @@ namespace EvlaZo.Util
     using System.Diagnostics;
     using System.IO;
     using System.Windows.Forms;
+    using EvlaZo.Http.Client;
 
     /// <summary>
     /// Reads and writes the current user's browser proxy values under Internet Settings by running
@@ -35,6 +36,20 @@ namespace EvlaZo.Util
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// The proxy the HTTP calls use (Form_Control.proxySettings): null when the proxy is off or
+        /// the port is not 1 to 65534, e.g. (true, "127.0.0.1", "8080") gives 127.0.0.1 port 8080.
+        /// </summary>
+        public static ProxySettings toProxySettings(bool enable, string host, string port)
+        {
+            int portValue;
+            if (!enable || string.IsNullOrEmpty(host) || !int.TryParse(port, out portValue) || portValue <= 0 || portValue >= 65535)
+            {
+                return null;
+            }
+            return new ProxySettings(host, portValue);
         }
 
         /// <summary>

@@ -466,8 +466,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///右上
@@ -498,8 +498,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///右下
@@ -531,8 +531,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///右下
@@ -562,8 +562,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///左上
@@ -596,8 +596,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///左上
@@ -627,8 +627,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///左下
@@ -660,8 +660,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
             ///左下
@@ -691,8 +691,8 @@ namespace EvlaZo.GameHotKey.Control
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
                     tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
-                    posSortedList.Add(i.ToString(), tempPointList);
-                    posSortedList.Reverse();
+                    // The return arc runs the other way: its keys count down from "5" to "1".
+                    posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
             }
 

@@ -253,6 +253,8 @@ namespace EvlaZo.GameHotKey.Control
                 // Each Elapsed event runs on a thread-pool thread, so the release can run at the
                 // same time as press or drag calls.
                 moveReleaseTimer.Enabled = true;
+                // One release per drag.
+                moveReleaseTimer.AutoReset = false;
                 moveReleaseTimer.Interval = releaseTime;
                 moveReleaseTimer.Elapsed += doSendMouseMoveRelease;
                 moveReleaseTimer.Start();

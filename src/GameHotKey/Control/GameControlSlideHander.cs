@@ -39,6 +39,7 @@ namespace EvlaZo.GameHotKey.Control
         /// <param name="slidePixel">视角上下左右滑动距离</param>
         public ConcurrentDictionary<string, Point> initSlideCenterPoint(ConcurrentDictionary<string, ConcurrentDictionary<string, object>> inputkeys, int slidePixel)
         {
+            this.slidePixel = slidePixel;
             // The table is rebuilt on every call, so directions from an earlier call do not carry
             // over.
             this.slideTab = new ConcurrentDictionary<string, ConcurrentDictionary<string, Point>>();
@@ -70,7 +71,7 @@ namespace EvlaZo.GameHotKey.Control
             }
 
             // 选中方位按键组，且方位滑动键位大于0，超出对应合法方位静态时不向下继续进行
-            if (this.slideTab != null && this.slideTab.Count > 1)
+            if (this.slideTab != null && this.slideTab.Count > 0)
             {
                 ConcurrentDictionary<string, Point> kup, kdown, kleft, kright;
                 this.slideTab.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out kup);

@@ -23,7 +23,7 @@ using EvlaZo.Http.Client;
 
 namespace EvlaZo.GameHotKey.DragControl
 {
-    public class GameHotKeyDragTabitemKeys
+    public class GameHotKeyDragTabitemKeys : EvlaZo.AppCenter.Event.ITGWebUserCheckVip
     {
 
         public static System.Windows.Media.SolidColorBrush rowUnselectedColor = new System.Windows.Media.SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString("#181930"));
@@ -127,6 +127,11 @@ namespace EvlaZo.GameHotKey.DragControl
             defPrivateName = PackName + GameHotkeyConstant.SCRIPT_PRIVATE_ACTIVE;
             //检查是否有当前正在使用的官方或者私有方案
             checkWhetherOfficialOrPrivateBeingUsed();
+            //登录和VIP状态重新校验后 刷新私有方案列表
+            if (DragWnd.getMainForm().getWebUserHandler() != null)
+            {
+                DragWnd.getMainForm().getWebUserHandler().setVipAndLoginForCheck(this);
+            }
 
             //已经打开了smartkey功能
             if(DragWnd.getMainForm().getGameControlMode() != null &&
@@ -771,6 +776,15 @@ namespace EvlaZo.GameHotKey.DragControl
         }
 
         /// <summary>
+        /// 登录和VIP状态重新校验后（TGWebUserHandler，REQUEST_USER_VIP_FOR_CHECK），重新获取私有按键方案列表
+        /// </summary>
+        public void checkLoginAndVipState()
+        {
+            // The check may end on any thread; the list is rebuilt on the window's thread.
+            DragWnd.Dispatcher.BeginInvoke(new Action(() => requestPrivateServer(true)));
+        }
+
+        /// <summary>
         /// 从服务端获取用户私有按键方案列表
         /// </summary>
         public void requestPrivateServer(bool isNeedClear)
@@ -778,6 +792,8 @@ namespace EvlaZo.GameHotKey.DragControl
             if (isNeedClear)
             {
                 DragWnd.privateKeysGrid.Children.Clear();
+                // The tip lives in the rows grid; it goes back so the no-keys tip can show again.
+                DragWnd.privateKeysGrid.Children.Add(DragWnd.privateTip);
             }
 
             Int32 height = 0;//计算高度
@@ -933,7 +949,7 @@ namespace EvlaZo.GameHotKey.DragControl
                                                 GamehotkeySetNormalBean bean = new GamehotkeySetNormalBean(privateDefStr, "", scriptObj.ToString(), "");
                                                 bean.id = "0";
                                                 bean.isVip = "-1";
-                                                return JArray.FromObject(bean);
+                                                return new JArray(JObject.FromObject(bean));
                                             }
                                     }catch(Exception ef){
                                         Log.UserErr("doHandlerPrivateResult - No single hotkeys.  " + ef.ToString());
@@ -1106,7 +1122,7 @@ namespace EvlaZo.GameHotKey.DragControl
                                                     GamehotkeySetNormalBean bean = new GamehotkeySetNormalBean(officialDefStr, "", scriptObj.ToString(), "");
                                                     bean.id = "0";
                                                     bean.isVip = "-1";
-                                                    return JArray.FromObject(bean);
+                                                    return new JArray(JObject.FromObject(bean));
                                                 }
                                                 catch (Exception e)
                                                 {
@@ -1512,6 +1528,9 @@ namespace EvlaZo.GameHotKey.DragControl
                 // When there are no local rows, the grid may hold only the empty tip, so it is
                 // cleared before the new row goes in.
                 DragWnd.localKeysGrid.Children.Clear(); //清空之前的tip
+                // The tip goes back hidden, so it can show again when the list is emptied.
+                DragWnd.localKeysGrid.Children.Add(DragWnd.localTip);
+                hideLoading(KEY_TYPE_LOCAL);
                 if(getCurSelRow() != null){
                     reloadShowPanelSize();
                 }             

@@ -68,7 +68,7 @@ namespace EvlaZo.GameHotKey.Lock
             hideGamekeyLockedSuccess();
             // With no current app there is nothing to lock to. This shows the warning icon and
             // returns before the lock state or any setting is changed.
-            if (mainForm.getGameControlMode().getCurrentAppObject() == null)
+            if (mainForm.getGameControlMode() == null || mainForm.getGameControlMode().getCurrentAppObject() == null)
             {
                 gamekeyLockedSuccess = new GameKeysLockSuccess(mainForm);
                 gamekeyLockedSuccess.flagImage.Visibility = Visibility.Hidden;
@@ -103,20 +103,20 @@ namespace EvlaZo.GameHotKey.Lock
             }
             else
             {
-                // Cleared so the getters refill them from the current app the next time they are
-                // read.
-                gameHotkeyLockedAppName = null;
-                gameHotkeyLockedPackName = null;
-
                 if (mainForm.getConnectionLogic() != null && mainForm.getConnectionLogic().IsConnected())
                 {
                     // Unlocking restarts control mode for the app the connection reports. The tip
-                    // is shown only when connected.
+                    // is shown only when connected, and names the app that was locked.
                     mainForm.startControlMode(mainForm.getConnectionLogic().getApkName(), true, true);
 
                     gamekeyLockedSuccess = new GameKeysLockSuccess(mainForm);
                     gamekeyLockedSuccess.ShowWnd(false);
                 }
+
+                // Cleared so the getters refill them from the current app the next time they are
+                // read.
+                gameHotkeyLockedAppName = null;
+                gameHotkeyLockedPackName = null;
             }
 
             // Saved for both lock and unlock, after the pack and name settings.

@@ -41,7 +41,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         private String appPackageName = null;
         private EvlaZo.GameHotKey.Control.GameControlMode controlMode;
         private Mat bigTempMat = null;
-        private OpenCvSharp.Rect bigRect = Rect.Empty;
+        private OpenCvSharp.Rect bigRect = default(Rect);
         private Mat grayTempMat = null;
         private System.Drawing.Point latestPoint = System.Drawing.Point.Empty;
         private Hashtable keyMatches;
@@ -117,7 +117,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     conversionLanguage(temE);
                     // bigTempMat only ever holds the latest icon. Each Mat lives on as a value in
                     // ElementAndMatchMap.
-                    bigTempMat = SmartMatchPictures.handleCNPathImage(basePath + "\\" + temE.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
+                    bigTempMat = SmartMatchPictures.handleCNPathImage(basePath + System.IO.Path.DirectorySeparatorChar + temE.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
 
                     // A missing or unreadable icon also stops loading the remaining elements.
                     if (bigTempMat == null)
@@ -228,7 +228,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                 this.imageNameAndKeyList = null;
             }
             // Reset so the next seek does not start with an old item region.
-            this.BigRect = Rect.Empty;
+            this.BigRect = default(Rect);
         }
         //查找图片-常规物品
         public Boolean targetImageSeek()
@@ -256,8 +256,8 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         if (findMat == null) { continue; }
                         // calculationRect runs before each search because BigRect is shared by all
                         // elements and must hold this element's region.
-                        findImage = null; calculationRect(elements); OpenCvSharp.Rect findRect = Rect.Empty;
-                        if (Rect.Empty != this.BigRect) { findRect = this.BigRect; }
+                        findImage = null; calculationRect(elements); OpenCvSharp.Rect findRect = default(Rect);
+                        if (default(Rect) != this.BigRect) { findRect = this.BigRect; }
                         matchPoint = this.ImageSeekTool.StartImageSeek(findMat, small, true, elements.getSim(), SmartMatchConstant.SMART_MATCH_METHOD, false, elements.getHandleVal(), findRect); this.GrayTempMat.Release();
                         if (System.Drawing.Point.Empty != matchPoint)
                         {
@@ -321,8 +321,8 @@ namespace EvlaZo.GameHotKey.Smartkeys
 
                         // This loop never calls calculationRect, so the area searched is whatever
                         // BigRect the last calculationRect call left behind.
-                        OpenCvSharp.Rect findRect = Rect.Empty;
-                        if (Rect.Empty != this.BigRect) { findRect = this.BigRect; }
+                        OpenCvSharp.Rect findRect = default(Rect);
+                        if (default(Rect) != this.BigRect) { findRect = this.BigRect; }
                         matchPoint = this.ImageSeekTool.StartImageSeek(findMat, small, true, elements.getSim(), SmartMatchConstant.SMART_MATCH_METHOD, false, elements.getHandleVal(), findRect); this.GrayTempMat.Release();
                         if (System.Drawing.Point.Empty != matchPoint)
                         {
@@ -445,8 +445,8 @@ namespace EvlaZo.GameHotKey.Smartkeys
             {
                 // Any other name, including the expand entry, gets an empty area. The shared
                 // BigRect is cleared too, so an earlier element's region is not inherited.
-                elements.setFindRect(Rect.Empty);
-                BigRect = Rect.Empty;
+                elements.setFindRect(default(Rect));
+                BigRect = default(Rect);
             }
         }
         public System.Drawing.Point LatestPoint

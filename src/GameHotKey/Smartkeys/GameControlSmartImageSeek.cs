@@ -41,7 +41,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         private string appPackageName = null;
         private Mat bigTempMat = null; //原图
         private Mat grayTempMat = null; //缩放图
-        private OpenCvSharp.Rect bigRect = OpenCvSharp.Rect.Empty;
+        private OpenCvSharp.Rect bigRect = default(OpenCvSharp.Rect);
 
         private Point latestPoint = Point.Empty;
 
@@ -151,7 +151,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                 bigTempMat.Release();
                 bigTempMat = null;
             }
-            BigRect = OpenCvSharp.Rect.Empty;
+            BigRect = default(OpenCvSharp.Rect);
 
         }
 
@@ -194,7 +194,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                                             if (stopWheelFlag == 1)
                                             {
                                                 m_wheelThread.Abort();
-                                                while (m_wheelThread.ThreadState != ThreadState.Aborted)
+                                                while (m_wheelThread.IsAlive)
                                                 {
                                                     Thread.Sleep(100);
                                                 }
@@ -216,7 +216,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                                             if (stopImageSeekFlag == 1)
                                             {
                                                 m_imageSeekThread.Abort();
-                                                while (m_imageSeekThread.ThreadState != ThreadState.Aborted)
+                                                while (m_imageSeekThread.IsAlive)
                                                 {
                                                     Thread.Sleep(100);
                                                 }
@@ -391,7 +391,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     // English constants.
                     conversionLanguage(element);
 
-                    bigTempMat = SmartMatchPictures.handleCNPathImage(matchPath + "\\" + element.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
+                    bigTempMat = SmartMatchPictures.handleCNPathImage(matchPath + System.IO.Path.DirectorySeparatorChar + element.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
 
                     // A template image that is missing or unreadable skips only that element.
                     if (bigTempMat == null)
@@ -600,7 +600,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         // The quick path needs all three of these: a search area, a stored result
                         // for this key, and the image name in AreaCache. doHandlerMatchResult
                         // records the last two after a first match.
-                        if (OpenCvSharp.Rect.Empty != temp.getFindRect()
+                        if (default(OpenCvSharp.Rect) != temp.getFindRect()
                         && StoreMatchResult.ContainsKey(tempCode) && AreaCache.Contains((temp.getFindImgName())))
                         {
                             // Icons that do not need re-calibration are searched only once. After
@@ -708,7 +708,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                             }
 
                             findPoint = imageSeekTool.StartImageSeek(mat, tempMat, true, temp.getSim(),
-                           SmartMatchConstant.SMART_MATCH_METHOD, false, temp.getHandleVal(), OpenCvSharp.Rect.Empty);
+                           SmartMatchConstant.SMART_MATCH_METHOD, false, temp.getHandleVal(), default(OpenCvSharp.Rect));
                             
 
                             //第一次查找图片，直接将位置存储，并且转动滚轮
@@ -819,7 +819,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     conversionLanguage(element);
 
                     bigTempMat = SmartMatchPictures
-                        .handleCNPathImage(matchPath + "\\" + element.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
+                        .handleCNPathImage(matchPath + System.IO.Path.DirectorySeparatorChar + element.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
 
                     if (bigTempMat == null)
                     {
@@ -984,7 +984,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         }
 
 
-                        if (OpenCvSharp.Rect.Empty != temp.getFindRect()
+                        if (default(OpenCvSharp.Rect) != temp.getFindRect()
                         && StoreMatchResult.ContainsKey(tempCode)
                         && AreaCache.Contains((temp.getFindImgName())))
                         {
@@ -1089,7 +1089,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                                 isReverseWheel = false;
                             }
                             findPoint = imageSeekTool.StartImageSeek(mat, tempMat, true, temp.getSim(),
-                           SmartMatchConstant.SMART_MATCH_METHOD, false, temp.getHandleVal(), OpenCvSharp.Rect.Empty);
+                           SmartMatchConstant.SMART_MATCH_METHOD, false, temp.getHandleVal(), default(OpenCvSharp.Rect));
 
                             if (Point.Empty != findPoint)
                             {

@@ -65,10 +65,10 @@ namespace EvlaZo.GameHotKey.Smartkeys
         public static string SMART_MATCH_FUNCPOINT_MOUSE_WHEEL_CLICK = "mwClick";
         public static string SMART_MATCH_FUNCPOINT_MOUSE_WHEEL_SLIDE = "mwSlide";
         /// <summary>
-        /// The path ends with a separator, so an image name plus SMART_MATCH_FIND_IMAGE_SUFFIX can
-        /// be appended directly to build the file path.
+        /// The folder the smart-key material is downloaded to (one folder per package). The path
+        /// ends with a separator, so a package name can be appended directly.
         /// </summary>
-        public static string SMART_MATCH_FIND_IMAGE_SOURCE = Constants.TG_TEMP_PATH + Path.DirectorySeparatorChar + "resource\\game\\smartkey" + Path.DirectorySeparatorChar;
+        public static string SMART_MATCH_FIND_IMAGE_SOURCE = GameHotkeyConstant.GAME_SYSTEM_IMAGES_SAVED_FOLDER;
         public static string SMART_MATCH_FIND_IMAGE_SUFFIX = ".png";
         //宏指令 “我方物品” 标识
         public static string SMART_MARCO_EXPAND_EN = "expand";

@@ -6,7 +6,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 using EvlaZo.Common;
-using EvlaZo.ConnectionLogic.Connection;
+using static EvlaZo.ConnectionLogic.Connection;
 using EvlaZo.GameHotKey.Control;
 using Point = System.Drawing.Point;
 
@@ -58,7 +58,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
 
         private GameControlMode m_controlMode = null;
 
-        private OpenCvSharp.Size m_screenHandleSize = OpenCvSharp.Size.Zero;
+        private OpenCvSharp.Size m_screenHandleSize = default(OpenCvSharp.Size);
 
         private byte[] m_screenPicByte = null;
 
@@ -223,7 +223,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         /// </summary>
         private Mat BigHighRankingMat(Mat bigMat)
         {
-            Cv2.MorphologyEx(bigMat, getTempBigMatA(), MorphTypes.DILATE, getElementA());
+            Cv2.MorphologyEx(bigMat, getTempBigMatA(), MorphTypes.Dilate, getElementA());
             Cv2.Threshold(getTempBigMatA(), getTempBigMatB(), 150.0, 255.0, ThresholdTypes.Tozero);
             Cv2.AddWeighted(getTempBigMatB(), 0.5, getTempBigMatB(), 0.9, 0.9, getTempBigMatC());
             return getTempBigMatC();
@@ -231,7 +231,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
 
         private Mat SmaHighRankingMat(Mat smaMat)
         {
-            Cv2.MorphologyEx(smaMat, getTempSmaMatA(), MorphTypes.DILATE, getElementA());
+            Cv2.MorphologyEx(smaMat, getTempSmaMatA(), MorphTypes.Dilate, getElementA());
             Cv2.Threshold(getTempSmaMatA(), getTempSmaMatB(), 150.0, 255.0, ThresholdTypes.Tozero);
             Cv2.AddWeighted(getTempSmaMatB(), 0.5, getTempSmaMatB(), 0.9, 0.9, getTempSmaMatC());
             return getTempSmaMatC();
@@ -351,7 +351,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             small = small.CvtColor(ColorConversionCodes.BGR2GRAY);
             // An empty rect means the whole frame is searched. SubMat shares data with the
             // grayscale copy rather than copying pixels.
-            if (OpenCvSharp.Rect.Empty != rect)
+            if (default(OpenCvSharp.Rect) != rect)
             {
                 bigMat = bigMat.SubMat(rect);
             }
@@ -446,7 +446,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             // searched, its offset is added so the point is in full-frame coordinates.
             if (TemplateMatchModes.SqDiff.Equals(matchMethod) || TemplateMatchModes.SqDiffNormed.Equals(matchMethod))
             {
-                if (rect != OpenCvSharp.Rect.Empty)
+                if (rect != default(OpenCvSharp.Rect))
                 {
                     // The point is the top-left corner of the matched area, not its centre.
                     centerPoint.X = rect.X + maxLoc.X;
@@ -458,7 +458,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     centerPoint.Y = maxLoc.Y;
                 }
             }
-            else if (rect != OpenCvSharp.Rect.Empty)
+            else if (rect != default(OpenCvSharp.Rect))
             {
                 centerPoint.X = rect.X + minLoc.X;
                 centerPoint.Y = rect.Y + minLoc.Y;
@@ -680,7 +680,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             Marshal.Copy(source, array, 0, num);
             int stride = bitmapData.Stride;
             srcbit.UnlockBits(bitmapData);
-            Mat mat = new Mat(srcbit.Height, srcbit.Width, MatType.CV_8UC3, array, stride);
+            Mat mat = Mat.FromPixelData(srcbit.Height, srcbit.Width, MatType.CV_8UC3, array, stride);
             mat.ConvertTo(mat, MatType.CV_8UC3, 1.0, 0.0);
             return mat;
         }
@@ -779,9 +779,9 @@ namespace EvlaZo.GameHotKey.Smartkeys
                 m_ReSize.Release();
                 m_ReSize = null;
             }
-            if (OpenCvSharp.Size.Zero != m_screenHandleSize)
+            if (default(OpenCvSharp.Size) != m_screenHandleSize)
             {
-                m_screenHandleSize = OpenCvSharp.Size.Zero;
+                m_screenHandleSize = default(OpenCvSharp.Size);
             }
             if (m_screenPicByte != null)
             {

@@ -19,7 +19,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         private Single sim = SmartMatchConstant.SMART_MATCH_SIM;//相似度
         private int handleVal = 3;//处置方式
         //查找图片区域
-        private Rect findRect = Rect.Empty;
+        private Rect findRect = default(Rect);
 
         public SmartMatcheElement(string funcPoint, string findImgName, string keyCode)
         {

@@ -26,6 +26,7 @@ namespace EvlaZo.GameHotKey.Update
         public GameHotkeyDownloadFailed(GameHotKeyDragDlg dragDlg)
         {
             this.dragDlg = dragDlg;
+            this.mainForm = dragDlg.getMainForm();
             InitializeComponent();
             this.ShowInTaskbar = false;
             // Binding the owner through the WinForms handle keeps this WPF window above the main

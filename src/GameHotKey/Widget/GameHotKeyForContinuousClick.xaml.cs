@@ -125,7 +125,7 @@ namespace EvlaZo.GameHotKey.Widget
         {
             if (sender is TextBox)
             {
-                Regex re = new Regex("[^[0-9]+$");
+                Regex re = new Regex("[^0-9]+");
                 e.Handled = re.IsMatch(e.Text);
                 if (e.Handled) return;
 
@@ -156,8 +156,6 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 m_setDlg.setStateChanged();
             }
-
-            e.Handled = false;
         }
 
         private void TB_Preview_KeyUp(object sender, KeyEventArgs e)

@@ -226,7 +226,7 @@ namespace EvlaZo.GameHotKey.Widget
         {
             if (sender is TextBox)
             {
-                Regex regex = new Regex("[^[0-9]+$");//不允许输入非数字
+                Regex regex = new Regex("[^0-9]+");//不允许输入非数字
 
                 e.Handled = regex.IsMatch(e.Text);
 
@@ -263,7 +263,6 @@ namespace EvlaZo.GameHotKey.Widget
                 e.Handled = true;
             else
                 this.m_setDlg.setStateChanged();
-            e.Handled = false;
         }
 
         private void TB_Preview_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
@@ -474,8 +473,8 @@ namespace EvlaZo.GameHotKey.Widget
                 control.MouseDown += Canvas_MouseDown;
                 control.MouseMove += Canvas_MouseMove;
                 control.MouseUp += Canvas_MouseUp;
-                control.LostFocus += Canvas_GotFocus;
-                control.GotFocus += Canvas_LostFocus;
+                control.LostFocus += Canvas_LostFocus;
+                control.GotFocus += Canvas_GotFocus;
 
                 control.MouseEnter += Canvas_MouseEnter;
                 control.MouseLeave += Canvas_MouseLeave;
@@ -496,8 +495,8 @@ namespace EvlaZo.GameHotKey.Widget
                 control.MouseDown -= Canvas_MouseDown;
                 control.MouseMove -= Canvas_MouseMove;
                 control.MouseUp -= Canvas_MouseUp;
-                control.LostFocus -= Canvas_GotFocus;
-                control.GotFocus -= Canvas_LostFocus;
+                control.LostFocus -= Canvas_LostFocus;
+                control.GotFocus -= Canvas_GotFocus;
                 control.MouseEnter -= Canvas_MouseEnter;
                 control.MouseLeave -= Canvas_MouseLeave;
             }

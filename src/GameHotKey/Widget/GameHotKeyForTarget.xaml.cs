@@ -106,7 +106,7 @@ namespace EvlaZo.GameHotKey.Widget
         {
             if (sender is TextBox)
             {
-                Regex reg = new Regex("[^[0-9]+$"); //只能输入数字
+                Regex reg = new Regex("[^0-9]+"); //只能输入数字
                 e.Handled = reg.IsMatch(e.Text);
 
                 if (e.Handled != false)
@@ -143,10 +143,6 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 m_setDlg.setStateChanged();
             }
-
-            // This runs on every path, so the event always leaves here with Handled false. The
-            // branch above only decides whether setStateChanged is called.
-            e.Handled = false;
         }
 
         /// <summary>

@@ -210,7 +210,7 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 // When the pattern matches the typed text, the input is marked handled and never
                 // reaches the box.
-                Regex Rg = new Regex("[^[0-9]+$");
+                Regex Rg = new Regex("[^0-9]+");
                 e.Handled = Rg.IsMatch(e.Text);
                 if (e.Handled)
                 {
@@ -232,8 +232,8 @@ namespace EvlaZo.GameHotKey.Widget
         /// </summary>
         private void TB_Preview_KeyDown(object sender, KeyEventArgs e)
         {
-            // Paste, Back, Space, Delete, the two bracket keys and Return do not mark the dialog
-            // as changed. Every other key does.
+            // Paste, Back, Space, Delete, the two bracket keys and Return are blocked and do not
+            // mark the dialog as changed. Every other key does.
             if (((e.KeyStates == Keyboard.GetKeyStates(Key.LeftCtrl)
                 || e.KeyStates == Keyboard.GetKeyStates(Key.RightCtrl))
                 && e.KeyStates == Keyboard.GetKeyStates(Key.V))
@@ -252,7 +252,6 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 m_setDlg.setStateChanged();
             }
-            e.Handled = false;
         }
         /// <summary>
         /// 変化あり判定(キーボード)

@@ -292,25 +292,27 @@ namespace EvlaZo.Http.Client
 
         public const string URL_HELP_CODE = "http://support.vendor.example/help/?";
 
-        public const string URL_UPDATE_HTML = "http://support.vendor.example/connect/index.php";
+        // The addresses the program calls are built on SERVER_URL (AppCenterConstant); one server
+        // answers for China, international and test alike.
+        public static string URL_UPDATE_HTML = AppCenterConstant.tgServerUrl + "/connect/index.php";
 
-        public const string URL_UPDATE_HTML_INTERNATIONAL = "http://support.vendor.example/connect/index-int.php";
+        public static string URL_UPDATE_HTML_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/connect/index-int.php";
 
-        public static string PAGE_URL_SET_FEEDBACK = "http://tcreds.vendor-cn.example:8022/CenterIndex/feedback";
+        public static string PAGE_URL_SET_FEEDBACK = AppCenterConstant.tgWebUrl + "/CenterIndex/feedback";
 
     	public const string MUTILSUPPORT_UPDATE_HTML = "http://support.vendor.example/help/control/";
 
         public const string URL_ANNOUNCE = "http://support.vendor.example/announce/";
 
-        public const string URL_REPORT = "http://log.vendor.example:8888/report.php";
+        public static string URL_REPORT = AppCenterConstant.tgServerUrl + "/report.php";
 
-        public const string FEEDBACK_TEST_SERVER_URL = "http://10.11.0.166/TGServer/public_www/api.ReportUnistallFeedBack";
+        public static string FEEDBACK_TEST_SERVER_URL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 
-        public const string FEEDBACK_TEST_SERVER_URL_INTERNATIONAL = "http://203.0.113.48:8099/api.ReportUnistallFeedBack";
+        public static string FEEDBACK_TEST_SERVER_URL_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 
-        public const string FEEDBACK_RELEASE_SERVER_URL_INTERNATIONAL = "http://global.vendor-cn.example:8022/api.ReportUnistallFeedBack";
+        public static string FEEDBACK_RELEASE_SERVER_URL_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 
-        public const string FEEDBACK_RELEASE_SERVER_URL = "http://tcreds.vendor-cn.example:8022/api.ReportUnistallFeedBack";
+        public static string FEEDBACK_RELEASE_SERVER_URL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 
         public const string DOWNLOAD_ADDRESS_APK_PREFIX_CHINA = "http://download.vendor.example/evlazo";
 

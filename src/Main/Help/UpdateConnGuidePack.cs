@@ -143,7 +143,7 @@ namespace EvlaZo.Main.Help
                     Log.UserErr("Failed to initialize.  " + configFilePath);
                     return "-1";
                 }
-                return configPath;
+                return configPath + Path.DirectorySeparatorChar;
             }    
             try
             {
@@ -209,9 +209,9 @@ namespace EvlaZo.Main.Help
                     sw.Flush();
                     sw.Close();
                     var imgPath = configPath + Path.DirectorySeparatorChar + "img";
-                    if (!File.Exists(imgPath))
+                    if (!Directory.Exists(imgPath))
                     {
-                        File.Create(imgPath).Close();
+                        Directory.CreateDirectory(imgPath);
                     }
                 }
                 catch (Exception e)
@@ -573,7 +573,7 @@ namespace EvlaZo.Main.Help
             String subfolderPath = htmlFolder + subfolder + Path.DirectorySeparatorChar;
             String lastHtmlSubFolderString = htmlFolder + subfolder + Path.DirectorySeparatorChar + subfolder + Path.DirectorySeparatorChar;   
             lastHtmlSubFolderString = lastHtmlSubFolderString.Replace(@"\", @"/");
-            if (lastHtmlSubFolderString.Equals(connHelpSubfolder))
+            if (lastHtmlSubFolderString.Equals(connHelpSubfolder.Replace(@"\", @"/")))
             {
                 subfolderPath = htmlFolder + subfolder + ".1" + Path.DirectorySeparatorChar;
                 lastHtmlSubFolderString = htmlFolder + subfolder + ".1" + Path.DirectorySeparatorChar + subfolder + Path.DirectorySeparatorChar;

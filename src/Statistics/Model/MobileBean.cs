@@ -149,9 +149,9 @@ namespace EvlaZo.Statistics.Model
                     brand = mainForm.getConnectionLogic().deviceInfo.Brand;
                     sdkVersion = mainForm.getConnectionLogic().deviceInfo.SDKVersion;
                     manufacturer = mainForm.getConnectionLogic().deviceInfo.Manufacturer;
-                    // CurrentConnectMode 1 maps to WiFi. vendorName and productName are set only
-                    // for USB, so they stay null for a WiFi connection.
-                    if (mainForm.getConnectionLogic().deviceInfo.CurrentConnectMode == 1)
+                    // CurrentConnectMode 1 is USB (0 WiFi, 2 cast). vendorName and productName are
+                    // set only for USB, so they stay null for a WiFi connection.
+                    if (mainForm.getConnectionLogic().deviceInfo.CurrentConnectMode != 1)
                     {
                         this.connectType = WIFI;
                     }

@@ -525,11 +525,10 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
                 
                 editLabel.Visibility = Visibility.Hidden;
                 showLabel.Visibility = Visibility.Visible;
-            }
 
-            // This runs on every key release, not only Return. After Escape the text matches the
-            // title again and nothing is sent, but a typed change is sent as a rename.
-            changeTitle(editLabel.Text);
+                // The rename is sent once, when Return commits it.
+                changeTitle(editLabel.Text);
+            }
         }
 
         private void changeTitle(String newTitle)

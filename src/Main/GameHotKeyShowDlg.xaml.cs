@@ -12,11 +12,13 @@ using EvlaZo.Main.ScreenShot;
 using EvlaZo.Main.THA;
 using EvlaZo.Setting;
 
-namespace EvlaZo.Main {
+namespace EvlaZo.GameHotKey {
     /// <summary>
-    /// From_Control_Right_Panel.xaml 的交互逻辑
+    /// GameHotKeyShowDlg.xaml 的交互逻辑
+    /// The transparent window over the phone picture: the key overlay (showGrid, filled by
+    /// GameHotKeyShowHandler) and the right-hand toolbar.
     /// </summary>
-    public partial class From_Control_Right_Panel : Window {
+    public partial class GameHotKeyShowDlg : Window {
         /// <summary>
         /// 单行按钮的高度
         /// </summary>
@@ -34,6 +36,7 @@ namespace EvlaZo.Main {
         /// </summary>
         private int m_Size = 0;
         private Form_Control m_from;
+        private GameHotKeyShowHandler m_showHandler;
         /// <summary>
         /// 右侧Grid是否展开
         /// </summary>
@@ -143,7 +146,7 @@ namespace EvlaZo.Main {
         /// 构造函数
         /// </summary>
         /// <param name="from">Form_Control引用</param>
-        public From_Control_Right_Panel(Form_Control from) {
+        public GameHotKeyShowDlg(Form_Control from) {
             InitializeComponent();
             // Making the Form_Control handle the Win32 owner keeps this toolbar above the main
             // form and minimizes and hides it together with that form.
@@ -153,6 +156,7 @@ namespace EvlaZo.Main {
             InitTextShow();
 
             m_from = from;
+            m_showHandler = new GameHotKeyShowHandler(this);
             // The stored height is this window's height minus two fixed offsets; CalBtnShowOrHide
             // compares every later height against this value to tell shrinking from growing.
             m_Size = (int)this.Height - 36 - 138;
@@ -186,6 +190,8 @@ namespace EvlaZo.Main {
             this.s_SendSoundBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.transfer");
             this.s_AptureScreenBtnLabel.Content = PropertiesValue.getMessage("tg.setting.dialog.item.screen.shot");
             this.s_RecordBtnLabel.Content = PropertiesValue.getMessage("tg.setting.item.shortcut.screen.record");
+            this.s_AllScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.fullScreen");
+            this.s_StopScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.pause");
 
         }
 
@@ -200,6 +206,49 @@ namespace EvlaZo.Main {
                 //折叠优化位置操作
                 this.c_LockKeyMapBtnPop.IsOpen = isShow;
             }
+        }
+
+        public Form_Control getMainForm() {
+            return m_from;
+        }
+
+        public GameHotKeyShowHandler getShowHandler() {
+            return m_showHandler;
+        }
+
+        /// <summary>
+        /// 显示或隐藏按键提示层（showGrid）
+        /// </summary>
+        public void ShowGridHideOrShow(bool isShow) {
+            showGrid.Visibility = isShow ? Visibility.Visible : Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// 显示或隐藏右侧工具栏；隐藏时一并关闭它的弹出框
+        /// </summary>
+        public void RightGridHideOrShow(bool isShow) {
+            if (!isShow) {
+                HidePopupDialog();
+            }
+            c_Control_Right_Grid.Visibility = isShow ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Shows the window. Callers move it over panel_Display first, so the overlay is rebuilt
+        /// for the new panel size.
+        /// </summary>
+        public void showWnd() {
+            ShowGridHideOrShow(true);
+            m_showHandler.doResetWork(true);
+            Show();
+        }
+
+        /// <summary>
+        /// Hides and empties the key overlay; the toolbar stays as it is.
+        /// </summary>
+        public void hideWndAndClear() {
+            ShowGridHideOrShow(false);
+            m_showHandler.doClearWork();
         }
 
         private void DragMoveWindow() {
@@ -261,7 +310,7 @@ namespace EvlaZo.Main {
 
         private void Window_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
             //拖动初始按键提示Dialog窗口大小和位置控制
-            if (m_from != null && m_from.getGameHotKeyShowDlg() != null && !(m_from.getGameHotKeyShowDlg().IsVisible)) {
+            if (m_from != null && m_from.getGameHotKeyShowDlg() != null && m_from.getGameHotKeyShowDlg().IsVisible) {
                 //拖动画质提示按钮Dialog窗口大小和位置控制  （全屏下无法修改的BUG）
                 m_from.syncHandleKeyShowDlg();
                 //拖动初始按键提示Dialog窗口大小和位置控制
@@ -278,8 +327,10 @@ namespace EvlaZo.Main {
             if (m_from != null && m_from.Visible) {
                 if (m_isDrag) {
                     //窗口被拖动后，需要不断的强行保持更新位置
-                    int left = (int)(this.Left * m_from.DpiRatio_X) - (int)m_from.Width;
-                    int top = (int)(this.Top * m_from.DpiRatio_Y);
+                    // This window stands over panel_Display, so the form keeps the panel's offset.
+                    System.Drawing.Point panelPos = m_from.getPanelDisplay().PointToScreen(System.Drawing.Point.Empty);
+                    int left = (int)(this.Left * m_from.DpiRatio_X) - (panelPos.X - m_from.Location.X);
+                    int top = (int)(this.Top * m_from.DpiRatio_Y) - (panelPos.Y - m_from.Location.Y);
                     m_from.SetDesktopLocation(left, top);
                 }
             }
@@ -599,6 +650,10 @@ namespace EvlaZo.Main {
 
         private void c_MouseSettingPop_MouseLeave(object sender, MouseEventArgs e) {
             c_MouseSettingPop.IsOpen = false;
+        }
+
+        private void c_LockKeyMapBtnPop_MouseLeave(object sender, MouseEventArgs e) {
+            c_LockKeyMapBtnPop.IsOpen = false;
         }
 
         private void c_ShowMouseLockBtn_Click(object sender, RoutedEventArgs e) {
