@@ -384,11 +384,20 @@ namespace EvlaZo
 
         #region 键盘与鼠标
         /// <summary>
-        /// Keys go to key mapping first (KeyPreview); a key it takes goes no further. Tab, the
-        /// arrows, Enter and Esc stop in ProcessDialogKey and so reach only KeyUp.
+        /// Keys go to key mapping first (KeyPreview); a key it takes goes no further. Keys that no
+        /// focused control takes stop in ProcessDialogKey, which passes them here.
         /// </summary>
         private void Form_Control_KeyDown(object sender, KeyEventArgs e)
         {
+            // The input tab's shortcut (default Ctrl+Alt+F9) locks / frees the cursor in the window.
+            if (!isStartSigmaInput() && (e.Control ? "Ctrl" : "") == SettingForShortcut.getMouseLockInWinFuncKeyCtrlStr()
+                && (e.Alt ? "Alt" : "") == SettingForShortcut.getMouseLockInWinFuncKeyAltStr()
+                && KeyCodeMap.getKey(e.KeyValue) == SettingForShortcut.getMouseLockInWinFuncKeyStr())
+            {
+                SettingForShortcut.doMouseLockHandler(this);
+                e.Handled = true;
+                return;
+            }
             if (!isStartSigmaInput() && getGameControlMode() != null
                 && getGameControlMode().getGameHotKeyHandler().handlerHotKey(GameHotkeyConstant.NATIVE_KEY_PRESSED, e.KeyValue))
             {
@@ -422,6 +431,11 @@ namespace EvlaZo
         private void panel_Display_MouseMove(object sender, MouseEventArgs e)
         {
             getFormMouseHandler().doMouseMoveHandler(e, e.X, e.Y);
+            // The phone's pointer (show-mouse setting) follows the PC mouse, in phone pixels.
+            if (IsDeviceConnected())
+                handleDeviceFloatingMouseEvent(new Point(e.X * getConnectionLogic().deviceInfo.DevWidth / panel_Display.Width,
+                    e.Y * getConnectionLogic().deviceInfo.DevHeight / panel_Display.Height),
+                    !panel_Display.ClientRectangle.Contains(e.Location), e.Button != MouseButtons.None);
         }
 
         private void panel_Display_MouseWheel(object sender, MouseEventArgs e)

@@ -108,6 +108,7 @@ namespace EvlaZo
             // The saved language must be set before the first text is read.
             LanguageUtil.loadCurrentLanguage();
             international = SettingValue.getInstance().getSoftwareNature();
+            EvlaZo.Http.Client.HttpClientUrl.UpdateUrl(0);
             tabPage_Phone.Text = PropertiesValue.getMessage("tg.main.tab.phone");
             tabPage_GameCenter.Text = PropertiesValue.getMessage("tg.main.tab.game.center");
             ToolStripMenuItem_Diagnosis.Text = PropertiesValue.getMessage("tg.device.device.diagnosis.btn.text");
@@ -138,6 +139,7 @@ namespace EvlaZo
             webUserHandler = new EvlaZo.AppCenter.TGWebUserHandler(this);
             SettingWin = new Form_Setting(this, getWebUserHandler().isVip());
             SettingWin.SetIniPath(DstIniFilePath);
+            SettingWin.GetConfigParam();
             keysLock = new GameKeysLock(this);
             m_dialogForDiagnosis = new DialogForDiagnosis(this);
             m_notNetTipDialog = new EvlaZo.Dailog.Notice.NotNetTipDialog(this);
@@ -243,6 +245,9 @@ namespace EvlaZo
             if (getGameControlMode() != null)
             {
                 getGameControlMode().startControlMode(packName, isShowKeys, isRequestNewVersion);
+                // The key overlay follows the app whose keys are now loaded (on the UI thread).
+                if (!StringHelper.IsNullOrEmpty(packName))
+                    BeginInvoke(new Action(() => GameKeysHandler.checkAppIsExistHotkeys(getCurrentAppObject())));
             }
         }
 
@@ -534,6 +539,8 @@ namespace EvlaZo
             getGameHotKeyShowDlg().Top = panelPos.Y / DpiRatio_Y;
             getGameHotKeyShowDlg().Width = (Location.X + Width - panelPos.X) / DpiRatio_X;
             getGameHotKeyShowDlg().Height = panel_Display.Height / DpiRatio_Y;
+            // Toolbar buttons that no longer fit go into "More" (same measure as its ctor's m_Size).
+            getGameHotKeyShowDlg().CalBtnShowOrHide((int)getGameHotKeyShowDlg().Height - 36 - 138);
         }
 
         /// <summary>
@@ -1001,6 +1008,9 @@ namespace EvlaZo
             {//forbid system KeyDown 
                 return false;
             }
+            // Every key that no focused control takes ends here (not only Tab, arrows, Enter and
+            // Esc) and raises no KeyDown, so it is handed to key mapping here.
+            Form_Control_KeyDown(this, new System.Windows.Forms.KeyEventArgs(keyData));
             return true;
         }
         #endregion

@@ -600,12 +600,6 @@ namespace EvlaZo
                     new GameSmartKeyNotVipTip(this).ShowWnd();
                 }
             }
-            // 付费：智能按键只对VIP用户开放
-            if (isOpen && !isVip)
-            {
-                smartSwitch.IsChecked = false;
-                return;
-            }
             OptionalSets[GameHotkeyConstant.SMART_KEY_STATE] = isOpen;
             setStateChanged();
         }

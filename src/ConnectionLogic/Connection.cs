@@ -210,6 +210,8 @@ namespace EvlaZo.ConnectionLogic
                 ConnectApiPtr.ctr_project_start(deviceInfo.Resolution, deviceInfo.CurrentScreenMode, deviceInfo.PictureQuality, deviceInfo.DynamicPictureQuality, 100);
             StartScreen();
             ConnectApiPtr.scr_start_audio_client(ip, audioPort);
+            // The form's sound button state carries over to the new session.
+            ConnectApiPtr.scr_play_audio_client(FormControlPtr.IsPlaySound());
 
             // Saved settings go to the new session; from now on the settings window sends its
             // changes here.
@@ -449,6 +451,8 @@ namespace EvlaZo.ConnectionLogic
                     // A locked key map stays with the locked app.
                     if (FormControlPtr.KeysLock == null || !FormControlPtr.KeysLock.IsGameHotkeyLocked)
                         FormControlPtr.startControlMode(apkName, true, true);
+                    else // a lock restored at start: the locked app's keys are loaded once
+                        FormControlPtr.startControlMode(FormControlPtr.KeysLock.getLockedAppObject().getPackName(), true, true);
                     break;
                 case MSG_SNAPSHOT:
                     ScreenShotUtil.CallbackScreenShot((int)wparam, (int)(long)lparam, FormControlPtr);
