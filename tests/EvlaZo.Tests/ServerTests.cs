@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using EvlaZo.Common;
+using EvlaZo.GameHotKey.Control;
+using EvlaZo.Http.Client;
+using EvlaZo.InitEnviroment;
+using EvlaZo.QRCoderControler;
+using EvlaZo.Statistics;
+using EvlaZo.Statistics.Model;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvlaZo.Tests
+{
+    /// <summary>
+    /// The client's requests against the server stand-in (stubs/server), started per test on a free
+    /// loopback port with its own data folder. The program builds each address once from SERVER_URL;
+    /// a test points the address it uses at its server and puts it back after.
+    /// </summary>
+    public class ServerTests
+    {
+        [Fact]
+        public void StartReportQueuedAtStartupIsRecordedByTheServer()
+        {
+            using (var server = new StandInServer())
+            using (var home = new TempDir())
+            {
+                string url = StatisticsConstant.STATISTICS_URL_TG_STARTED, temp = Constants.TG_TEMP_PATH;
+                StatisticsConstant.STATISTICS_URL_TG_STARTED = server.Rebase(url);
+                Constants.TG_TEMP_PATH = home.Path;
+                try
+                {
+                    StatisticsOperation.getInstance().statisticsForTG();
+                    // The queue timer sends every 10 s.
+                    string log = server.Data.File("statistics.log");
+                    for (int i = 0; i < 250 && !(File.Exists(log) && File.ReadAllText(log).EndsWith("\n")); i++) Thread.Sleep(100);
+                    JObject line = JObject.Parse(File.ReadAllLines(log).Single());
+                    Assert.Equal("api.ReportStartSuccess", (string)line["api"]);
+                    JObject bean = JObject.Parse((string)line["body"]);
+                    Assert.Equal(AppCenterConstant.getDeviceId(), (string)bean["deviceId"]);
+                    Assert.Equal(AppCenterConstant.getTGBigVersion(), (string)bean["version"]);
+                    Assert.Equal(1, (int)bean["productId"]);
+                }
+                finally
+                {
+                    StatisticsConstant.STATISTICS_URL_TG_STARTED = url;
+                    Constants.TG_TEMP_PATH = temp;
+                }
+            }
+        }
+
+        [Fact]
+        public void SchemeRequestCarriesTheHeldVersionsAndTheReplySaysWhatIsNew()
+        {
+            using (var server = new StandInServer())
+            using (var local = new TempDir())
+            {
+                Directory.CreateDirectory(server.Data.File("schemes/com.x.game"));
+                File.WriteAllText(server.Data.File("schemes/com.x.game/7.properties"), "ID=7\nappKeyScriptVersion=2\n");
+                File.WriteAllText(server.Data.File("schemes/com.x.game/8.properties"), "ID=8\nappKeyScriptVersion=1\n");
+                string url = StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY, official = GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER;
+                StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY = server.Rebase(url);
+                GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER = local.Path;
+                try
+                {
+                    var controlMode = new GameControlMode(null);
+                    string held = local.File("com.x.game.properties");
+                    File.WriteAllText(held, "ID=7\nappKeyScriptVersion=1\n");
+                    JObject reply = StatisticsOperation.requestNewVersionHotkey(new RequestHotkeyMsg("com.x.game", 1), controlMode);
+                    Assert.Equal(0, (int)reply["status"]);
+                    Assert.Equal(1001, IsNewOrUpdate(reply, "7"));
+                    Assert.Equal(0, IsNewOrUpdate(reply, "8"));
+
+                    File.WriteAllText(held, "ID=7\nappKeyScriptVersion=2\n");
+                    reply = StatisticsOperation.requestNewVersionHotkey(new RequestHotkeyMsg("com.x.game", 2), controlMode);
+                    Assert.Equal(1003, IsNewOrUpdate(reply, "7"));
+                }
+                finally
+                {
+                    StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY = url;
+                    GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER = official;
+                }
+            }
+        }
+
+        private static int IsNewOrUpdate(JObject reply, string id)
+        {
+            return (int)reply["result"]["scriptText"].First(s => (string)s["id"] == id)["isNewOrUpdate"];
+        }
+
+        [Fact]
+        public void QrImagesAreRemadeForThePcAddresses()
+        {
+            using (var dir = new TempDir())
+            {
+                string path = QRCoderEncoder.QRCODER_IMG_PATH;
+                QRCoderEncoder.QRCODER_IMG_PATH = dir.Path;
+                try
+                {
+                    File.WriteAllText(dir.File("qrcode_5.png"), "old");
+                    string ips = Initialization.GetAllIpAddress();
+                    QRCoderEncoder.RefreshAllQRCoder(ips);
+                    string[] images = Directory.GetFiles(dir.Path).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+                    // One PNG per address ("ip1|ip2"); the image of an address no longer there is gone.
+                    Assert.Equal(ips.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select((ip, i) => dir.File("qrcode_" + i + ".png")), images);
+                    Assert.All(images, f => Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(f).Take(4)));
+                }
+                finally
+                {
+                    QRCoderEncoder.QRCODER_IMG_PATH = path;
+                }
+            }
+        }
+
+        /// <summary>
+        /// UpdateConnGuidePack.Update (not loadable on Mono: it asks Form_Control.IsInternational)
+        /// joins these: the pack named in the server's reply is downloaded into help/zip, its MD5
+        /// must equal the reply's, and it unpacks into help/NAME/ holding NAME/map.json.
+        /// </summary>
+        [Fact]
+        public void GuidePackDownloadsWithTheServedMd5AndUnpacksIntoItsFolder()
+        {
+            using (var server = new StandInServer())
+            using (var help = new TempDir())
+            {
+                Directory.CreateDirectory(help.File("pack/guide-1"));
+                File.WriteAllText(help.File("pack/guide-1/map.json"), "[{\"code\":\"*\",\"url\":\"index.html\",\"pid\":\"*\",\"vid\":\"*\"}]");
+                Directory.CreateDirectory(server.Data.File("guide/china/cn"));
+                SharpZip.PackFiles(server.Data.File("guide/china/cn/guide-1.zip"), help.File("pack"));
+
+                var request = new JObject { { "productId", "1" }, { "language", "cn" }, { "version", "1.0" } };
+                JObject reply = HttpClient.postHttp(server.Rebase(HttpClientUrl.URL_UPDATE_HTML), request.ToString(), null, 0);
+                Assert.True((bool)reply["status"]);
+                string url = (string)reply["result"]["url"], zipDir = help.File("zip");
+                Directory.CreateDirectory(zipDir);
+                HttpClient.DownloadFile(url, zipDir, null, 0);
+                string zip = Path.Combine(zipDir, "guide-1.zip");
+                // Update compares the two lower-cased.
+                Assert.Equal(((string)reply["result"]["md5"]).ToLower(), FileManager.GetMD5HashFromFile(zip).ToLower());
+                Assert.True(SharpZip.UnpackFiles(zip, help.File("guide-1") + Path.DirectorySeparatorChar));
+                Assert.True(File.Exists(help.File("guide-1/guide-1/map.json")));
+
+                // A pack the server does not have throws, which Update turns into "not updated".
+                Assert.ThrowsAny<WebException>(() => HttpClient.DownloadFile(url.Replace("guide-1", "guide-2"), zipDir, null, 0));
+            }
+        }
+
+        [Fact]
+        public void ApkUseIsReportedAgainOnlyFourHoursAfterTheLastReport()
+        {
+            var used = new DeviceCurApkUsed();
+            Assert.True(used.canSend("p"));
+            Assert.False(used.canSend("p"));
+            var times = (ConcurrentDictionary<string, long>)typeof(DeviceCurApkUsed).GetField("packTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(used);
+            times["p"] -= (long)TimeSpan.FromHours(4.1).TotalMilliseconds;
+            Assert.True(used.canSend("p"));
+            Assert.False(used.canSend("p"));
+        }
+
+        /// <summary>mono Server.exe DATA URL, on a free 127.0.0.1 port; killed on Dispose.</summary>
+        private sealed class StandInServer : IDisposable
+        {
+            public readonly TempDir Data = new TempDir();
+            public readonly string Url;
+            private readonly Process process;
+
+            public StandInServer()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = "http://127.0.0.1:" + port;
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
+                process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + Data.Path + "\" " + Url + "/")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                });
+                process.OutputDataReceived += (s, e) => { };
+                process.BeginOutputReadLine();
+                for (int i = 0; ; i++)
+                {
+                    try { using (new TcpClient("127.0.0.1", port)) return; }
+                    catch (SocketException) when (i < 100) { Thread.Sleep(100); }
+                    catch (SocketException) { Dispose(); throw; }
+                }
+            }
+
+            /// <summary>The program's address with its SERVER_URL base replaced by this server's.</summary>
+            public string Rebase(string programUrl)
+            {
+                Assert.StartsWith(AppCenterConstant.tgServerUrl + "/", programUrl);
+                return Url + programUrl.Substring(AppCenterConstant.tgServerUrl.Length);
+            }
+
+            public void Dispose()
+            {
+                try { process.Kill(); process.WaitForExit(5000); } catch (InvalidOperationException) { }
+                process.Dispose();
+                Data.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using EvlaZo.Common;
+using EvlaZo.ConnectionLogic;
+using EvlaZo.Http.Client;
+using EvlaZo.Main.IniConfig;
+using EvlaZo.Setting;
+using EvlaZo.Util;
+using Xunit;
+
+namespace EvlaZo.Tests
+{
+    /// <summary>
+    /// What the settings window rests on: the mouse-lock shortcut of its input tab, the proxy of its
+    /// proxy tab (Internet Settings through cmd.exe/reg.exe, then HttpClient) and the stream
+    /// settings ini the window writes and the next connection reads.
+    /// </summary>
+    public class SettingsTests : IDisposable
+    {
+        private readonly string file = Constants.TG_TEMP_PATH + Path.DirectorySeparatorChar + "resource" + Path.DirectorySeparatorChar + Constants.SETTING_FILE;
+        private readonly string saved;
+
+        public SettingsTests()
+        {
+            saved = File.Exists(file) ? File.ReadAllText(file) : null;
+            if (saved != null) File.Delete(file);
+        }
+
+        public void Dispose()
+        {
+            if (saved != null) File.WriteAllText(file, saved); else File.Delete(file);
+        }
+
+        [Fact]
+        public void MouseLockShortcutTextsAreTheDefaultOrWhatTheInputTabSaved()
+        {
+            Assert.Equal("Ctrl+Alt+F9", SettingForShortcut.getMouseLockInWinFuncKeyCtrlStr() + "+"
+                + SettingForShortcut.getMouseLockInWinFuncKeyAltStr() + "+" + SettingForShortcut.getMouseLockInWinFuncKeyStr());
+
+            // The tab's key handler saves through this (Ctrl not held: an empty part).
+            typeof(SettingForShortcut).GetMethod("saveMouseLockInWinFuncKey", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { "", "Alt", "F10" });
+            Assert.Equal("", SettingForShortcut.getMouseLockInWinFuncKeyCtrlStr());
+            Assert.Equal("Alt", SettingForShortcut.getMouseLockInWinFuncKeyAltStr());
+            Assert.Equal("F10", SettingForShortcut.getMouseLockInWinFuncKeyStr());
+        }
+
+        [Fact]
+        public async Task ProxyTurnedOnInTheTabCarriesTheHttpCalls()
+        {
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            try
+            {
+                Task<string> request = Task.Run(() => AnswerOnce(proxy, "42"));
+                int port = ((IPEndPoint)proxy.LocalEndpoint).Port;
+                ProxySettings settings = IEProxyConfigue.toProxySettings(true, "127.0.0.1", port.ToString());
+
+                Assert.Equal("42", HttpClient.postHttpStr("http://server.invalid/report.php", "a=1", settings.proxyIP, settings.proxyPort));
+                string received = await request;
+                Assert.StartsWith("POST http://server.invalid/report.php ", received);
+                Assert.EndsWith("a=1", received);
+            }
+            finally
+            {
+                proxy.Stop();
+            }
+        }
+
+        [Fact]
+        public void ProxyValuesAreReadAndWrittenOnlyWhenValid()
+        {
+            Assert.Null(IEProxyConfigue.toProxySettings(false, "127.0.0.1", "8080"));
+            foreach (string port in new[] { "0", "65535", "80a", "", null })
+                Assert.Null(IEProxyConfigue.toProxySettings(true, "127.0.0.1", port));
+            Assert.Null(IEProxyConfigue.toProxySettings(true, "", "8080"));
+            Assert.Equal(65534, IEProxyConfigue.toProxySettings(true, "h", "65534").proxyPort);
+
+            // Without cmd.exe (or when it fails) the proxy counts as off and no address is read.
+            Assert.False(IEProxyConfigue.isOpenProxy());
+            Assert.Null(IEProxyConfigue.getProxyHostAndPort());
+
+            // A cmd.exe that answers like reg.exe and logs the commands it is given.
+            using (var dir = new TempDir())
+            {
+                string log = dir.File("commands.txt");
+                File.WriteAllText(dir.File("cmd.exe"), "#!/bin/sh\nread -r c\nprintf '%s\\n' \"$c\" >> '" + log + "'\nprintf 'C:\\\\>%s\\n' \"$c\"\n"
+                    + "echo \"    ProxyEnable    REG_DWORD    0x1\"\necho \"    ProxyServer    REG_SZ    Proxy.LAN:8080\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + dir.File("cmd.exe")).WaitForExit();
+                string path = Environment.GetEnvironmentVariable("PATH");
+                Environment.SetEnvironmentVariable("PATH", dir.Path + Path.PathSeparator + path);
+                try
+                {
+                    Assert.True(IEProxyConfigue.isOpenProxy());
+                    Assert.Equal("proxy.lan:8080", IEProxyConfigue.getProxyHostAndPort());
+                    Assert.False(IEProxyConfigue.setProxy("1.2.3.4\"&calc", "80"));
+                    Assert.True(IEProxyConfigue.setProxy("1.2.3.4", "8080"));
+                    string[] commands = File.ReadAllLines(log);
+                    Assert.Equal(3, commands.Length);
+                    Assert.Contains("/v ProxyServer /d \"1.2.3.4:8080\" /f", commands[2]);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("PATH", path);
+                }
+            }
+        }
+
+        [Fact]
+        public void StreamSettingsSavedByTheWindowAreWhatTheNextConnectionUses()
+        {
+            using (var dir = new TempDir())
+            {
+                string ini = dir.File("config.ini");
+                Connection.DeviceInfo d = Read(ini);
+                Assert.Equal(new[] { 720, 0, 6, 45, 1, 9 }, new[] { d.Resolution, d.PictureQuality, d.ScreenCcaptureMode, d.DynamicPictureQuality, d.DecodingMode, d.RenderMode });
+
+                // The window's radio handlers, each on its own change (resolution changed twice).
+                IniConfig.WriteIni("MOBILE_SETTINGS", "Resolution", 1080, ini);
+                IniConfig.WriteIni("MOBILE_SETTINGS", "PictureQuality", 254, ini);
+                IniConfig.WriteIni("CLIENT_SETTINGS", "RenderMode", 8, ini);
+                IniConfig.WriteIni("MOBILE_SETTINGS", "ScreenCcaptureMode", 5, ini);
+                IniConfig.WriteIni("MOBILE_SETTINGS", "DynamicPictureQuality", 60, ini);
+                IniConfig.WriteIni("CLIENT_SETTINGS", "DecodingMode", 0, ini);
+                IniConfig.WriteIni("MOBILE_SETTINGS", "Resolution", 480, ini);
+                d = Read(ini);
+                Assert.Equal(new[] { 480, 254, 5, 60, 0, 8 }, new[] { d.Resolution, d.PictureQuality, d.ScreenCcaptureMode, d.DynamicPictureQuality, d.DecodingMode, d.RenderMode });
+            }
+        }
+
+        [Fact]
+        public void IniKeysAreFoundOnlyInTheirOwnSection()
+        {
+            using (var dir = new TempDir())
+            {
+                string ini = dir.File("config.ini");
+                File.WriteAllText(ini, "[client_settings]\r\nResolution=999\r\nrendermode = x\r\n\r\n[Mobile_Settings]\r\n;Resolution=1\r\n resolution = 640 \r\n");
+                Connection.DeviceInfo d = Read(ini);
+                Assert.Equal(640, d.Resolution);
+                Assert.Equal(9, d.RenderMode);
+                Assert.Equal("", IniConfig.ReadIni("CLIENT_SETTINGS", "ADB", ini));
+
+                IniConfig.WriteIni("CLIENT_SETTINGS", "ADB", "adb1", ini);
+                IniConfig.WriteIni("MOBILE_SETTINGS", "Resolution", 720, ini);
+                IniConfig.WriteIni("CLIENT_SETTINGS", "RenderMode", 8, ini);
+                Assert.Equal(new[] { "[client_settings]", "Resolution=999", "RenderMode=8", "ADB=adb1", "", "[Mobile_Settings]", ";Resolution=1", "Resolution=720" },
+                    File.ReadAllLines(ini));
+                Assert.Equal("adb1", IniConfig.ReadIni("CLIENT_SETTINGS", "ADB", ini));
+            }
+        }
+
+        /// <summary>The settings a connection reads before it connects (its Form_Control is not used there).</summary>
+        private static Connection.DeviceInfo Read(string ini)
+        {
+            var connection = new Connection(null, IntPtr.Zero, ini, ConnectionType.Usb);
+            connection.GetDeviceInfo();
+            return connection.deviceInfo;
+        }
+
+        /// <summary>Answers one HTTP request with body; returns its first line and its body.</summary>
+        private static string AnswerOnce(TcpListener listener, string body)
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                client.ReceiveTimeout = 5000;
+                var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                string first = reader.ReadLine();
+                int length = 0;
+                for (string line; (line = reader.ReadLine()) != "";)
+                    if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15));
+                    else if (line.EndsWith("100-continue")) client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"), 0, 25);
+                var received = new char[length];
+                reader.ReadBlock(received, 0, length);
+                byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                client.GetStream().Write(answer, 0, answer.Length);
+                return first + "\n" + new string(received);
+            }
+        }
+    }
+}
