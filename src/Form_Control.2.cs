@@ -112,10 +112,7 @@ namespace EvlaZo
                     ShowConnectState(PropertiesValue.getMessage("tg.connect.state.apk"), true);
                     break;
                 case UI_OTHER_ERROR:
-                    string text = PropertiesValue.getMessage("tg.connect.error." + (-list[0]));
-                    if (StringHelper.IsNullOrEmpty(text))
-                        text = PropertiesValue.getMessage("tg.connect.error");
-                    ShowConnectState(text + " (" + list[0] + ")", false);
+                    ShowConnectState(PropertiesValue.getMessage("tg.connect.error." + (-list[0])) + " (" + list[0] + ")", false);
                     break;
                 case Connection.UI_CONNECTED:
                     ConnectSuccessComplete = true;

@@ -80,7 +80,6 @@ namespace EvlaZo
             this.panel_top.Size = new System.Drawing.Size(1100, 40);
             this.panel_top.TabIndex = 0;
             this.panel_top.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel_top_MouseDown);
-            this.panel_top.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel_top_MouseMove);
             // 
             // label_EvlaZo
             // 

@@ -355,19 +355,14 @@ namespace EvlaZo
             doHandlerForAllPopWndMove();
         }
 
-        // The top bar is the title bar of this borderless window: dragging it moves the form.
-        private Point dragOffset;
-
+        // The top bar is the title bar of this borderless window: Windows drags the form from it,
+        // as in Form_Setting.Move_Window. A maximised form stays put, as with the overlay's drag.
         private void panel_top_MouseDown(object sender, MouseEventArgs e)
         {
-            dragOffset = e.Location;
-        }
-
-        private void panel_top_MouseMove(object sender, MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left && !FullScreen && !MaximizationMode)
+            if (!MaximizationMode)
             {
-                Location = new Point(Location.X + e.X - dragOffset.X, Location.Y + e.Y - dragOffset.Y);
+                Form_Setting.ReleaseCapture();
+                Form_Setting.SendMessage(Handle, 0x112, 0xf012, 0);
             }
         }
 

@@ -409,7 +409,7 @@ namespace EvlaZo
         /// </summary>
         private void reloadControlKey()
         {
-            if (form_control.getGameControlMode() != null && CurrentAppObject != null)
+            if (CurrentAppObject != null)
             {
                 form_control.getGameControlMode().setPackName(null);
                 form_control.startControlMode(CurrentAppObject.getPackName(), true, false);
@@ -421,11 +421,8 @@ namespace EvlaZo
         /// </summary>
         public void reloadShowHotkeyDialog()
         {
-            if (form_control.getGameHotKeyShowDlg() != null)
-            {
-                form_control.getGameHotKeyShowDlg().getShowHandler().setCurrentAppObject(CurrentAppObject);
-                form_control.getGameHotKeyShowDlg().getShowHandler().doResetWorkAsyn(false);
-            }
+            form_control.getGameHotKeyShowDlg().getShowHandler().setCurrentAppObject(CurrentAppObject);
+            form_control.getGameHotKeyShowDlg().getShowHandler().doResetWorkAsyn(false);
         }
 
         /// <summary>
@@ -443,10 +440,6 @@ namespace EvlaZo
         /// </summary>
         private int switchPoint(int resolution, int panelValue, int panelSize)
         {
-            if (panelSize == 0)
-            {
-                return panelValue;
-            }
             return panelValue * resolution / panelSize;
         }
 
@@ -455,10 +448,6 @@ namespace EvlaZo
         /// </summary>
         private int switchCurrentResolutionPoint(int current, int saved, int value)
         {
-            if (saved == 0)
-            {
-                return value;
-            }
             return value * current / saved;
         }
 
@@ -588,7 +577,7 @@ namespace EvlaZo
         private void smartSwitch_Click(object sender, RoutedEventArgs e)
         {
             bool isOpen = smartSwitch.IsChecked == true;
-            bool isVip = getMainForm().getWebUserHandler() != null && getMainForm().getWebUserHandler().isVip();
+            bool isVip = getMainForm().getWebUserHandler().isVip();
             if (isOpen && !SettingValue.getInstance().getTipForSmartUse())
             {
                 if (isVip)

@@ -190,8 +190,6 @@ namespace EvlaZo.GameHotKey {
             this.s_SendSoundBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.transfer");
             this.s_AptureScreenBtnLabel.Content = PropertiesValue.getMessage("tg.setting.dialog.item.screen.shot");
             this.s_RecordBtnLabel.Content = PropertiesValue.getMessage("tg.setting.item.shortcut.screen.record");
-            this.s_AllScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.fullScreen");
-            this.s_StopScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.pause");
 
         }
 

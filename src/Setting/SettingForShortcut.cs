@@ -112,7 +112,7 @@ namespace EvlaZo.Setting
         public static void doMouseLockHandler(Form_Control mainForm)
         {
             GameControlMode controlMode = mainForm.getGameControlMode();
-            if (!mainForm.IsDeviceConnected() || controlMode == null)
+            if (!mainForm.IsDeviceConnected())
             {
                 return;
             }

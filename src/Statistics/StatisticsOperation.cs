@@ -61,13 +61,11 @@ namespace EvlaZo.Statistics
             this.connectFailedUploadLog = new ConcurrentDictionary<string, TGMobileConnectedFailedBean>();
             this.isSendMobileConnectedFailedData = false;
 
-            // The StatisticsQueue constructor starts the timer that drains SEND_QUEUE, and creating
-            // it here ties the draining to the first getInstance call. It is kept in a field: an
-            // unreferenced timer can be collected, and the reports would then stop.
-            sendToServerQueue = new StatisticsQueue();
+            // The instance is not kept in a field. The StatisticsQueue constructor starts the
+            // timer that drains SEND_QUEUE, and creating it here ties the draining to the first
+            // getInstance call.
+            StatisticsQueue sendToServerQueue = new StatisticsQueue();
         }
-
-        private StatisticsQueue sendToServerQueue;
 
         #region Add data.
 

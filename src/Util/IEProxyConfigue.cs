@@ -40,12 +40,12 @@ namespace EvlaZo.Util
 
         /// <summary>
         /// The proxy the HTTP calls use (Form_Control.proxySettings): null when the proxy is off or
-        /// the port is not 1 to 65534, e.g. (true, "127.0.0.1", "8080") gives 127.0.0.1 port 8080.
+        /// no port is set, e.g. (true, "127.0.0.1", "8080") gives 127.0.0.1 port 8080.
         /// </summary>
         public static ProxySettings toProxySettings(bool enable, string host, string port)
         {
             int portValue;
-            if (!enable || string.IsNullOrEmpty(host) || !int.TryParse(port, out portValue) || portValue <= 0 || portValue >= 65535)
+            if (!enable || !int.TryParse(port, out portValue))
             {
                 return null;
             }

@@ -71,27 +71,20 @@ namespace CefSharp
 
     public enum KeyType
     {
-        RawKeyDown,
-        KeyDown,
-        KeyUp,
-        Char
+        KeyUp
     }
 
-    [Flags]
     public enum CefEventFlags
     {
-        None = 0
     }
 
     public enum CefMenuCommand
     {
-        NotFound = -1
     }
 
     /// <summary>Chromium's network error codes (the ones EvlaZo handles).</summary>
     public enum CefErrorCode
     {
-        None = 0,
         ConnectionRefused = -102,
         ConnectionAborted = -103,
         ConnectionFailed = -104,
@@ -113,34 +106,16 @@ namespace CefSharp
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(string url)
-        {
-            Url = url;
-        }
-
-        public string Url { get; private set; }
     }
 
+    /// <summary>Never raised by the stand-in, which loads no page.</summary>
     public class LoadErrorEventArgs : EventArgs
     {
-        public LoadErrorEventArgs(string failedUrl, CefErrorCode errorCode)
-        {
-            FailedUrl = failedUrl;
-            ErrorCode = errorCode;
-        }
-
-        public string FailedUrl { get; private set; }
         public CefErrorCode ErrorCode { get; private set; }
     }
 
     public class LoadingStateChangedEventArgs : EventArgs
     {
-        public LoadingStateChangedEventArgs(bool isLoading)
-        {
-            IsLoading = isLoading;
-        }
-
-        public bool IsLoading { get; private set; }
     }
 
     public class AddressChangedEventArgs : EventArgs
@@ -164,27 +139,16 @@ namespace CefSharp
         public static TimeSpan WcfTimeout { get; set; }
     }
 
-    /// <summary>
-    /// Process-wide start and stop. The stand-in only records the state and creates the cache
-    /// folder, as the real engine does.
-    /// </summary>
+    /// <summary>Process-wide start and stop: there is no engine to start or stop.</summary>
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
-
         public static bool Initialize(CefSettings settings, bool shutdownOnProcessExit, bool performDependencyCheck)
         {
-            if (settings != null && !string.IsNullOrEmpty(settings.CachePath))
-            {
-                System.IO.Directory.CreateDirectory(settings.CachePath);
-            }
-            IsInitialized = true;
             return true;
         }
 
         public static void Shutdown()
         {
-            IsInitialized = false;
         }
     }
 }

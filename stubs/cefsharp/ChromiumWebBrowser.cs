@@ -14,7 +14,6 @@ namespace CefSharp.WinForms
     public class ChromiumWebBrowser : Control, IWebBrowser
     {
         private bool isBrowserInitialized = false;
-        private bool isLoading = false;
         private readonly Dictionary<string, object> jsObjects = new Dictionary<string, object>();
         private readonly StandInBrowser browser;
 
@@ -59,31 +58,18 @@ namespace CefSharp.WinForms
             {
                 AddressChanged(this, new AddressChangedEventArgs(url));
             }
-            isLoading = true;
             if (LoadHandler != null)
             {
-                LoadHandler.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(true));
+                LoadHandler.OnLoadingStateChange(this, new LoadingStateChangedEventArgs());
                 LoadHandler.OnFrameLoadStart(this, new FrameLoadStartEventArgs(url));
-                LoadHandler.OnFrameLoadEnd(this, new FrameLoadEndEventArgs(url));
-            }
-            isLoading = false;
-            if (LoadHandler != null)
-            {
-                LoadHandler.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(false));
+                LoadHandler.OnFrameLoadEnd(this, new FrameLoadEndEventArgs());
+                LoadHandler.OnLoadingStateChange(this, new LoadingStateChangedEventArgs());
             }
         }
 
         public void RegisterJsObject(string name, object objectToBind, bool camelCaseJavascriptNames)
         {
             jsObjects[name] = objectToBind;
-        }
-
-        /// <summary>The object bound under the name, or null (stand-in only).</summary>
-        internal object GetJsObject(string name)
-        {
-            object obj;
-            jsObjects.TryGetValue(name, out obj);
-            return obj;
         }
 
         /// <summary>Runs nothing: the stand-in has no page.</summary>
@@ -111,7 +97,7 @@ namespace CefSharp.WinForms
 
             public bool CanGoBack { get { return false; } }
             public bool CanGoForward { get { return false; } }
-            public bool IsLoading { get { return owner.isLoading; } }
+            public bool IsLoading { get { return false; } }
             public bool IsPopup { get { return false; } }
             public bool HasDocument { get { return owner.Address != null; } }
 

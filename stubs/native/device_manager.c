@@ -2,7 +2,7 @@
  * Stand-in for DeviceManager.dll, the native device manager behind
  * src/DeviceManagerLogic/DeviceManagerAPI.cs, DeviceAPI.cs and DeviceListAPI.cs (not the real
  * library; no ADB, no USB). After Start it reports, on its own thread, ADB ready and the one
- * phone of EVLAZO_PHONE (stub.h) as plugged in and prepared, or no phone when that is unset.
+ * phone of EVLAZO_PHONE (stub.h) as found and prepared, or no phone when that is unset.
  * Every call and every event appends one line to the file given to DeviceManagerSetLogFilePath.
  * Handles are small numbers, so they fit the 32-bit handles of the managed side.
  */
@@ -13,11 +13,10 @@
 typedef int (*DeviceManagerCallback)(void *handle, uint32_t msg, uint32_t wparam, uint32_t lparam);
 
 /* Messages and work states, as DeviceManager.cs numbers them. */
-enum { ADB_INIT_EVENT = 1283, USB_DEVICE_ARRIVAL = 1284, ADB_DEVICE_CHANGED = 1287, ADB_WORK_NOTIFY = 1290, INIT_EVENT = 1293 };
+enum { ADB_INIT_EVENT = 1283, ADB_WORK_NOTIFY = 1290, INIT_EVENT = 1293 };
 enum { BEGIN_EVENT_WORK = 1, END_EVENT_WORK_COMPLETED = 2 };
 
 #define PHONE 1u    /* the device handle */
-#define LIST 2u     /* the device list handle, holding the phone */
 
 static DeviceManagerCallback callback;
 static struct phone phone;
@@ -28,23 +27,13 @@ static void event(uint32_t msg, uint32_t wparam, uint32_t lparam)
     log_line("event %u wParam=%u lParam=%u -> %d", msg, wparam, lparam, ret);
 }
 
-static int scan(void)
-{
-    int found = phone_get(&phone);
-    event(ADB_WORK_NOTIFY, END_EVENT_WORK_COMPLETED, found ? 1u | 1u << 16 : 0);
-    return found;
-}
-
 static void *work(void *arg)
 {
     usleep(500 * 1000);     /* the caller finishes its set-up after Start returns */
-    event(ADB_INIT_EVENT, BEGIN_EVENT_WORK, 0);
     event(ADB_INIT_EVENT, END_EVENT_WORK_COMPLETED, 0);
-    if (phone_get(&phone)) {
-        event(USB_DEVICE_ARRIVAL, 0, PHONE);
-        event(ADB_DEVICE_CHANGED, 0, LIST);
-    }
-    if (scan()) {
+    int found = phone_get(&phone);
+    event(ADB_WORK_NOTIFY, END_EVENT_WORK_COMPLETED, found ? 1u | 1u << 16 : 0);
+    if (found) {
         event(INIT_EVENT, BEGIN_EVENT_WORK, PHONE);
         event(INIT_EVENT, END_EVENT_WORK_COMPLETED, PHONE);
     }
@@ -67,7 +56,7 @@ void DeviceManagerStart(DeviceManagerCallback cb, void *notifyWnd, void *ownerWn
 }
 
 void DeviceManagerStartActive(const char *vid) { log_line("DeviceManagerStartActive vid=%s", STR(vid)); }
-void DeviceManagerScan(void) { log_line("DeviceManagerScan"); scan(); }
+void DeviceManagerScan(void) { log_line("DeviceManagerScan"); }
 
 /* Texts of the phone; "" for any other handle. */
 static const char *text(uint32_t device, const char *value)
@@ -100,5 +89,6 @@ int DeviceIsInterfaceEnabled(uint32_t device) { return device == PHONE; }
 int DeviceIsDriverInstalled(uint32_t device) { return device == PHONE; }
 int DeviceIsDriverStarted(uint32_t device) { return device == PHONE; }
 
-int DeviceListLength(uint32_t list) { return list == LIST && phone_get(&phone) ? 1 : 0; }
-uint32_t DeviceListGetByIndex(uint32_t list, int index) { return list == LIST && index == 0 ? PHONE : 0; }
+/* No device list is ever reported. */
+int DeviceListLength(uint32_t list) { return 0; }
+uint32_t DeviceListGetByIndex(uint32_t list, int index) { return 0; }

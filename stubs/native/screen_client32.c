@@ -11,7 +11,7 @@
 
 typedef void (*ScreenCallback)(int flag, uint32_t msg, int wparam, uint64_t lparam);
 
-struct client { ScreenCallback cb; int width, height; };
+struct client { int width, height; };
 
 /* Screen messages, as Connection.cs numbers them. */
 enum { SCR_MSG_PICTURE_SIZE = 1 };
@@ -21,7 +21,6 @@ void *start_screen_client(const char *ip, int port, void *hWnd, ScreenCallback c
     struct phone p;
     struct client *c = calloc(1, sizeof *c);
     phone_get(&p);
-    c->cb = cb;
     c->width = p.width;
     c->height = p.height;
     log_line("start_screen_client ip=%s port=%d mode=%d", STR(ip), port, mode);

@@ -58,8 +58,7 @@ namespace EvlaZo.Stubs.Server
         private static string ReadServerUrl()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server.properties");
-            string line = File.Exists(file) ? File.ReadAllLines(file).FirstOrDefault(l => l.StartsWith("SERVER_URL=")) : null;
-            return line != null ? line.Substring("SERVER_URL=".Length).Trim() : "http://127.0.0.1:18080/";
+            return File.ReadAllLines(file).First(l => l.StartsWith("SERVER_URL=")).Substring("SERVER_URL=".Length).Trim();
         }
 
         private static void Handle(HttpListenerContext context)
@@ -203,10 +202,6 @@ namespace EvlaZo.Stubs.Server
             {
                 File.Delete(file);
                 return Status(0, "");
-            }
-            if (method != "change")
-            {
-                return Status(-1, "unknown method");
             }
             string name = (string)request["scripte_name"];
             if (Files(dir, "*.properties").Any(f => f != file && string.Equals((string)Scheme(f)["scriptDescription"], name, StringComparison.OrdinalIgnoreCase)))

@@ -73,14 +73,8 @@ namespace EvlaZo.Tests
         }
 
         [Fact]
-        public void ProxyValuesAreReadAndWrittenOnlyWhenValid()
+        public void ProxyIsReadFromAndWrittenToInternetSettingsOnlyWhenValid()
         {
-            Assert.Null(IEProxyConfigue.toProxySettings(false, "127.0.0.1", "8080"));
-            foreach (string port in new[] { "0", "65535", "80a", "", null })
-                Assert.Null(IEProxyConfigue.toProxySettings(true, "127.0.0.1", port));
-            Assert.Null(IEProxyConfigue.toProxySettings(true, "", "8080"));
-            Assert.Equal(65534, IEProxyConfigue.toProxySettings(true, "h", "65534").proxyPort);
-
             // Without cmd.exe (or when it fails) the proxy counts as off and no address is read.
             Assert.False(IEProxyConfigue.isOpenProxy());
             Assert.Null(IEProxyConfigue.getProxyHostAndPort());

@@ -14,11 +14,6 @@ namespace EvlaZo.AppCenter.Util
         /// </summary>
         public static void sendApksToInstallReady(Form_Control mainForm, List<ApkInfo> apkInfos, bool isLocalApk)
         {
-            if (mainForm.getConnectionLogic() == null || !mainForm.getConnectionLogic().IsConnected())
-            {
-                Log.UserWarning("sendApksToInstallReady - no device connected.");
-                return;
-            }
             foreach (ApkInfo apkInfo in apkInfos)
             {
                 if (!apkInfo.IsNeedInstall)

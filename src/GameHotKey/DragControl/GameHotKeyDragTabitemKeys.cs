@@ -128,10 +128,7 @@ namespace EvlaZo.GameHotKey.DragControl
             //检查是否有当前正在使用的官方或者私有方案
             checkWhetherOfficialOrPrivateBeingUsed();
             //登录和VIP状态重新校验后 刷新私有方案列表
-            if (DragWnd.getMainForm().getWebUserHandler() != null)
-            {
-                DragWnd.getMainForm().getWebUserHandler().setVipAndLoginForCheck(this);
-            }
+            DragWnd.getMainForm().getWebUserHandler().setVipAndLoginForCheck(this);
 
             //已经打开了smartkey功能
             if(DragWnd.getMainForm().getGameControlMode() != null &&

@@ -1,4 +1,3 @@
-using EvlaZo.Common;
 using EvlaZo.GameHotKey.Model;
 
 namespace EvlaZo.GameHotKey.Lock
@@ -18,19 +17,8 @@ namespace EvlaZo.GameHotKey.Lock
 
         public void checkAppIsExistHotkeys(CurrentAppObject appObject)
         {
-            if (appObject == null || StringHelper.IsNullOrEmpty(appObject.getPackName()) || mainForm.getGameControlMode() == null)
-            {
-                Log.UserWarning("checkAppIsExistHotkeys - no app to check.");
-                return;
-            }
-            GameHotkeyValue hotkeyValue = new GameHotkeyValue(mainForm,
-                mainForm.getGameControlMode().checkWhetherOfficialOrPrivateBeingUsed(appObject.getPackName()), false);
-            Log.UserInfo("checkAppIsExistHotkeys - pack={" + appObject.getPackName() + "}, exists={" + hotkeyValue.checkHotkeyFileExists() + "}.");
-            if (mainForm.getGameHotKeyShowDlg() != null)
-            {
-                mainForm.getGameHotKeyShowDlg().getShowHandler().setCurrentAppObject(appObject);
-                mainForm.getGameHotKeyShowDlg().getShowHandler().doResetWork(true);
-            }
+            mainForm.getGameHotKeyShowDlg().getShowHandler().setCurrentAppObject(appObject);
+            mainForm.getGameHotKeyShowDlg().getShowHandler().doResetWork(true);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace EvlaZo.GameHotKey.Lock
             hideGamekeyLockedSuccess();
             // With no current app there is nothing to lock to. This shows the warning icon and
             // returns before the lock state or any setting is changed.
-            if (mainForm.getGameControlMode() == null || mainForm.getGameControlMode().getCurrentAppObject() == null)
+            if (mainForm.getGameControlMode().getCurrentAppObject() == null)
             {
                 gamekeyLockedSuccess = new GameKeysLockSuccess(mainForm);
                 gamekeyLockedSuccess.flagImage.Visibility = Visibility.Hidden;

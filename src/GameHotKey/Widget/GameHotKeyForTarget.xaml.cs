@@ -143,6 +143,10 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 m_setDlg.setStateChanged();
             }
+
+            // This runs on every path, so the event always leaves here with Handled false. The
+            // branch above only decides whether setStateChanged is called.
+            e.Handled = false;
         }
 
         /// <summary>

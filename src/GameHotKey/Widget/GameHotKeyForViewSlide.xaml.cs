@@ -232,8 +232,8 @@ namespace EvlaZo.GameHotKey.Widget
         /// </summary>
         private void TB_Preview_KeyDown(object sender, KeyEventArgs e)
         {
-            // Paste, Back, Space, Delete, the two bracket keys and Return are blocked and do not
-            // mark the dialog as changed. Every other key does.
+            // Paste, Back, Space, Delete, the two bracket keys and Return do not mark the dialog
+            // as changed. Every other key does.
             if (((e.KeyStates == Keyboard.GetKeyStates(Key.LeftCtrl)
                 || e.KeyStates == Keyboard.GetKeyStates(Key.RightCtrl))
                 && e.KeyStates == Keyboard.GetKeyStates(Key.V))
@@ -252,6 +252,7 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 m_setDlg.setStateChanged();
             }
+            e.Handled = false;
         }
         /// <summary>
         /// 変化あり判定(キーボード)

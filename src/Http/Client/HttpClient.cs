@@ -298,7 +298,7 @@ namespace EvlaZo.Http.Client
 
         public static string URL_UPDATE_HTML_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/connect/index-int.php";
 
-        public static string PAGE_URL_SET_FEEDBACK = AppCenterConstant.tgWebUrl + "/CenterIndex/feedback";
+        public static string PAGE_URL_SET_FEEDBACK = "http://tcreds.vendor-cn.example:8022/CenterIndex/feedback";
 
     	public const string MUTILSUPPORT_UPDATE_HTML = "http://support.vendor.example/help/control/";
 
@@ -308,9 +308,9 @@ namespace EvlaZo.Http.Client
 
         public static string FEEDBACK_TEST_SERVER_URL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 
-        public static string FEEDBACK_TEST_SERVER_URL_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
+        public const string FEEDBACK_TEST_SERVER_URL_INTERNATIONAL = "http://203.0.113.48:8099/api.ReportUnistallFeedBack";
 
-        public static string FEEDBACK_RELEASE_SERVER_URL_INTERNATIONAL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
+        public const string FEEDBACK_RELEASE_SERVER_URL_INTERNATIONAL = "http://global.vendor-cn.example:8022/api.ReportUnistallFeedBack";
 
         public static string FEEDBACK_RELEASE_SERVER_URL = AppCenterConstant.tgServerUrl + "/api.ReportUnistallFeedBack";
 

@@ -9,12 +9,10 @@ namespace EvlaZo.Main.NewsAndHelp
     /// </summary>
     class FormNewsAndHelpLoadHandler : ILoadHandler
     {
-        private Form_Control mainForm;
         private ChromiumWebBrowser browser;
 
         public FormNewsAndHelpLoadHandler(Form_Control mainForm, ChromiumWebBrowser browser)
         {
-            this.mainForm = mainForm;
             this.browser = browser;
         }
 

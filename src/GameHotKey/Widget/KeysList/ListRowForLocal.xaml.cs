@@ -22,11 +22,6 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
         private String fileName = "";
         private GameHotKeyDragTabitemKeys normalList;
 
-        public ListRowForLocal()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// A row read from the user folder carries its file name in the JSON (fileName is null);
         /// a new empty scheme carries the package name with the new-scheme suffix.

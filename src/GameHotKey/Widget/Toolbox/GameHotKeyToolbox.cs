@@ -50,10 +50,6 @@ namespace EvlaZo.GameHotKey.Widget.Toolbox
 
         private void ToolboxBtn_Click(object sender, RoutedEventArgs e)
         {
-            if (DragDlg == null)
-            {
-                return;
-            }
             GameHotkeyConstant.ToolboxType toolType = (GameHotkeyConstant.ToolboxType)((Button)sender).Tag;
             // These kinds are saved under one fixed key each (with their own option keys), so a
             // scheme holds one of them.
@@ -132,10 +128,6 @@ namespace EvlaZo.GameHotKey.Widget.Toolbox
                     w = 150;
                     h = 150;
                     break;
-            }
-            if (widget == null)
-            {
-                return;
             }
             Rect rect = new Rect((DragDlg.HotKeySetPanel.Width - w) / 2, (DragDlg.HotKeySetPanel.Height - h) / 2, w, h);
             DragDlg.addWidgetOnPanel(widget, rect);
