@@ -24,6 +24,7 @@ namespace EvlaZo
             this.button_SwitchConnectMode = new System.Windows.Forms.Button();
             this.menuStrip_TopMenu = new System.Windows.Forms.MenuStrip();
             this.ToolStripMenuItem_Diagnosis = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolStripMenuItem_Setting = new System.Windows.Forms.ToolStripMenuItem();
             this.button_Minimize = new System.Windows.Forms.Button();
             this.button_Zoom = new System.Windows.Forms.Button();
             this.button_Close = new System.Windows.Forms.Button();
@@ -102,9 +103,9 @@ namespace EvlaZo
             this.panel_TopMenu.Controls.Add(this.button_Zoom);
             this.panel_TopMenu.Controls.Add(this.button_Close);
             this.panel_TopMenu.Dock = System.Windows.Forms.DockStyle.Right;
-            this.panel_TopMenu.Location = new System.Drawing.Point(780, 0);
+            this.panel_TopMenu.Location = new System.Drawing.Point(680, 0);
             this.panel_TopMenu.Name = "panel_TopMenu";
-            this.panel_TopMenu.Size = new System.Drawing.Size(320, 40);
+            this.panel_TopMenu.Size = new System.Drawing.Size(420, 40);
             this.panel_TopMenu.TabIndex = 1;
             // 
             // pictureBox_Message
@@ -153,11 +154,12 @@ namespace EvlaZo
             // 
             this.menuStrip_TopMenu.Dock = System.Windows.Forms.DockStyle.None;
             this.menuStrip_TopMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ToolStripMenuItem_Setting,
             this.ToolStripMenuItem_Diagnosis});
             this.menuStrip_TopMenu.Location = new System.Drawing.Point(124, 8);
             this.menuStrip_TopMenu.Name = "menuStrip_TopMenu";
             this.menuStrip_TopMenu.Renderer = new System.Windows.Forms.ToolStripProfessionalRenderer(new CustomColorTable(36, 37, 74));
-            this.menuStrip_TopMenu.Size = new System.Drawing.Size(100, 25);
+            this.menuStrip_TopMenu.Size = new System.Drawing.Size(200, 25);
             this.menuStrip_TopMenu.TabIndex = 4;
             // 
             // ToolStripMenuItem_Diagnosis
@@ -168,10 +170,18 @@ namespace EvlaZo
             this.ToolStripMenuItem_Diagnosis.Size = new System.Drawing.Size(90, 21);
             this.ToolStripMenuItem_Diagnosis.Click += new System.EventHandler(this.ToolStripMenuItem_Diagnosis_Click);
             // 
+            // ToolStripMenuItem_Setting
+            // 
+            this.ToolStripMenuItem_Setting.ForeColor = System.Drawing.Color.White;
+            this.ToolStripMenuItem_Setting.Image = global::EvlaZo.Properties.Resources.icon_setting;
+            this.ToolStripMenuItem_Setting.Name = "ToolStripMenuItem_Setting";
+            this.ToolStripMenuItem_Setting.Size = new System.Drawing.Size(90, 21);
+            this.ToolStripMenuItem_Setting.Click += new System.EventHandler(this.ToolStripMenuItem_Setting_Click);
+            // 
             // button_Minimize
             // 
             this.button_Minimize.Image = global::EvlaZo.Properties.Resources.icon_minimize_window;
-            this.button_Minimize.Location = new System.Drawing.Point(230, 8);
+            this.button_Minimize.Location = new System.Drawing.Point(330, 8);
             this.button_Minimize.Name = "button_Minimize";
             this.button_Minimize.Size = new System.Drawing.Size(24, 24);
             this.button_Minimize.TabIndex = 5;
@@ -182,7 +192,7 @@ namespace EvlaZo
             // button_Zoom
             // 
             this.button_Zoom.Image = global::EvlaZo.Properties.Resources.icon_zoom_window;
-            this.button_Zoom.Location = new System.Drawing.Point(260, 8);
+            this.button_Zoom.Location = new System.Drawing.Point(360, 8);
             this.button_Zoom.Name = "button_Zoom";
             this.button_Zoom.Size = new System.Drawing.Size(24, 24);
             this.button_Zoom.TabIndex = 6;
@@ -193,7 +203,7 @@ namespace EvlaZo
             // button_Close
             // 
             this.button_Close.Image = global::EvlaZo.Properties.Resources.icon_close_window;
-            this.button_Close.Location = new System.Drawing.Point(290, 8);
+            this.button_Close.Location = new System.Drawing.Point(390, 8);
             this.button_Close.Name = "button_Close";
             this.button_Close.Size = new System.Drawing.Size(24, 24);
             this.button_Close.TabIndex = 7;
@@ -537,6 +547,7 @@ namespace EvlaZo
         private System.Windows.Forms.Button button_SwitchConnectMode;
         private System.Windows.Forms.MenuStrip menuStrip_TopMenu;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItem_Diagnosis;
+        private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItem_Setting;
         private System.Windows.Forms.Button button_Minimize;
         private System.Windows.Forms.Button button_Zoom;
         private System.Windows.Forms.Button button_Close;

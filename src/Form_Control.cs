@@ -112,6 +112,7 @@ namespace EvlaZo
             tabPage_Phone.Text = PropertiesValue.getMessage("tg.main.tab.phone");
             tabPage_GameCenter.Text = PropertiesValue.getMessage("tg.main.tab.game.center");
             ToolStripMenuItem_Diagnosis.Text = PropertiesValue.getMessage("tg.device.device.diagnosis.btn.text");
+            ToolStripMenuItem_Setting.Text = PropertiesValue.getMessage("tg.setting.dialog.title");
             NoNetworkLabel.Text = PropertiesValue.getMessage("tg.app.tip.no.network");
             RefreshBtn.Text = PropertiesValue.getMessage("tg.app.btn.click.refresh");
 
@@ -1112,6 +1113,11 @@ namespace EvlaZo
             {
                 getConnectionLogic().getConnectPtr().ctr_set_mouse_location(isOut, drag, point.X, point.Y);
             }
+        }
+
+        private void ToolStripMenuItem_Setting_Click(object sender, EventArgs e)
+        {
+            getSettingWin().showForm();
         }
 
         private void ToolStripMenuItem_Diagnosis_Click(object sender, EventArgs e)
