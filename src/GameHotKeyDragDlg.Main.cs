@@ -572,13 +572,13 @@ namespace EvlaZo
         }
 
         /// <summary>
-        /// 智能按键开关：保存到方案中；打开时提示使用方法（可不再提示）
+        /// 智能按键开关：保存到方案中；打开时提示使用方法
         /// </summary>
         private void smartSwitch_Click(object sender, RoutedEventArgs e)
         {
             bool isOpen = smartSwitch.IsChecked == true;
             bool isVip = getMainForm().getWebUserHandler().isVip();
-            if (isOpen && !SettingValue.getInstance().getTipForSmartUse())
+            if (isOpen)
             {
                 if (isVip)
                 {

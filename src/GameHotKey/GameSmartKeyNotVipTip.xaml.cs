@@ -52,6 +52,8 @@ namespace EvlaZo.GameHotKey
         //do not use
         private void doSigmaInputMethod(bool flag)
         {
+            // The check box in the XAML wires neither Checked nor Unchecked, so nothing reaches
+            // this save from the dialog as shown.
             SettingValue.getInstance().saveTipForSmartUse(flag);
         }
 

@@ -45,6 +45,8 @@ namespace EvlaZo.GameHotKey
         //Do not use
         private void NeverNotify_Unchecked(object sender, RoutedEventArgs e)
         {
+            // The check box in the XAML wires neither Checked nor Unchecked, so nothing reaches
+            // this save from the dialog as shown.
             doSmartTip(false);
         }
 

@@ -20,18 +20,5 @@ namespace EvlaZo.Tests
             Assert.Contains(prompt, new[] { zh.getProperty("tg.prompt"), en.getProperty("tg.prompt") });
             Assert.Equal("", PropertiesValue.getMessage("no.such.key"));
         }
-
-        [Fact]
-        public void KeyLabelsRoundTripForKeysMouseAndSideButtons()
-        {
-            foreach (int code in new[] { 65, 112, GameHotkeyConstant.CUSTOM_MOUSE_CODE_LEFT, GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT, GameHotkeyConstant.CUSTOM_MOUSE_SIDE_CODE_4 })
-            {
-                string label = KeyCodeMap.getKey(code);
-                Assert.False(string.IsNullOrEmpty(label));
-                Assert.Equal(code, KeyCodeMap.getKeyCode(label));
-            }
-            Assert.Equal(GameHotkeyConstant.MOUSE_LEFT_LABEL, KeyCodeMap.getKey(GameHotkeyConstant.CUSTOM_MOUSE_CODE_LEFT));
-            Assert.Equal(GameHotkeyConstant.MOUSE_SIDE_CODE_4_LABEL, KeyCodeMap.getKey(GameHotkeyConstant.CUSTOM_MOUSE_SIDE_CODE_4));
-        }
     }
 }

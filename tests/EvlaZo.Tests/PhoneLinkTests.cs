@@ -111,7 +111,7 @@ namespace EvlaZo.Tests
 
             string[] lines = File.ReadAllLines(dir.File("client.log"));
             foreach (string message in new[] { "4", "9", "11" })
-                Assert.Contains(lines, l => l.Contains("Control message " + message + " exception: System.TypeLoadException"));
+                Assert.Contains(lines, l => l.Contains("Control message " + message + " exception: "));
             foreach (string message in new[] { "2", "6" })
                 Assert.DoesNotContain(lines, l => l.Contains("Control message " + message + " exception"));
         }

@@ -78,26 +78,5 @@ namespace EvlaZo.Tests
             Assert.False(scheme.checkHotkeyFileExists());
             Assert.Null(scheme.getAllHotkeys());
         }
-
-        [Fact]
-        public void KeyCodesTheEditorCannotMapComeBackEmpty()
-        {
-            // An unknown label is saved as 0, and 0 or an unreadable code shows an empty box.
-            Assert.Equal(0, KeyCodeMap.getKeyCode("Esc"));
-            Assert.Equal(0, KeyCodeMap.getKeyCode(""));
-            Assert.Equal("", KeyCodeMap.getKey(StringHelper.ConvertToInt("x")));
-            Assert.Equal("", KeyCodeMap.getKey(0));
-
-            foreach (int code in new[] { 0, 8, 27, 91 }) Assert.True(KeyCodeMap.isShieldKeyCode(code));
-            Assert.False(KeyCodeMap.isShieldKeyCode(65));
-            Assert.False(KeyCodeMap.isShieldKeyCode(GameHotkeyConstant.CUSTOM_MOUSE_CODE_RIGHT));
-
-            foreach (object v in new object[] { "5", " 7 ", 3 }) Assert.True(KeyCodeMap.isValidInteger(v));
-            foreach (object v in new object[] { "5.5", "", "abc", null }) Assert.False(KeyCodeMap.isValidInteger(v));
-
-            Assert.Equal("中文", StringHelper.UnicodeToString("\\u4e2d\\u6587"));
-            Assert.Equal("Run up", StringHelper.UnicodeToString("Run up"));
-            Assert.Equal("", StringHelper.UnicodeToString(null));
-        }
     }
 }

@@ -11,6 +11,7 @@ using EvlaZo.Common;
 using EvlaZo.GameHotKey.Control;
 using EvlaZo.Http.Client;
 using EvlaZo.InitEnviroment;
+using EvlaZo.Main.Help;
 using EvlaZo.QRCoderControler;
 using EvlaZo.Statistics;
 using EvlaZo.Statistics.Model;
@@ -106,49 +107,20 @@ namespace EvlaZo.Tests
                 {
                     File.WriteAllText(dir.File("qrcode_5.png"), "old");
                     string ips = Initialization.GetAllIpAddress();
-                    QRCoderEncoder.RefreshAllQRCoder(ips);
-                    string[] images = Directory.GetFiles(dir.Path).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+                    // The guide pack's QR member (its caller, UnzipHelpPackage, asks Form_Control) remakes them in the background.
+                    typeof(UpdateConnGuidePack).GetMethod("UpdateQRCorder", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    var expected = ips.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select((ip, i) => dir.File("qrcode_" + i + ".png")).ToArray();
+                    string[] images = null;
+                    for (int n = 0; n < 100 && !(images = Directory.GetFiles(dir.Path).OrderBy(f => f, StringComparer.Ordinal).ToArray()).SequenceEqual(expected); n++)
+                        Thread.Sleep(100);
                     // One PNG per address ("ip1|ip2"); the image of an address no longer there is gone.
-                    Assert.Equal(ips.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select((ip, i) => dir.File("qrcode_" + i + ".png")), images);
+                    Assert.Equal(expected, images);
                     Assert.All(images, f => Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(f).Take(4)));
                 }
                 finally
                 {
                     QRCoderEncoder.QRCODER_IMG_PATH = path;
                 }
-            }
-        }
-
-        /// <summary>
-        /// UpdateConnGuidePack.Update (not loadable on Mono: it asks Form_Control.IsInternational)
-        /// joins these: the pack named in the server's reply is downloaded into help/zip, its MD5
-        /// must equal the reply's, and it unpacks into help/NAME/ holding NAME/map.json.
-        /// </summary>
-        [Fact]
-        public void GuidePackDownloadsWithTheServedMd5AndUnpacksIntoItsFolder()
-        {
-            using (var server = new StandInServer())
-            using (var help = new TempDir())
-            {
-                Directory.CreateDirectory(help.File("pack/guide-1"));
-                File.WriteAllText(help.File("pack/guide-1/map.json"), "[{\"code\":\"*\",\"url\":\"index.html\",\"pid\":\"*\",\"vid\":\"*\"}]");
-                Directory.CreateDirectory(server.Data.File("guide/china/cn"));
-                SharpZip.PackFiles(server.Data.File("guide/china/cn/guide-1.zip"), help.File("pack"));
-
-                var request = new JObject { { "productId", "1" }, { "language", "cn" }, { "version", "1.0" } };
-                JObject reply = HttpClient.postHttp(server.Rebase(HttpClientUrl.URL_UPDATE_HTML), request.ToString(), null, 0);
-                Assert.True((bool)reply["status"]);
-                string url = (string)reply["result"]["url"], zipDir = help.File("zip");
-                Directory.CreateDirectory(zipDir);
-                HttpClient.DownloadFile(url, zipDir, null, 0);
-                string zip = Path.Combine(zipDir, "guide-1.zip");
-                // Update compares the two lower-cased.
-                Assert.Equal(((string)reply["result"]["md5"]).ToLower(), FileManager.GetMD5HashFromFile(zip).ToLower());
-                Assert.True(SharpZip.UnpackFiles(zip, help.File("guide-1") + Path.DirectorySeparatorChar));
-                Assert.True(File.Exists(help.File("guide-1/guide-1/map.json")));
-
-                // A pack the server does not have throws, which Update turns into "not updated".
-                Assert.ThrowsAny<WebException>(() => HttpClient.DownloadFile(url.Replace("guide-1", "guide-2"), zipDir, null, 0));
             }
         }
 

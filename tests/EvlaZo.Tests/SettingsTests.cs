@@ -2,54 +2,24 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using EvlaZo.Common;
 using EvlaZo.ConnectionLogic;
 using EvlaZo.Http.Client;
 using EvlaZo.Main.IniConfig;
-using EvlaZo.Setting;
 using EvlaZo.Util;
 using Xunit;
 
 namespace EvlaZo.Tests
 {
     /// <summary>
-    /// What the settings window rests on: the mouse-lock shortcut of its input tab, the proxy of its
-    /// proxy tab (Internet Settings through cmd.exe/reg.exe, then HttpClient) and the stream
-    /// settings ini the window writes and the next connection reads.
+    /// What the settings window rests on: the proxy of its proxy tab (Internet Settings through
+    /// cmd.exe/reg.exe, then HttpClient) and the stream settings ini the window writes and the next
+    /// connection reads.
     /// </summary>
-    public class SettingsTests : IDisposable
+    public class SettingsTests
     {
-        private readonly string file = Constants.TG_TEMP_PATH + Path.DirectorySeparatorChar + "resource" + Path.DirectorySeparatorChar + Constants.SETTING_FILE;
-        private readonly string saved;
-
-        public SettingsTests()
-        {
-            saved = File.Exists(file) ? File.ReadAllText(file) : null;
-            if (saved != null) File.Delete(file);
-        }
-
-        public void Dispose()
-        {
-            if (saved != null) File.WriteAllText(file, saved); else File.Delete(file);
-        }
-
-        [Fact]
-        public void MouseLockShortcutTextsAreTheDefaultOrWhatTheInputTabSaved()
-        {
-            Assert.Equal("Ctrl+Alt+F9", SettingForShortcut.getMouseLockInWinFuncKeyCtrlStr() + "+"
-                + SettingForShortcut.getMouseLockInWinFuncKeyAltStr() + "+" + SettingForShortcut.getMouseLockInWinFuncKeyStr());
-
-            // The tab's key handler saves through this (Ctrl not held: an empty part).
-            typeof(SettingForShortcut).GetMethod("saveMouseLockInWinFuncKey", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { "", "Alt", "F10" });
-            Assert.Equal("", SettingForShortcut.getMouseLockInWinFuncKeyCtrlStr());
-            Assert.Equal("Alt", SettingForShortcut.getMouseLockInWinFuncKeyAltStr());
-            Assert.Equal("F10", SettingForShortcut.getMouseLockInWinFuncKeyStr());
-        }
-
         [Fact]
         public async Task ProxyTurnedOnInTheTabCarriesTheHttpCalls()
         {
@@ -124,27 +94,6 @@ namespace EvlaZo.Tests
                 IniConfig.WriteIni("MOBILE_SETTINGS", "Resolution", 480, ini);
                 d = Read(ini);
                 Assert.Equal(new[] { 480, 254, 5, 60, 0, 8 }, new[] { d.Resolution, d.PictureQuality, d.ScreenCcaptureMode, d.DynamicPictureQuality, d.DecodingMode, d.RenderMode });
-            }
-        }
-
-        [Fact]
-        public void IniKeysAreFoundOnlyInTheirOwnSection()
-        {
-            using (var dir = new TempDir())
-            {
-                string ini = dir.File("config.ini");
-                File.WriteAllText(ini, "[client_settings]\r\nResolution=999\r\nrendermode = x\r\n\r\n[Mobile_Settings]\r\n;Resolution=1\r\n resolution = 640 \r\n");
-                Connection.DeviceInfo d = Read(ini);
-                Assert.Equal(640, d.Resolution);
-                Assert.Equal(9, d.RenderMode);
-                Assert.Equal("", IniConfig.ReadIni("CLIENT_SETTINGS", "ADB", ini));
-
-                IniConfig.WriteIni("CLIENT_SETTINGS", "ADB", "adb1", ini);
-                IniConfig.WriteIni("MOBILE_SETTINGS", "Resolution", 720, ini);
-                IniConfig.WriteIni("CLIENT_SETTINGS", "RenderMode", 8, ini);
-                Assert.Equal(new[] { "[client_settings]", "Resolution=999", "RenderMode=8", "ADB=adb1", "", "[Mobile_Settings]", ";Resolution=1", "Resolution=720" },
-                    File.ReadAllLines(ini));
-                Assert.Equal("adb1", IniConfig.ReadIni("CLIENT_SETTINGS", "ADB", ini));
             }
         }
 

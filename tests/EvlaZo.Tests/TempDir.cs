@@ -17,7 +17,7 @@ namespace EvlaZo.Tests
         public LoadFirstFramework(Xunit.Abstractions.IMessageSink sink) : base(sink)
         {
             foreach (Type t in new[] { typeof(GameHotKey.Control.GameControlMode), typeof(GameHotKey.GameHotkeyValue),
-                typeof(ConnectionLogic.Connection), typeof(DeviceManagerLogic.DeviceManager), typeof(Setting.SettingForShortcut),
+                typeof(ConnectionLogic.Connection), typeof(DeviceManagerLogic.DeviceManager),
                 typeof(InitEnviroment.Initialization), typeof(Statistics.Model.TGMobileConnectedFailedBean),
                 typeof(Statistics.Model.TGActiveUsedBean), typeof(Statistics.StatisticsOperation) })
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);

@@ -23,7 +23,7 @@ using EvlaZo.Http.Client;
 
 namespace EvlaZo.GameHotKey.DragControl
 {
-    public class GameHotKeyDragTabitemKeys : EvlaZo.AppCenter.Event.ITGWebUserCheckVip
+    public class GameHotKeyDragTabitemKeys
     {
 
         public static System.Windows.Media.SolidColorBrush rowUnselectedColor = new System.Windows.Media.SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString("#181930"));
@@ -127,8 +127,6 @@ namespace EvlaZo.GameHotKey.DragControl
             defPrivateName = PackName + GameHotkeyConstant.SCRIPT_PRIVATE_ACTIVE;
             //检查是否有当前正在使用的官方或者私有方案
             checkWhetherOfficialOrPrivateBeingUsed();
-            //登录和VIP状态重新校验后 刷新私有方案列表
-            DragWnd.getMainForm().getWebUserHandler().setVipAndLoginForCheck(this);
 
             //已经打开了smartkey功能
             if(DragWnd.getMainForm().getGameControlMode() != null &&
@@ -770,15 +768,6 @@ namespace EvlaZo.GameHotKey.DragControl
                 DragWnd.doClearWork();
                 DragWnd.setStateNoChanged();
             }
-        }
-
-        /// <summary>
-        /// 登录和VIP状态重新校验后（TGWebUserHandler，REQUEST_USER_VIP_FOR_CHECK），重新获取私有按键方案列表
-        /// </summary>
-        public void checkLoginAndVipState()
-        {
-            // The check may end on any thread; the list is rebuilt on the window's thread.
-            DragWnd.Dispatcher.BeginInvoke(new Action(() => requestPrivateServer(true)));
         }
 
         /// <summary>
