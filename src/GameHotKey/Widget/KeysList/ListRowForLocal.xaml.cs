@@ -37,6 +37,13 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
             ParsingJsonResult(json);
             showLabel.Content = Title;
             listRowForLocal.ToolTip = Title;
+
+            // The scheme in use is the file the editor opened: it is selected as the official and
+            // private lists select theirs, so Save and Delete act on it with its name.
+            if (!isNewScript && NormalList.DragWnd != null && StringHelper.EqualsIgnoreCase(FileName, NormalList.DragWnd.SavedFileName))
+            {
+                doClickToSelected(false);
+            }
         }
 
         private void ParsingJsonResult(JObject json)
