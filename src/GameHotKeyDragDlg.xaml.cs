@@ -528,6 +528,12 @@ namespace EvlaZo
                         this.SavedFileObject.setKeyboardFileName(fileName);
                     }
                 }
+                // A local scheme once written is no longer new: the next save writes it in place
+                // instead of moving it aside again.
+                if (!this.OfficialKey && !this.PrivateKey)
+                {
+                    this.NeedNew = false;
+                }
 
                 // Marks the layout unchanged before closing, so closing does not treat it as
                 // modified.
