@@ -115,8 +115,8 @@ namespace EvlaZo
 
         /// <summary>
         /// Puts the canvas over the phone panel. Form and panel values are in WPF units; the panel
-        /// position is relative to the page under the form's title bar, and the window covers the
-        /// form (Form_Control sets Left/Top).
+        /// lies inside the tab page, so the canvas goes where the panel is on screen, as the
+        /// overlay is placed (Form_Control sets the window's Left/Top).
         /// </summary>
         public void ShowDragDlg(double formX, double formY, double formW, double formH, double panelX, double panelY, double panelW, double panelH)
         {
@@ -125,8 +125,9 @@ namespace EvlaZo
             // The canvas needs a real size: widgets, the save bounds and the cast range read it.
             this.HotKeySetPanel.Width = (int)panelW;
             this.HotKeySetPanel.Height = (int)panelH;
-            this.HotKeySetPanel.Margin = new Thickness(panelX + (formX - this.Left),
-                panelY + Constants.TG_TOP_TITLE_H + (formY - this.Top), 0, 0);
+            System.Drawing.Point panelPos = form_control.getPanelDisplay().PointToScreen(System.Drawing.Point.Empty);
+            this.HotKeySetPanel.Margin = new Thickness(panelPos.X / form_control.DpiRatio_X - this.Left,
+                panelPos.Y / form_control.DpiRatio_Y - this.Top, 0, 0);
         }
 
         /// <summary>
