@@ -635,14 +635,17 @@ namespace EvlaZo
         /// <summary>
         /// Order matters here. The window is closed first, and then StorageFileHotkeys is reloaded
         /// from SavedFileObject. This drops unsaved edits before the control keys are reloaded from
-        /// it.
+        /// it. With no app nothing was loaded, so there is nothing to reload.
         /// </summary>
         public void directClose()
         {
             this.Close();
             doClearWork();
             doCloseWork();
-            StorageFileHotkeys = SavedFileObject.getAllHotkeys();
+            if (SavedFileObject != null)
+            {
+                StorageFileHotkeys = SavedFileObject.getAllHotkeys();
+            }
             // Keys are re-enabled only when the saved set has at least one entry. An empty set
             // leaves key input as it was.
             if (StorageFileHotkeys.Count != 0)
