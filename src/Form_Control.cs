@@ -141,6 +141,8 @@ namespace EvlaZo
             SettingWin = new Form_Setting(this, getWebUserHandler().isVip());
             SettingWin.SetIniPath(DstIniFilePath);
             SettingWin.GetConfigParam();
+            // The VIP-only controls start in the state the account holds now.
+            SettingWin.UpdateVipState(getWebUserHandler().isVip());
             keysLock = new GameKeysLock(this);
             m_dialogForDiagnosis = new DialogForDiagnosis(this);
             m_notNetTipDialog = new EvlaZo.Dailog.Notice.NotNetTipDialog(this);
