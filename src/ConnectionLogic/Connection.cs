@@ -222,6 +222,9 @@ namespace EvlaZo.ConnectionLogic
             FormControlPtr.BeginInvoke(new Action(() => setting.SetQuickScreenStatus(deviceInfo.CurrentConnectMode)));
             setting.ClientSettings();
             setting.MobileSettings();
+            // The power tab's saved choices too; the tab itself sends them only on a click.
+            ConnectApiPtr.ctr_auto_sleep(SettingValue.getInstance().getMobilePhoneAutoSleep());
+            ConnectApiPtr.ctr_set_bright_lowest(SettingValue.getInstance().getMobileBrightness());
 
             StatisticsOperation.getInstance().addMobileConnected(FormControlPtr);
             StatisticsOperation.getInstance().startSendMobileConnectedFailed();
