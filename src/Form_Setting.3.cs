@@ -272,18 +272,18 @@ namespace EvlaZo
                 //ImageQuality 画质设置
                 switch (device.PictureQuality)
                 {
-                    // 254 is checked alongside 0 to 2; any other picture quality value gives an
-                    // empty label.
+                    // The qualities the settings send: 254 UHD, 0 HD, 2 Mid, 4 Low; any other
+                    // value gives an empty label.
                     case 254:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.super");
                         break;
                     case 0:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.hd");
                         break;
-                    case 1:
+                    case 2:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.nomol");
                         break;
-                    case 2:
+                    case 4:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.fueny");
                         break;
                     default:
