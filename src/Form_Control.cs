@@ -597,6 +597,7 @@ namespace EvlaZo
                         if (getGameHotKeyShowDlg() != null)
                         {
                             getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_PlayScreenIcon;
+                            getGameHotKeyShowDlg().s_StopScreenBtn.Icon = m_PlayScreenIcon;
                         }
 
                     }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
@@ -622,6 +623,7 @@ namespace EvlaZo
                         if (getGameHotKeyShowDlg() != null)
                         {
                             getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_StopScreenIcon;
+                            getGameHotKeyShowDlg().s_StopScreenBtn.Icon = m_StopScreenIcon;
                         }
                     }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
 

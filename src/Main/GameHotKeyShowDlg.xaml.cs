@@ -190,6 +190,10 @@ namespace EvlaZo.GameHotKey {
             this.s_SendSoundBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.transfer");
             this.s_AptureScreenBtnLabel.Content = PropertiesValue.getMessage("tg.setting.dialog.item.screen.shot");
             this.s_RecordBtnLabel.Content = PropertiesValue.getMessage("tg.setting.item.shortcut.screen.record");
+            this.s_AllScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.fullScreen");
+            this.s_StopScreenBtnLabel.Content = PropertiesValue.getMessage("ap.button.tip.pause");
+            this.s_ShowMouseBtnLabel.Content = PropertiesValue.getMessage("tc.location.main.dialog.syns.mouse");
+            this.s_KeyMapBtnLabel.Content = PropertiesValue.getMessage("tg.botton.btn.tips.game.key.setting");
 
         }
 
@@ -439,6 +443,7 @@ namespace EvlaZo.GameHotKey {
                     s_AptureScreenBtnGrid.Visibility = Visibility.Visible;
                     s_SendSoundBtnGrid.Visibility = Visibility.Visible;
                     s_BestScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Visible;
                 } else if (size < m_Btn_One_H + m_Btn_Two_H * 2 + m_Btn_More_H && size > m_Btn_Two_H * 2 + m_Btn_More_H) {
                     //隐藏画面暂停按钮
                     c_RecordBtnGrid.Visibility = Visibility.Hidden;
@@ -453,6 +458,8 @@ namespace EvlaZo.GameHotKey {
                     s_AptureScreenBtnGrid.Visibility = Visibility.Visible;
                     s_SendSoundBtnGrid.Visibility = Visibility.Visible;
                     s_BestScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Visible;
                 } else if (size < m_Btn_Two_H * 2 + m_Btn_More_H && size > m_Btn_Two_H + m_Btn_More_H) {
                     //隐藏鼠标映射按钮
                     c_RecordBtnGrid.Visibility = Visibility.Hidden;
@@ -468,6 +475,9 @@ namespace EvlaZo.GameHotKey {
                     s_AptureScreenBtnGrid.Visibility = Visibility.Visible;
                     s_SendSoundBtnGrid.Visibility = Visibility.Visible;
                     s_BestScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Visible;
                 } else if (size < m_Btn_Two_H + m_Btn_More_H && size > m_Btn_More_H) {
                     //隐藏画质提示按钮
                     c_RecordBtnGrid.Visibility = Visibility.Hidden;
@@ -484,6 +494,10 @@ namespace EvlaZo.GameHotKey {
                     s_AptureScreenBtnGrid.Visibility = Visibility.Visible;
                     s_SendSoundBtnGrid.Visibility = Visibility.Visible;
                     s_BestScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Visible;
                 }
             }
             //父窗体变大需要显示隐藏的按钮并隐藏Pop中的对应按钮
@@ -491,21 +505,31 @@ namespace EvlaZo.GameHotKey {
                 //显示画质提示按钮
                 if (size > m_Btn_Two_H + m_Btn_More_H && size < m_Btn_Two_H + m_Btn_One_H + m_Btn_More_H) {
                     c_KeyMapBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
                 }//显示鼠标映射按钮
                 else if (size > m_Btn_Two_H * 2 + m_Btn_More_H && size < m_Btn_Two_H * 2 + m_Btn_One_H + m_Btn_More_H) {
                     c_KeyMapBtnGrid.Visibility = Visibility.Visible;
                     c_ShowMouseBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
                 }//显示画面暂停按钮
                 else if (size > m_Btn_Two_H * 2 + m_Btn_One_H + m_Btn_More_H && size < m_Btn_Two_H * 2 + m_Btn_One_H * 2 + m_Btn_More_H) {
                     c_KeyMapBtnGrid.Visibility = Visibility.Visible;
                     c_ShowMouseBtnGrid.Visibility = Visibility.Visible;
                     c_StopScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
                 }//显示放大至全屏按钮
                 else if (size > m_Btn_Two_H * 2 + m_Btn_One_H * 2 + m_Btn_More_H && size < m_Btn_Two_H * 2 + m_Btn_One_H * 3 + m_Btn_More_H) {
                     c_KeyMapBtnGrid.Visibility = Visibility.Visible;
                     c_ShowMouseBtnGrid.Visibility = Visibility.Visible;
                     c_StopScreenBtnGrid.Visibility = Visibility.Visible;
                     c_AllScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Hidden;
                 }//显示最佳比例按钮
                 else if (size > m_Btn_Two_H * 2 + m_Btn_One_H * 3 + m_Btn_More_H && size < m_Btn_Two_H * 2 + m_Btn_One_H * 4 + m_Btn_More_H) {
                     c_KeyMapBtnGrid.Visibility = Visibility.Visible;
@@ -513,6 +537,10 @@ namespace EvlaZo.GameHotKey {
                     c_StopScreenBtnGrid.Visibility = Visibility.Visible;
                     c_AllScreenBtnGrid.Visibility = Visibility.Visible;
                     c_BestScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_BestScreenBtnGrid.Visibility = Visibility.Hidden;
                 }//显示发送音频按钮
                 else if (size > m_Btn_Two_H * 2 + m_Btn_One_H * 4 + m_Btn_More_H && size < m_Btn_Two_H * 2 + m_Btn_One_H * 5 + m_Btn_More_H) {
@@ -522,6 +550,10 @@ namespace EvlaZo.GameHotKey {
                     c_AllScreenBtnGrid.Visibility = Visibility.Visible;
                     c_BestScreenBtnGrid.Visibility = Visibility.Visible;
                     c_SendSoundBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_BestScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_SendSoundBtnGrid.Visibility = Visibility.Hidden;
                 }//显示截屏按钮
@@ -533,6 +565,10 @@ namespace EvlaZo.GameHotKey {
                     c_BestScreenBtnGrid.Visibility = Visibility.Visible;
                     c_SendSoundBtnGrid.Visibility = Visibility.Visible;
                     c_AptureScreenBtnGrid.Visibility = Visibility.Visible;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_BestScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_SendSoundBtnGrid.Visibility = Visibility.Hidden;
                     s_AptureScreenBtnGrid.Visibility = Visibility.Hidden;
@@ -547,6 +583,10 @@ namespace EvlaZo.GameHotKey {
                     c_AptureScreenBtnGrid.Visibility = Visibility.Visible;
                     c_RecordBtnGrid.Visibility = Visibility.Visible;
                     c_MoreBtn.Visibility = Visibility.Hidden;
+                    s_KeyMapBtnGrid.Visibility = Visibility.Hidden;
+                    s_ShowMouseBtnGrid.Visibility = Visibility.Hidden;
+                    s_StopScreenBtnGrid.Visibility = Visibility.Hidden;
+                    s_AllScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_BestScreenBtnGrid.Visibility = Visibility.Hidden;
                     s_SendSoundBtnGrid.Visibility = Visibility.Hidden;
                     s_AptureScreenBtnGrid.Visibility = Visibility.Hidden;

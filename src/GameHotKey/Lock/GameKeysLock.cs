@@ -177,10 +177,12 @@ namespace EvlaZo.GameHotKey.Lock
                 if (IsGameHotkeyLocked)
                 {
                     mainForm.getGameHotKeyShowDlg().c_LockKeyMapBtn.Icon = m_lockedIcon;
+                    mainForm.getGameHotKeyShowDlg().s_LockKeyMapBtn.Icon = m_lockedIcon;
                 }
                 else
                 {
                     mainForm.getGameHotKeyShowDlg().c_LockKeyMapBtn.Icon = m_unlockIcon;
+                    mainForm.getGameHotKeyShowDlg().s_LockKeyMapBtn.Icon = m_unlockIcon;
                 }
             }
         }
