@@ -151,6 +151,8 @@ namespace EvlaZo
             appCenterWebBrowser = new EvlaZo.AppCenter.AppCenterWebBrowser(this);
             gameCenter.Controls.Add(appCenterWebBrowser.GetWebBrowser());
             m_gameHotKeyShowDlg = new GameHotKeyShowDlg(this);
+            // The overlay's lock icon follows the lock restored above once the form is visible.
+            Shown += (s, args) => keysLock.doHandlerForGameHotkeyLockState();
             newsAndHelpHandler = new EvlaZo.Main.NewsAndHelp.FormNewsAndHelpHandler(this);
             gameControlMode = new GameHotKey.Control.GameControlMode(this);
             formMouseHandler = new FormMouseHandler(this);
@@ -559,6 +561,10 @@ namespace EvlaZo
             if (SaveFileTip != null && SaveFileTip.IsVisible)
             {
                 SaveFileTip.moveDialog();
+            }
+            if (keysLock != null)
+            {
+                keysLock.MoveWnds();
             }
         }
 
