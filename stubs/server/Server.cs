@@ -1,7 +1,7 @@
 // Stand-in for the product's HTTP server (issue 12). It answers the requests EvlaZo sends to
 // SERVER_URL (src/resource/server.properties) from the content of a data folder: statistics
 // reports are recorded, key-map schemes, smart-key material, the connection-guide pack and the
-// app-centre and news pages are served from the folder, private schemes are renamed and deleted
+// app-centre, news and feedback pages are served from the folder, private schemes are renamed and deleted
 // there, and the sign-in/VIP service is a plain stand-in that always answers "not VIP".
 //
 //   mono Server.exe DATA_FOLDER [SERVER_URL]      (SERVER_URL defaults to server.properties beside the program)
@@ -12,7 +12,7 @@
 //   private/<account>/<package>/<id>.properties     the account's private schemes
 //   smartkeys/<package>/skeys, <package>/<image>    smart-key script and its images
 //   guide/<china|international>/<cn|en>/NAME.zip    connection-guide pack (the zip holds folder NAME/)
-//   pages/<name>.html                               page of /web/CenterIndex/<name> (index = app centre, message = news)
+//   pages/<name>.html                               page of /web/CenterIndex/<name> (index = app centre, message = news, feedback)
 using System;
 using System.Collections.Generic;
 using System.IO;
