@@ -141,6 +141,8 @@ namespace EvlaZo
             SettingWin = new Form_Setting(this, getWebUserHandler().isVip());
             SettingWin.SetIniPath(DstIniFilePath);
             SettingWin.GetConfigParam();
+            // The VIP-only controls start in the state the account holds now.
+            SettingWin.UpdateVipState(getWebUserHandler().isVip());
             keysLock = new GameKeysLock(this);
             m_dialogForDiagnosis = new DialogForDiagnosis(this);
             m_notNetTipDialog = new EvlaZo.Dailog.Notice.NotNetTipDialog(this);
@@ -149,6 +151,8 @@ namespace EvlaZo
             appCenterWebBrowser = new EvlaZo.AppCenter.AppCenterWebBrowser(this);
             gameCenter.Controls.Add(appCenterWebBrowser.GetWebBrowser());
             m_gameHotKeyShowDlg = new GameHotKeyShowDlg(this);
+            // The overlay's lock icon follows the lock restored above once the form is visible.
+            Shown += (s, args) => keysLock.doHandlerForGameHotkeyLockState();
             newsAndHelpHandler = new EvlaZo.Main.NewsAndHelp.FormNewsAndHelpHandler(this);
             gameControlMode = new GameHotKey.Control.GameControlMode(this);
             formMouseHandler = new FormMouseHandler(this);
@@ -558,6 +562,10 @@ namespace EvlaZo
             {
                 SaveFileTip.moveDialog();
             }
+            if (keysLock != null)
+            {
+                keysLock.MoveWnds();
+            }
         }
 
         //暂停
@@ -595,6 +603,7 @@ namespace EvlaZo
                         if (getGameHotKeyShowDlg() != null)
                         {
                             getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_PlayScreenIcon;
+                            getGameHotKeyShowDlg().s_StopScreenBtn.Icon = m_PlayScreenIcon;
                         }
 
                     }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
@@ -620,6 +629,7 @@ namespace EvlaZo
                         if (getGameHotKeyShowDlg() != null)
                         {
                             getGameHotKeyShowDlg().c_StopScreenBtn.Icon = m_StopScreenIcon;
+                            getGameHotKeyShowDlg().s_StopScreenBtn.Icon = m_StopScreenIcon;
                         }
                     }, CancellationToken.None, TaskCreationOptions.None, EvlaZo.Common.Constants.syncContextTaskScheduler).Wait());
 
