@@ -407,7 +407,7 @@ namespace EvlaZo.ConnectionLogic
                             deviceInfo.DevHeight = width;
                         }
                         deviceInfo.Angle = (int)wparam;
-                        return;
+                        break;
                     case MSG_IMEI:
                         deviceInfo.Imei = GetString(lparam);
                         break;
@@ -438,6 +438,10 @@ namespace EvlaZo.ConnectionLogic
                     string alias = GetString(lparam);
                     Form_Setting setting = FormControlPtr.getSettingWin();
                     FormControlPtr.BeginInvoke(new Action(() => setting.SetDeviceName(alias)));
+                    break;
+                case MSG_ROTATION:
+                    // The key engine takes the new size, else touches stay clamped to the old one.
+                    FormControlPtr.getGameControlMode().checkValidResolution();
                     break;
                 case MSG_IMEI:
                     FormControlPtr.InitMobileInfoFloder(deviceInfo.Imei);

@@ -92,7 +92,8 @@ namespace EvlaZo.Tests
             Assert.True(c.deviceInfo.SupportMultiTouch);
             Assert.Equal(2, c.deviceInfo.PictureQuality);
 
-            // Rotation: width and height follow the orientation, whatever the previous angle.
+            // Rotation: width and height follow the orientation, whatever the previous angle; then the
+            // form's key engine takes the new size (logged below as the form's failure under Mono).
             callback(IntPtr.Zero, 6, 90, 0);
             Assert.Equal(new[] { 2400, 1080, 90 }, new[] { c.deviceInfo.DevWidth, c.deviceInfo.DevHeight, c.deviceInfo.Angle });
             callback(IntPtr.Zero, 6, 270, 0);
@@ -103,17 +104,17 @@ namespace EvlaZo.Tests
             // The IMEI is kept by the session, then handed on to the form.
             c.ConnectApiPtr.ctr_get_imei();
             Assert.Equal("R58M12345", c.deviceInfo.Imei);
-            // Screen lock (9) and IME (11) go on to the form's handlers, which Mono cannot compile:
-            // the exception is logged and nothing is thrown back to the native caller.
+            // Screen lock (9) and IME (11) go on to the form's handlers, which Mono cannot load (and,
+            // once each type has failed, the form is null): the exception is logged and nothing is
+            // thrown back to the native caller.
             callback(IntPtr.Zero, 9, 0, 0);
             callback(IntPtr.Zero, 11, 1, 0);
             c.StopConnect();
 
             string[] lines = File.ReadAllLines(dir.File("client.log"));
-            foreach (string message in new[] { "4", "9", "11" })
-                Assert.Contains(lines, l => l.Contains("Control message " + message + " exception: System.TypeLoadException"));
-            foreach (string message in new[] { "2", "6" })
-                Assert.DoesNotContain(lines, l => l.Contains("Control message " + message + " exception"));
+            foreach (string message in new[] { "4", "6", "9", "11" })
+                Assert.Contains(lines, l => l.Contains("Control message " + message + " exception: System."));
+            Assert.DoesNotContain(lines, l => l.Contains("Control message 2 exception"));
         }
 
         /// <summary>A DeviceManager as its ctor leaves it, without the ctor's form and without Start.</summary>
