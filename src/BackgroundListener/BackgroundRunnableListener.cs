@@ -66,7 +66,7 @@ namespace EvlaZo.BackgroundListener
                             int type_connection = (int)json.GetValue("discover_device");
                             json.RemoveAll();
                             json.Add("type_connection", type_connection);
-                            var packageDeviceName = File.ReadAllText(Constants.QUICK_SCREEN_CONNECTNAME_PATH, Encoding.UTF8);
+                            var packageDeviceName = File.Exists(Constants.QUICK_SCREEN_CONNECTNAME_PATH) ? File.ReadAllText(Constants.QUICK_SCREEN_CONNECTNAME_PATH, Encoding.UTF8) : null;
 
                             json.Add("name", packageDeviceName ?? "PC_Client");
                             json.Add("vip", formControl.getWebUserHandler().isVip());
