@@ -77,9 +77,10 @@ namespace EvlaZo.BackgroundListener
                     serverSocket.Listen(100);
                     while (!isExit)
                     {
+                        Socket accepted = serverSocket.Accept();
                         // Keep only the newest connection.
                         CloseConnectedSocket();
-                        socketChannelCur = serverSocket.Accept();
+                        socketChannelCur = accepted;
                         Log.UserInfo("New TCP connect coming:" + socketChannelCur);
                     }
                 }

@@ -15,14 +15,18 @@ namespace EvlaZo.Tests
             thread.Start();
             try
             {
-                TcpClient first = Connect();
-                Thread.Sleep(200);
-                using (TcpClient second = Connect())
+                using (TcpClient first = Connect())
                 {
-                    first.Client.ReceiveTimeout = 5000;
-                    // The listener closes the older socket once the newer one is accepted.
-                    Assert.Equal(0, first.GetStream().Read(new byte[1], 0, 1));
-                    first.Close();
+                    // A single client stays open: nothing to read, not even the end of the stream.
+                    Thread.Sleep(1000);
+                    Assert.False(first.Client.Poll(0, SelectMode.SelectRead));
+                    using (TcpClient second = Connect())
+                    {
+                        first.Client.ReceiveTimeout = 5000;
+                        // The listener closes the older socket once the newer one is accepted.
+                        Assert.Equal(0, first.GetStream().Read(new byte[1], 0, 1));
+                        Assert.False(second.Client.Poll(0, SelectMode.SelectRead));
+                    }
                 }
             }
             finally
