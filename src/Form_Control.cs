@@ -370,6 +370,8 @@ namespace EvlaZo
             {
                 getGameControlMode().mouseUnLockInWin(false);
             }
+            // The normal window's rectangle is what ESC returns to.
+            SaveSizeToIniFile();
             panel_top.Hide();
             FullScreen = true;
             ShowESCTip();
@@ -417,7 +419,8 @@ namespace EvlaZo
                 else
                 {
                     // These are the defaults, portrait 640x960 or landscape 960x640 when Ratio is
-                    // above 1. Saved values from the ini file override them.
+                    // above 1. Saved values from the ini file override them; the form is then fitted
+                    // to the phone's ratio within them.
                     int tmpX = 100; int tmpY = 50; int tmpW = 640; int tmpH = 960;
                     if (Ratio > 1)
                     {
@@ -426,6 +429,7 @@ namespace EvlaZo
                     GetSizeFromIniFile(Ratio, ref tmpX, ref tmpY, ref tmpW, ref tmpH);
                     Size = new System.Drawing.Size(tmpW, tmpH);
                     Location = new System.Drawing.Point(tmpX, tmpY);
+                    CalculateControlFormRect(Ratio, tmpW, tmpH, true, false);
                     DirectCalculateDisplayPanelRect();
                 }
             }
@@ -461,6 +465,8 @@ namespace EvlaZo
         }
         private void EnterMaximization()
         {
+            // The normal window's rectangle is what restore returns to.
+            SaveSizeToIniFile();
             // The border is 0 when maximised and 5 otherwise.
             border = 0;
             MaximizationMode = true;
@@ -493,6 +499,7 @@ namespace EvlaZo
             }
             else
             {
+                CalculateControlFormRect(Ratio, tmpW, tmpH, true, false);
                 DirectCalculateDisplayPanelRect();
                 RefreshDeviceScreen();
                 if (getGameHotKeyShowDlg() != null)
