@@ -86,6 +86,7 @@ namespace EvlaZo.ConnectionLogic
         private string ip = null;
         private int NativeScreenPort = 0;
         private int ProjectionScreenPort = 0;
+        private int AudioPort = 0;
         private bool isConnected = false;
         private string apkName = null;
 
@@ -172,6 +173,7 @@ namespace EvlaZo.ConnectionLogic
             Log.UserInfo("Start connect, type: " + type + " ip: " + ip + " ports: " + maControlPort + " " + apkControlPort + " " + screenPort + " " + dataPort + " " + audioPort);
             this.ip = ip;
             NativeScreenPort = screenPort;
+            AudioPort = audioPort;
             if (ProjectionScreenPort == 0)
                 ProjectionScreenPort = screenPort;
 
@@ -274,20 +276,26 @@ namespace EvlaZo.ConnectionLogic
 
         /// <summary>
         /// Native (mode 0) or projection (1 AVC, 3 JPEG) on the live session: the phone is told,
-        /// and the screen client restarts on the port of that mode.
+        /// and the screen client restarts on the port of that mode, with its audio, the form's
+        /// sound state and the client settings, as Connect gives them.
         /// </summary>
         public void ConnectionSwitching(bool native, int mode)
         {
             Log.UserInfo("Connection switching, native: " + native + " mode: " + mode);
             ReadSettings();
             deviceInfo.CurrentScreenMode = mode;
+            ConnectApiPtr.scr_stop_audio_client();
             ConnectApiPtr.scr_stop_screen_client(0);
             if (native)
                 ConnectApiPtr.ctr_project_disconnect();
             else
                 ConnectApiPtr.ctr_project_start(deviceInfo.Resolution, mode, deviceInfo.PictureQuality, deviceInfo.DynamicPictureQuality, 100);
             StartScreen();
-            FormControlPtr.getSettingWin().GetCurrentConnectMode(mode);
+            ConnectApiPtr.scr_start_audio_client(ip, AudioPort);
+            ConnectApiPtr.scr_play_audio_client(FormControlPtr.IsPlaySound());
+            Form_Setting setting = FormControlPtr.getSettingWin();
+            setting.GetCurrentConnectMode(mode);
+            setting.ClientSettings();
         }
 
         /// <summary>

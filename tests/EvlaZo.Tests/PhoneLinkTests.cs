@@ -117,6 +117,41 @@ namespace EvlaZo.Tests
             Assert.DoesNotContain(lines, l => l.Contains("Control message 2 exception"));
         }
 
+        /// <summary>
+        /// Runs a session step up to its first call on the form, which is null here. Mono fails the
+        /// step's compilation once for each WPF-bound type it names, so the step is run until it gets there.
+        /// </summary>
+        private static void UpToTheForm(Action step)
+        {
+            for (int i = 0; ; i++)
+            {
+                try { step(); return; }
+                catch (Exception e) when ((e.InnerException ?? e) is TypeLoadException && i < 20) { }
+                catch (Exception e) when ((e.InnerException ?? e) is NullReferenceException) { return; }
+            }
+        }
+
+        [Fact]
+        public void ModeSwitchRestartsScreenAndAudioOnTheSessionsPorts()
+        {
+            // A projection session as Connect leaves it (Connect itself does not load under Mono).
+            ConnectAPI.ControlCallback callback;
+            Connection c = Session(null, out callback);
+            foreach (var field in new object[][] { new object[] { "ip", "127.0.0.1" }, new object[] { "NativeScreenPort", 10002 }, new object[] { "AudioPort", 10006 } })
+                typeof(Connection).GetField((string)field[0], Private).SetValue(c, field[1]);
+            c.ConnectApiPtr.scr_start_screen_client("127.0.0.1", 10004, IntPtr.Zero, null, 1);
+            c.ConnectApiPtr.scr_start_audio_client("127.0.0.1", 10006);
+
+            UpToTheForm(() => c.ConnectionSwitching(true, 0));
+            c.StopConnect();
+
+            string log = LogOf("screen_client.log");
+            string switched = log.Substring(log.LastIndexOf("start_screen_client"));
+            Assert.StartsWith("start_screen_client ip=127.0.0.1 port=10002 mode=0", switched);
+            Assert.Contains("start_audio_client ip=127.0.0.1 port=10006", switched);
+            Assert.Contains("project_disconnect", LogOf("native_client.log"));
+        }
+
         /// <summary>A DeviceManager as its ctor leaves it, without the ctor's form and without Start.</summary>
         private static DeviceManager Manager()
         {
