@@ -90,8 +90,9 @@ namespace EvlaZo
         }
 
         /// <summary>
-        /// Runs on the UI thread. info: a device name or progress text; list: one IErrorConstants
-        /// code for UI_OTHER_ERROR. The loading picture shows while a phone is being prepared.
+        /// Runs on the UI thread. info: a device name or progress text, for UI_OTHER_ERROR the
+        /// phone's vid (decimal) or null; list: one IErrorConstants code for UI_OTHER_ERROR. The
+        /// loading picture shows while a phone is being prepared.
         /// </summary>
         public void UpdateUI(int message, string info, int[] list)
         {
@@ -112,7 +113,9 @@ namespace EvlaZo
                     ShowConnectState(PropertiesValue.getMessage("tg.connect.state.apk"), true);
                     break;
                 case UI_OTHER_ERROR:
-                    ShowConnectState(PropertiesValue.getMessage("tg.connect.error." + (-list[0])) + " (" + list[0] + ")", false);
+                    // With the connection guide's page for the error and the phone's vid, when the guide pack has one.
+                    ShowConnectState(PropertiesValue.getMessage("tg.connect.error." + (-list[0])) + " (" + list[0] + ")", false,
+                        EvlaZo.Main.Help.UpdateConnGuidePack.getErrUrl(list[0].ToString(), info, "0"));
                     break;
                 case Connection.UI_CONNECTED:
                     ConnectSuccessComplete = true;
@@ -144,7 +147,7 @@ namespace EvlaZo
             }
         }
 
-        private void ShowConnectState(string text, bool loading)
+        private void ShowConnectState(string text, bool loading, string guideUrl = null)
         {
             if (label_ConnectState == null)
             {
@@ -152,9 +155,24 @@ namespace EvlaZo
                 label_ConnectState.Dock = DockStyle.Bottom;
                 label_ConnectState.TextAlign = ContentAlignment.MiddleCenter;
                 label_ConnectState.ForeColor = Color.White;
+                // A guide page given with the text opens on a click, in the browser as the help pages do.
+                label_ConnectState.Click += (s, e) =>
+                {
+                    try
+                    {
+                        if (label_ConnectState.Tag != null)
+                            System.Diagnostics.Process.Start((string)label_ConnectState.Tag);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                };
                 panel_Display.Controls.Add(label_ConnectState);
             }
             label_ConnectState.Text = text;
+            label_ConnectState.Tag = guideUrl;
+            label_ConnectState.Cursor = guideUrl != null ? Cursors.Hand : Cursors.Default;
+            label_ConnectState.Font = new Font(label_ConnectState.Font, guideUrl != null ? FontStyle.Underline : FontStyle.Regular);
             label_ConnectState.Visible = true;
             pictureBox_ConnectLoading.Visible = loading;
         }

@@ -90,6 +90,8 @@ namespace EvlaZo.InitEnviroment
         {
             threadUpdateCuideHtml = new Thread(new ThreadStart(delegate()
             {
+                // A help folder of the other edition is cleared first.
+                UpdateConnGuidePack.CheckZipFileMatch();
                 if (Form_Control.proxySettings != null)
                 {
                     UpdateConnGuidePack.Update(Constants.PRODUCT_ID + "", LanguageUtil.getCurrentLanguage(), VersionControl.GetTCGVersion(), Form_Control.proxySettings.proxyIP, Form_Control.proxySettings.proxyPort);
