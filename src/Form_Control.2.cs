@@ -125,6 +125,8 @@ namespace EvlaZo
                     break;
                 case Connection.UI_DISCONNECTED:
                     ConnectSuccessComplete = false;
+                    // The next phone's VIP check is not taken as one already under way.
+                    getWebUserHandler().resetMcheckStatus();
                     ShowConnectState(PropertiesValue.getMessage("tg.connect.state.usb"), false);
                     break;
                 case Connection.UI_PICTURE_CHANGED:
