@@ -1379,6 +1379,8 @@ namespace EvlaZo
             // most 00:01:00 of counted ticks.
             if (m == 1 && !IsVipTmp)
             {
+                // As for a stop by hand: no new start until the stop blink has ended.
+                StopRecordingComplete = false;
                 StopMp4(true);
                 if (TmpScreenMode == 3)
                 {
