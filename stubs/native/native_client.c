@@ -3,10 +3,12 @@
  * (not the real library; no phone, no protocol). Every call appends one line with its arguments
  * to native_client.log in the folder given to set_log_path and returns 0. A "get" answers at once
  * through the device's callback with the message that ConnectionLogic/Connection.cs reads; the
- * phone is the one of EVLAZO_PHONE (stub.h). A snapshot is a blank BMP of the phone's size.
- * vip_check and decrypt_msg always refuse.
+ * phone is the one of EVLAZO_PHONE (stub.h); device_connect refuses when there is none. A
+ * snapshot is a blank BMP of the phone's size; one into a buffer is answered from a thread of its
+ * own after the call returns, as a device answers. vip_check always refuses.
  */
 #include <stdint.h>
+#include <unistd.h>
 #include "stub.h"
 
 typedef void (*ControlCallback)(void *obj, uint32_t msg, uint32_t wparam, uint64_t lparam);
@@ -76,16 +78,13 @@ void *device_create(const char *ip, int *port, ControlCallback cb, void *obj)
 }
 
 int device_destroy(void *dev) { log_line("device_destroy"); free(dev); return 0; }
-int device_connect(void *dev, uint32_t id) { log_line("device_connect id=%u", id); return 0; }
-int device_disconnect(void *dev) { log_line("device_disconnect"); return 0; }
-
-int intsnapshot(void *dev, const char *file, int quality, uint32_t flag, int l, int t, int r, int b)
+int device_connect(void *dev, uint32_t id)
 {
-    log_line("intsnapshot file=%s quality=%d flag=%u rect=%d,%d,%d,%d", STR(file), quality, flag, l, t, r, b);
-    return write_bmp(file) < 0 ? -1 : 0;
+    struct phone p;
+    log_line("device_connect id=%u", id);
+    return phone_get(&p) ? 0 : -1;
 }
-
-int support_multi_touch(void *dev) { log_line("support_multi_touch"); return 0; }
+int device_disconnect(void *dev) { log_line("device_disconnect"); return 0; }
 
 int get_resolution_list(void *dev)
 {
@@ -96,7 +95,6 @@ int get_resolution_list(void *dev)
 }
 
 int set_resolution(void *dev, int res) { log_line("set_resolution res=%d", res); return 0; }
-int set_fps(void *dev, int fps) { log_line("set_fps fps=%d", fps); return 0; }
 int set_gop(void *dev, int gop) { log_line("set_gop gop=%d", gop); return 0; }
 int get_keyframe(void *dev) { log_line("get_keyframe"); return 0; }
 int set_pause(void *dev, int state) { log_line("set_pause state=%d", state); return 0; }
@@ -104,17 +102,10 @@ int set_encoder(void *dev, int encoder, int quality) { log_line("set_encoder enc
 
 int get_top_apk(void *dev)
 {
+    struct phone p;
+    phone_get(&p);
     log_line("get_top_apk");
-    answer(dev, MSG_TOP_APK, 0, (uint64_t)(uintptr_t)"com.android.launcher3");
-    return 0;
-}
-
-int mulit_touch_array(void *dev, uint32_t socket, int *ev, int size)
-{
-    char text[1024] = "";
-    for (int i = 0, n = 0; i < size && n < (int)sizeof text - 16; i++)
-        n += snprintf(text + n, sizeof text - n, i ? ",%d" : "%d", ev[i]);
-    log_line("mulit_touch_array socket=%u size=%d ev=%s", socket, size, text);
+    answer(dev, MSG_TOP_APK, 0, (uint64_t)(uintptr_t)p.package);
     return 0;
 }
 
@@ -138,13 +129,8 @@ int vip_check(void *dev, int flag, int state, const char *server, const char *us
     return -1;
 }
 
-int decrypt_msg(void *dev, const char *info) { log_line("decrypt_msg refused"); return -1; }
-
-int connected_dev_info(void *dev, const char *name, int mode) { log_line("connected_dev_info name=%s mode=%d", STR(name), mode); return 0; }
 int auto_sleep(void *dev, int isbright) { log_line("auto_sleep isbright=%d", isbright); return 0; }
 int set_bright_lowest(void *dev, int yes) { log_line("set_bright_lowest yes=%d", yes); return 0; }
-int enable_sigma_ime(void *dev, int enable) { log_line("enable_sigma_ime enable=%d", enable); return 0; }
-int get_sigma_ime_status(void *dev) { log_line("get_sigma_ime_status"); return 0; }
 int input_text(void *dev, int type, const char *tx) { log_line("input_text type=%d text=%s", type, STR(tx)); return 0; }
 int set_alias(void *dev, const char *alias) { log_line("set_alias alias=%s", STR(alias)); return 0; }
 
@@ -169,22 +155,11 @@ int get_dev_info(void *dev)
     return 0;
 }
 
-int project_connect(void *dev, uint32_t id) { log_line("project_connect id=%u", id); return 0; }
-int project_getinfo(void *dev) { log_line("project_getinfo"); return 0; }
 int project_start(void *dev, int res, int enc, int qua, int gop, int qua_r) { log_line("project_start res=%d enc=%d qua=%d gop=%d qua_r=%d", res, enc, qua, gop, qua_r); return 0; }
 int project_set_encoder(void *dev, int res, int enc, int qua, int gop, int qua_r) { log_line("project_set_encoder res=%d enc=%d qua=%d gop=%d qua_r=%d", res, enc, qua, gop, qua_r); return 0; }
 int project_disconnect(void *dev) { log_line("project_disconnect"); return 0; }
 
-int get_rotation(void *dev)
-{
-    log_line("get_rotation");
-    answer(dev, MSG_ROTATION, 0, 0);
-    return 0;
-}
-
-int set_client_version(void *dev, const char *version) { log_line("set_client_version version=%s", STR(version)); return 0; }
 int set_mouse_calibration_model(void *dev, int model) { log_line("set_mouse_calibration_model model=%d", model); return 0; }
-int set_kernel(void *dev, const char *kernel) { log_line("set_kernel kernel=%s", STR(kernel)); return 0; }
 int get_mouse_suspension(void *dev) { log_line("get_mouse_suspension"); return 0; }
 int set_mouse_show(void *dev, int isshow) { log_line("set_mouse_show isshow=%d", isshow); return 0; }
 int set_mouse_location(void *dev, int isout, int drag, int x, int y) { log_line("set_mouse_location isout=%d drag=%d x=%d y=%d", isout, drag, x, y); return 0; }
@@ -196,11 +171,31 @@ int snapshot2file(void *dev, int id, const char *file, uint32_t flag, int qualit
     return 0;
 }
 
+struct snapshot_done { struct device dev; int id; int64_t val; };
+
+static void *snapshot_answer(void *arg)
+{
+    struct snapshot_done *done = arg;
+    usleep(100 * 1000);     /* the caller stores its buffer after the call returns */
+    answer(&done->dev, MSG_SNAPSHOT, done->id, (uint64_t)done->val);
+    free(done);
+    return NULL;
+}
+
+/* The image is written while the buffer is the caller's to write; "done" comes afterwards. */
 int snapshot2buffer(void *dev, int id, uint8_t *buffer, uint32_t size, int quality, int l, int t, int r, int b)
 {
     uint32_t len = blank_bmp(buffer, size);
+    struct snapshot_done *done = malloc(sizeof *done);
+    pthread_t thread;
     log_line("snapshot2buffer id=%d size=%u quality=%d rect=%d,%d,%d,%d", id, size, quality, l, t, r, b);
-    answer(dev, MSG_SNAPSHOT, id, (uint64_t)(int64_t)(size >= len ? (int)len : -1));
+    done->dev = *(struct device *)dev;
+    done->id = id;
+    done->val = size >= len ? (int)len : -1;
+    if (pthread_create(&thread, NULL, snapshot_answer, done) == 0)
+        pthread_detach(thread);
+    else
+        free(done);
     return 0;
 }
 

@@ -76,8 +76,3 @@ const char *check_d3d_info(int *avc, int *hevc)
 
 int set_screen_log_path(const char *path) { log_set(path, "screen_client.log"); log_line("set_screen_log_path path=%s", STR(path)); return 0; }
 int play_audio_client(void *h, int play) { log_line("play_audio_client play=%d", play); return 0; }
-
-/* The managed side frees the returned text, so it is heap memory. */
-char *get_device_id(void) { return strdup("stand-in"); }
-
-int get_key_frame(void *h) { log_line("get_key_frame"); return 0; }

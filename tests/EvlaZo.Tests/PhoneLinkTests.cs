@@ -104,6 +104,10 @@ namespace EvlaZo.Tests
             // The IMEI is kept by the session, then handed on to the form.
             c.ConnectApiPtr.ctr_get_imei();
             Assert.Equal("R58M12345", c.deviceInfo.Imei);
+            // So is the app in front, whose key map the form then loads.
+            Environment.SetEnvironmentVariable("EVLAZO_PHONE", "R58M12345,Pixel 7,1080x2400,com.example.game");
+            c.ConnectApiPtr.ctr_get_top_apk();
+            Assert.Equal("com.example.game", c.getApkName());
             // Screen lock (9) and IME (11) go on to the form's handlers, which Mono cannot load (and,
             // once each type has failed, the form is null): the exception is logged and nothing is
             // thrown back to the native caller.
