@@ -92,7 +92,8 @@ namespace EvlaZo.Tests
             Assert.True(c.deviceInfo.SupportMultiTouch);
             Assert.Equal(2, c.deviceInfo.PictureQuality);
 
-            // Rotation: width and height follow the orientation, whatever the previous angle.
+            // Rotation: width and height follow the orientation, whatever the previous angle; then the
+            // form's key engine takes the new size (logged below as the form's failure under Mono).
             callback(IntPtr.Zero, 6, 90, 0);
             Assert.Equal(new[] { 2400, 1080, 90 }, new[] { c.deviceInfo.DevWidth, c.deviceInfo.DevHeight, c.deviceInfo.Angle });
             callback(IntPtr.Zero, 6, 270, 0);
@@ -103,17 +104,56 @@ namespace EvlaZo.Tests
             // The IMEI is kept by the session, then handed on to the form.
             c.ConnectApiPtr.ctr_get_imei();
             Assert.Equal("R58M12345", c.deviceInfo.Imei);
-            // Screen lock (9) and IME (11) go on to the form's handlers, which Mono cannot compile:
-            // the exception is logged and nothing is thrown back to the native caller.
+            // So is the app in front, whose key map the form then loads.
+            Environment.SetEnvironmentVariable("EVLAZO_PHONE", "R58M12345,Pixel 7,1080x2400,com.example.game");
+            c.ConnectApiPtr.ctr_get_top_apk();
+            Assert.Equal("com.example.game", c.getApkName());
+            // Screen lock (9) and IME (11) go on to the form's handlers, which Mono cannot load (and,
+            // once each type has failed, the form is null): the exception is logged and nothing is
+            // thrown back to the native caller.
             callback(IntPtr.Zero, 9, 0, 0);
             callback(IntPtr.Zero, 11, 1, 0);
             c.StopConnect();
 
             string[] lines = File.ReadAllLines(dir.File("client.log"));
-            foreach (string message in new[] { "4", "9", "11" })
+            foreach (string message in new[] { "4", "6", "9", "11" })
                 Assert.Contains(lines, l => l.Contains("Control message " + message + " exception: "));
-            foreach (string message in new[] { "2", "6" })
-                Assert.DoesNotContain(lines, l => l.Contains("Control message " + message + " exception"));
+            Assert.DoesNotContain(lines, l => l.Contains("Control message 2 exception"));
+        }
+
+        /// <summary>
+        /// Runs a session step up to its first call on the form, which is null here. Mono fails the
+        /// step's compilation once for each WPF-bound type it names, so the step is run until it gets there.
+        /// </summary>
+        private static void UpToTheForm(Action step)
+        {
+            for (int i = 0; ; i++)
+            {
+                try { step(); return; }
+                catch (Exception e) when ((e.InnerException ?? e) is TypeLoadException && i < 20) { }
+                catch (Exception e) when ((e.InnerException ?? e) is NullReferenceException) { return; }
+            }
+        }
+
+        [Fact]
+        public void ModeSwitchRestartsScreenAndAudioOnTheSessionsPorts()
+        {
+            // A projection session as Connect leaves it (Connect itself does not load under Mono).
+            ConnectAPI.ControlCallback callback;
+            Connection c = Session(null, out callback);
+            foreach (var field in new object[][] { new object[] { "ip", "127.0.0.1" }, new object[] { "NativeScreenPort", 10002 }, new object[] { "AudioPort", 10006 } })
+                typeof(Connection).GetField((string)field[0], Private).SetValue(c, field[1]);
+            c.ConnectApiPtr.scr_start_screen_client("127.0.0.1", 10004, IntPtr.Zero, null, 1);
+            c.ConnectApiPtr.scr_start_audio_client("127.0.0.1", 10006);
+
+            UpToTheForm(() => c.ConnectionSwitching(true, 0));
+            c.StopConnect();
+
+            string log = LogOf("screen_client.log");
+            string switched = log.Substring(log.LastIndexOf("start_screen_client"));
+            Assert.StartsWith("start_screen_client ip=127.0.0.1 port=10002 mode=0", switched);
+            Assert.Contains("start_audio_client ip=127.0.0.1 port=10006", switched);
+            Assert.Contains("project_disconnect", LogOf("native_client.log"));
         }
 
         /// <summary>A DeviceManager as its ctor leaves it, without the ctor's form and without Start.</summary>
