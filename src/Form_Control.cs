@@ -1265,8 +1265,9 @@ namespace EvlaZo
                 // The mode is read from the ini file, with 0 used when no value is found.
                 screenMode = EvlaZo.Main.IniConfig.IniConfig.ReadIni("MOBILE_SETTINGS", "CurrentScreenMode", screenMode, DstIniFilePath);
                 TmpScreenMode = screenMode;
-                // Screen mode 3 lowers the projection quality to 1 for the recording.
-                // TmpScreenMode keeps the mode so that stopping can restore quality 3.
+                // Screen mode 3 lowers the projection quality to 1 for the recording, only once the
+                // connection is complete: StartMp4 starts nothing before that, and no stop would
+                // restore it. TmpScreenMode keeps the mode so that stopping can restore quality 3.
                 if (screenMode == 3 && ConnectSuccessComplete)
                 {
                     SettingWin.SetProjectionQuality(1); //3 的时候给 1
@@ -1392,6 +1393,7 @@ namespace EvlaZo
                 // As for a stop by hand: no new start until the stop blink has ended.
                 StopRecordingComplete = false;
                 StopMp4(true);
+                // Quality 3 comes back after a screen-mode-3 recording, as a stop by hand gives it.
                 if (TmpScreenMode == 3)
                 {
                     SettingWin.SetProjectionQuality(3);
