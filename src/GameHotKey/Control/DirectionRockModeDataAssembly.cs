@@ -145,12 +145,11 @@ namespace EvlaZo.GameHotKey.Control
         //对QWED 和QS进行特殊化处理
         public ConcurrentDictionary<String, SortedList<string, ConcurrentBag<XYPoint>>> handlerSpecialForDirection(ConcurrentDictionary<string, SortedList<string, ConcurrentBag<XYPoint>>> result, ConcurrentDictionary<String, ConcurrentDictionary<String, Point>> map)
         {
-            // The dictionary indexer throws KeyNotFoundException when a direction is absent, so
-            // all four of LEFT, UP, DOWN and RIGHT must have been configured.
-            var posLeftMap = map[GameHotkeyConstant.KEY.LEFT.ToString()];
-            var posUpMap = map[GameHotkeyConstant.KEY.UP.ToString()];
-            var posDownMap = map[GameHotkeyConstant.KEY.DOWN.ToString()];
-            var posRightMap = map[GameHotkeyConstant.KEY.RIGHT.ToString()];
+            // A direction without a key (the editor saves only the filled boxes) reads as null.
+            map.TryGetValue(GameHotkeyConstant.KEY.LEFT.ToString(), out ConcurrentDictionary<String, Point> posLeftMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out ConcurrentDictionary<String, Point> posUpMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.DOWN.ToString(), out ConcurrentDictionary<String, Point> posDownMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.RIGHT.ToString(), out ConcurrentDictionary<String, Point> posRightMap);
 
             var tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
 
@@ -286,10 +285,10 @@ namespace EvlaZo.GameHotKey.Control
         /// </summary>
         public ConcurrentDictionary<String, Point> handlerDirectionIncrement(ConcurrentDictionary<String, ConcurrentDictionary<String, Point>> map)
         {
-            ConcurrentDictionary<String, Point> posLeftMap = map[GameHotkeyConstant.KEY.LEFT.ToString()];
-            ConcurrentDictionary<String, Point> posUpMap = map[GameHotkeyConstant.KEY.UP.ToString()];
-            ConcurrentDictionary<String, Point> posDownMap = map[GameHotkeyConstant.KEY.DOWN.ToString()];
-            ConcurrentDictionary<String, Point> posRightMap = map[GameHotkeyConstant.KEY.RIGHT.ToString()];
+            map.TryGetValue(GameHotkeyConstant.KEY.LEFT.ToString(), out ConcurrentDictionary<String, Point> posLeftMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out ConcurrentDictionary<String, Point> posUpMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.DOWN.ToString(), out ConcurrentDictionary<String, Point> posDownMap);
+            map.TryGetValue(GameHotkeyConstant.KEY.RIGHT.ToString(), out ConcurrentDictionary<String, Point> posRightMap);
             ConcurrentDictionary<String, Point> directionPerspectiveMap = new ConcurrentDictionary<String, Point>();
 
             // If a direction is absent its key stays as the literal text "null", and any diagonal

@@ -227,12 +227,12 @@ namespace EvlaZo.GameHotKey.Control
         /// <returns></returns>
         public ConcurrentDictionary<String, ConcurrentBag<XYPoint>> handlerSpecialForSlide(ConcurrentDictionary<String, ConcurrentBag<XYPoint>> result, ConcurrentDictionary<String, ConcurrentDictionary<String, Point>> map)
         {
-            // The indexer throws KeyNotFoundException unless all four orientations were configured
-            // as SLIDE keys. The null checks below only guard against stored null values.
-            ConcurrentDictionary<string, Point> left = map[GameHotkeyConstant.KEY.LEFT.ToString()];
-            ConcurrentDictionary<string, Point> up = map[GameHotkeyConstant.KEY.UP.ToString()];
-            ConcurrentDictionary<string, Point> down = map[GameHotkeyConstant.KEY.DOWN.ToString()];
-            ConcurrentDictionary<string, Point> right = map[GameHotkeyConstant.KEY.RIGHT.ToString()];
+            // The editor saves only the filled boxes of a group, so an orientation without a key
+            // reads as null and the combos that need it are left out.
+            map.TryGetValue(GameHotkeyConstant.KEY.LEFT.ToString(), out ConcurrentDictionary<string, Point> left);
+            map.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out ConcurrentDictionary<string, Point> up);
+            map.TryGetValue(GameHotkeyConstant.KEY.DOWN.ToString(), out ConcurrentDictionary<string, Point> down);
+            map.TryGetValue(GameHotkeyConstant.KEY.RIGHT.ToString(), out ConcurrentDictionary<string, Point> right);
             ConcurrentBag<XYPoint> _xypointlist = new ConcurrentBag<XYPoint>();
             // 向量-为上下左右组合提供依赖索引
             if (left != null && up != null && down != null)
@@ -323,12 +323,11 @@ namespace EvlaZo.GameHotKey.Control
         /// <returns></returns>
         public ConcurrentDictionary<String, ConcurrentBag<XYPoint>> handlerSpecialForDirection(ConcurrentDictionary<String, ConcurrentBag<XYPoint>> result, ConcurrentDictionary<String, ConcurrentDictionary<String, Point>> map)
         {
-            // As in the slide handler, all four orientations must be present as DIRECTION keys, or
-            // the indexer throws KeyNotFoundException.
-            ConcurrentDictionary<string, Point> left = map[GameHotkeyConstant.KEY.LEFT.ToString()];
-            ConcurrentDictionary<string, Point> up = map[GameHotkeyConstant.KEY.UP.ToString()];
-            ConcurrentDictionary<string, Point> down = map[GameHotkeyConstant.KEY.DOWN.ToString()];
-            ConcurrentDictionary<string, Point> right = map[GameHotkeyConstant.KEY.RIGHT.ToString()];
+            // As in the slide handler, an orientation without a DIRECTION key reads as null.
+            map.TryGetValue(GameHotkeyConstant.KEY.LEFT.ToString(), out ConcurrentDictionary<string, Point> left);
+            map.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out ConcurrentDictionary<string, Point> up);
+            map.TryGetValue(GameHotkeyConstant.KEY.DOWN.ToString(), out ConcurrentDictionary<string, Point> down);
+            map.TryGetValue(GameHotkeyConstant.KEY.RIGHT.ToString(), out ConcurrentDictionary<string, Point> right);
             ConcurrentBag<XYPoint> _xypointlist = new ConcurrentBag<XYPoint>();
             // 向量-为上下左右组合提供依赖索引
             if (left != null && up != null && down != null)
@@ -498,12 +497,11 @@ namespace EvlaZo.GameHotKey.Control
         /// <returns></returns>
         public ConcurrentDictionary<string, Point> handlerDirectionIncrement(ConcurrentDictionary<string, ConcurrentDictionary<string, Point>> map)
         {
-            // Unlike the two combo handlers, this method tolerates null values per orientation.
-            // The map must still contain all four orientation keys, or the indexer throws.
-            ConcurrentDictionary<string, Point> left = map[GameHotkeyConstant.KEY.LEFT.ToString()];
-            ConcurrentDictionary<string, Point> up = map[GameHotkeyConstant.KEY.UP.ToString()];
-            ConcurrentDictionary<string, Point> down = map[GameHotkeyConstant.KEY.DOWN.ToString()];
-            ConcurrentDictionary<string, Point> right = map[GameHotkeyConstant.KEY.RIGHT.ToString()];
+            // An orientation without a key reads as null and gets no offset.
+            map.TryGetValue(GameHotkeyConstant.KEY.LEFT.ToString(), out ConcurrentDictionary<string, Point> left);
+            map.TryGetValue(GameHotkeyConstant.KEY.UP.ToString(), out ConcurrentDictionary<string, Point> up);
+            map.TryGetValue(GameHotkeyConstant.KEY.DOWN.ToString(), out ConcurrentDictionary<string, Point> down);
+            map.TryGetValue(GameHotkeyConstant.KEY.RIGHT.ToString(), out ConcurrentDictionary<string, Point> right);
             ConcurrentDictionary<string, Point> directionPerspectiveMap = new ConcurrentDictionary<string, Point>();
 
             // The placeholder "null" text ends up inside a combo key name if one orientation is
