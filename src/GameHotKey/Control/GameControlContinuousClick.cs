@@ -231,8 +231,9 @@ namespace EvlaZo.GameHotKey.Control
                     try
                     {
                         string[] k_params = xyd.Split(',');
-                        this.x = int.Parse(k_params[0]);
-                        this.y = int.Parse(k_params[1]);
+                        // The key map's point, in phone pixels as the taps are.
+                        this.x = m_con_Control.switchMobilePointX(int.Parse(k_params[0]));
+                        this.y = m_con_Control.switchMobilePointY(int.Parse(k_params[1]));
                         // Speed values above 10 make the delay negative, and Thread.Sleep then
                         // throws, which ends the loop through the catch in run.
                         this.delay = 1000 - (int.Parse(k_params[2]) * 100);

@@ -170,8 +170,9 @@ namespace EvlaZo.GameHotKey.Control
                 if (pp != null && !pp.ToString().Equals(string.Empty))
                 {
                     // 按下按键才设置
-                    int centerX = Int32.Parse(pp[0]);
-                    int centerY = Int32.Parse(pp[1]);
+                    // The key map's point, in phone pixels as the taps are.
+                    int centerX = this.getControlMode().switchMobilePointX(Int32.Parse(pp[0]));
+                    int centerY = this.getControlMode().switchMobilePointY(Int32.Parse(pp[1]));
                     int speed = Int32.Parse(pp[2]);
                     this.keyCodeCenterPoint = new Point(centerX, centerY);
                     this.setMoveRadius(speed);

@@ -190,8 +190,9 @@ namespace EvlaZo.GameHotKey.Control
 
                         // Field order follows the value string built in parseSmartCasting: x, y,
                         // radius, fast flag, release-move-key flag.
-                        int x = int.Parse(arrs[0]);
-                        int y = int.Parse(arrs[1]);
+                        // The key map's point, in phone pixels as the taps are.
+                        int x = ControlMode.switchMobilePointX(int.Parse(arrs[0]));
+                        int y = ControlMode.switchMobilePointY(int.Parse(arrs[1]));
                         int r = int.Parse(arrs[2]);
                         bool fast = bool.Parse(arrs[3]);
                         bool releaseMoveKey = bool.Parse(arrs[4]);
