@@ -35,13 +35,18 @@ namespace EvlaZo.Tests
             dir.Dispose();
         }
 
-        /// <summary>A scheme made at 2000x1000 on a 1000x500 panel; the phone now is 1000x500.</summary>
-        private GameControlMode Load()
+        private const string Wheel = "87,UP,400,700" + Entry + ";83,DOWN,400,700" + Entry + ";65,LEFT,400,700" + Entry + ";68,RIGHT,400,700" + Entry;
+
+        /// <summary>
+        /// A scheme made at 2000x1000 on a 1000x500 panel; the phone now is 1000x500. The editor saves
+        /// only the filled boxes of a group: the swipe group has only its UP key.
+        /// </summary>
+        private GameControlMode Load(string wheel = Wheel)
         {
             File.WriteAllText(dir.File(Pack + ".properties"), string.Join("\n",
                 "RESOLUTION=2000,1000", "HOTKEY_PANEL_SIZE=1000,500", "SIDE_PERSPECTIVEL_SENSITIVITY=10",
                 "DEFAULT=70,CENTER,1500,600,750,300,55,55",
-                "DIRECTION=87,UP,400,700" + Entry + ";83,DOWN,400,700" + Entry + ";65,LEFT,400,700" + Entry + ";68,RIGHT,400,700" + Entry,
+                "DIRECTION=" + wheel, "SLIDE=73,UP,1000,500,500,250,100,100",
                 "SLIDE_PERSPECTIVEL=38,UP,500,300,250,150,55,55",
                 "MACRO=81,CENTER,1700,300,850,150,55,55,PressKeyboard\\nClick 100 200\\nReleaseKeyboard\\nDelay 50",
                 "CONTINUOUS_CLICK=69,CENTER,1600,400,800,200,55,55,5"));
@@ -72,6 +77,8 @@ namespace EvlaZo.Tests
 
             // A tap goes down at its scheme point; the phone has half the scheme's resolution.
             Assert.Equal("2(1500,600)", Points(gcm.getGlobalKeyPoints()["70&"]));
+            // The swipe key of the half-filled group swipes up from its point and lifts.
+            Assert.Equal("2(1000,500) 0(1000,485) 0(1000,470) 0(1000,455) 0(1000,440) 0(1000,350) 1(1000,350)", Points(gcm.getGlobalKeyPoints()["73&"].Reverse()));
             Assert.Equal(new Point(750, 300), new Point(gcm.switchMobilePointX(1500), gcm.switchMobilePointY(600)));
             // The wheel's size (200 panel pixels) is a radius of 100 on the panel, 200 phone pixels.
             Assert.Equal(200, gcm.getDirectionMobileCircle());
@@ -80,6 +87,12 @@ namespace EvlaZo.Tests
             Assert.Equal(new[] { "Click 100 200" }, (List<string>)macro[1]);
             Assert.Equal(new[] { "Delay 50" }, (List<string>)macro[2]);
             Assert.Equal("1600,400,5", Field<GameControlContinuousClick>(gcm, "continuousClick").getContClickKeyList()["69&"]);
+            // Its thread (what a held E starts) taps within 5 of the point scaled to the phone, (800,200).
+            new GameControlContinuousClick.ContinuousClickThread("69&", "1600,400,5", gcm);
+            ConcurrentBag<XYPoint> tap = null;
+            for (int i = 0; i < 200 && !gcm.getSendPoints().TryGetValue(gcm.getExistingKeyNumber("69&"), out tap); i++) System.Threading.Thread.Sleep(10);
+            XYPoint down = Assert.Single(tap);
+            Assert.True(down.EventType == (int)EventType.BEGIN && Math.Abs(down.X - 800) <= 5 && Math.Abs(down.Y - 200) <= 5, Points(tap));
 
             // One view-slide key moves the view by the scheme's sensitivity.
             ConcurrentDictionary<string, Point> slide = Field<ConcurrentDictionary<string, Point>>(gcm, "slidePerspectiveMap");
@@ -119,6 +132,11 @@ namespace EvlaZo.Tests
             // Without the engine the radius is not scaled to the phone: 100.
             var unscaled = new DirectionRockModeDataAssembly(null, gcm.getGameHotkeyValue(), 0).hotkeysInitPoint(gcm.getGameHotkeyValue().getAllInputkeys());
             Assert.Equal("0(400,600)", Points(unscaled["87&"]["UP"]));
+
+            // A wheel with only W filled still drags and has its rocker point.
+            gcm = Load("87,UP,400,700" + Entry);
+            Assert.Equal(Points(up), Points(gcm.getGlobalKeyPoints()["87&"]));
+            Assert.Equal("0(400,500)", Points(Field<ConcurrentDictionary<string, SortedList<string, ConcurrentBag<XYPoint>>>>(gcm, "rockKeyPoints")["87&"]["UP"]));
         }
 
         [Fact]
@@ -148,16 +166,17 @@ namespace EvlaZo.Tests
                 Field<System.Timers.Timer>(view, "sendFirstMove")?.Close();
             }
 
-            // One finger, down 5 px from the view point (500,300), 5 px further every step, then up where it
-            // is. (Under Mono the send fails at the form before BEGIN turns into MOVE.)
+            // One finger, down 5 px from the view point (500,300 in the scheme, 250,150 on the phone), 5 px
+            // further every step, then up where it is. (Under Mono the send fails at the form before BEGIN
+            // turns into MOVE, and before END frees the finger.)
             Assert.True(seen.Count >= 5, Points(seen));
             XYPoint end = seen.Last();
             Assert.Equal((int)EventType.END, end.EventType);
             seen.RemoveAt(seen.Count - 1);
             Assert.Equal((int)EventType.BEGIN, seen[0].EventType);
-            Assert.All(seen, p => Assert.True(p.Y == 300 && p.X > 500 && p.X % 5 == 0, Points(seen)));
+            Assert.All(seen, p => Assert.True(p.Y == 150 && p.X > 250 && p.X % 5 == 0, Points(seen)));
             Assert.Equal(seen.Select(p => p.X).OrderBy(x => x), seen.Select(p => p.X));
-            Assert.True(end.Y == 300 && end.X >= seen.Last().X, Points(seen) + " / " + Points(new[] { end }));
+            Assert.True(end.Y == 150 && end.X >= seen.Last().X, Points(seen) + " / " + Points(new[] { end }));
         }
     }
 }
