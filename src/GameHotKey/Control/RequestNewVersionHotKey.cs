@@ -544,6 +544,7 @@ namespace EvlaZo.GameHotKey.Control
         {
             try
             {
+                controlMode.getMainFrame().resetKeyMapIcon();
             }
             catch (Exception e)
             {
