@@ -65,15 +65,30 @@ namespace EvlaZo.Tests
                 Directory.CreateDirectory(server.Data.File("schemes/com.x.game"));
                 File.WriteAllText(server.Data.File("schemes/com.x.game/7.properties"), "ID=7\nappKeyScriptVersion=2\n");
                 File.WriteAllText(server.Data.File("schemes/com.x.game/8.properties"), "ID=8\nappKeyScriptVersion=1\n");
+                Directory.CreateDirectory(server.Data.File("smartkeys/com.x.game"));
+                File.WriteAllText(server.Data.File("smartkeys/com.x.game/skeys"), "appKeyScriptVersion=2\n");
                 string url = StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY, official = GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER;
+                string smartUrl = AppCenterConstant.smartDnUrl, smart = GameHotkeyConstant.GAME_SYSTEM_IMAGES_SAVED_FOLDER;
                 StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY = server.Rebase(url);
+                AppCenterConstant.smartDnUrl = server.Rebase(smartUrl);
                 GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER = local.Path;
+                GameHotkeyConstant.GAME_SYSTEM_IMAGES_SAVED_FOLDER = local.File("smartkey") + Path.DirectorySeparatorChar;
                 try
                 {
                     var controlMode = new GameControlMode(null);
                     string held = local.File("com.x.game.properties");
                     File.WriteAllText(held, "ID=7\nappKeyScriptVersion=1\n");
-                    JObject reply = StatisticsOperation.requestNewVersionHotkey(new RequestHotkeyMsg("com.x.game", 1), controlMode);
+                    // startControlMode's request: the message reloadRequestHotkeyMsg (it reads the form) makes
+                    // from the held key map, then the smart-key download, which asks with its own version (none
+                    // held yet) and saves the script it gets; the key map's message keeps the key map's version.
+                    controlMode.setPackName("com.x.game");
+                    typeof(GameControlMode).GetField("currentRequestHotkeyMsg", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controlMode, new RequestHotkeyMsg("com.x.game", 1));
+                    new GameHotKey.Smartkeys.SmartKeyAndMaterialDownload(controlMode).doStart();
+                    string skeys = local.File("smartkey/com.x.game/skeys");
+                    for (int i = 0; i < 100 && !(File.Exists(skeys) && File.ReadAllText(skeys).Contains("appKeyScriptVersion=2")); i++) Thread.Sleep(100);
+                    Assert.Contains("appKeyScriptVersion=2", File.ReadAllText(skeys));
+                    Assert.Equal(1, controlMode.getCurrentRequestHotkeyMsg().appKeyScriptVersion);
+                    JObject reply = StatisticsOperation.requestNewVersionHotkey(controlMode.getCurrentRequestHotkeyMsg(), controlMode);
                     Assert.Equal(0, (int)reply["status"]);
                     Assert.Equal(1001, IsNewOrUpdate(reply, "7"));
                     Assert.Equal(0, IsNewOrUpdate(reply, "8"));
@@ -85,7 +100,9 @@ namespace EvlaZo.Tests
                 finally
                 {
                     StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY = url;
+                    AppCenterConstant.smartDnUrl = smartUrl;
                     GameHotkeyConstant.GAME_SYSTEM_HOTKEY_SAVED_FOLDER = official;
+                    GameHotkeyConstant.GAME_SYSTEM_IMAGES_SAVED_FOLDER = smart;
                 }
             }
         }

@@ -568,9 +568,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             {
                 if (controlMode != null)
                 {
-                    // Reloaded first so the message sent describes the current app.
-                    controlMode.reloadRequestHotkeyMsg();
-
+                    // The message startControlMode has just reloaded for the current app.
                     RequestHotkeyMsg requestHotKeyMsg = controlMode.getCurrentRequestHotkeyMsg();
                     if (requestHotKeyMsg == null)
                     {
@@ -581,12 +579,14 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     //获取本地脚本文件版本
                     int localScriptVersion = readLocalSmartKeyVersion();
                     // The server compares this version to decide whether to send new files. With
-                    // no readable key file, INVALID_VERSION is sent.
-                    requestHotKeyMsg.appKeyScriptVersion = localScriptVersion;
+                    // no readable key file, INVALID_VERSION is sent. It goes into this request's own
+                    // copy: the key-map request keeps the key map's version.
+                    JObject paramJson = JObject.FromObject(requestHotKeyMsg);
+                    paramJson["appKeyScriptVersion"] = localScriptVersion;
 
                     //下载脚本文件
                     string url = AppCenterConstant.smartDnUrl;
-                    string param = JObject.FromObject(requestHotKeyMsg).ToString();
+                    string param = paramJson.ToString();
                     //执行http的请求以及返回结果
                     string result = HttpClient.postHttpStr(url, param, Constants.TG_HTTP_GET_TIMEOUT, null, 0);
                     Log.SystemDebug("SmartKeyAndMaterialDownload - Request the url = " + url + ",   params = " + JsonConvert.SerializeObject(param));
