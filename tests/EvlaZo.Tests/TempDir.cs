@@ -19,7 +19,7 @@ namespace EvlaZo.Tests
             foreach (Type t in new[] { typeof(GameHotKey.Control.GameControlMode), typeof(GameHotKey.GameHotkeyValue),
                 typeof(ConnectionLogic.Connection), typeof(DeviceManagerLogic.DeviceManager), typeof(Setting.SettingForShortcut),
                 typeof(InitEnviroment.Initialization), typeof(Statistics.Model.TGMobileConnectedFailedBean),
-                typeof(Statistics.Model.TGActiveUsedBean), typeof(Statistics.StatisticsOperation) })
+                typeof(Statistics.Model.TGActiveUsedBean), typeof(Statistics.StatisticsOperation), typeof(GameHotKey.Smartkeys.SmartMatchConstant) })
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
             try { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(Type.GetType("EvlaZo.Form_Control, EvlaZo", true).TypeHandle); }
             catch (TypeLoadException) { }
