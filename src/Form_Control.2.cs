@@ -72,7 +72,11 @@ namespace EvlaZo
         public void NewConnectionLogicObj(ConnectionType type)
         {
             if (ConnectionLogicObj != null)
+            {
                 ConnectionLogicObj.StopConnect();
+                // No UI_DISCONNECTED follows a replaced session: the new phone's VIP check starts afresh.
+                getWebUserHandler().resetMcheckStatus();
+            }
             IntPtr hWnd = (IntPtr)Invoke(new Func<IntPtr>(() => panel_Display.Handle));
             ConnectionLogicObj = new Connection(this, hWnd, DstIniFilePath, type);
         }
