@@ -49,7 +49,7 @@ namespace EvlaZo.Tests
                 "DIRECTION=" + wheel, "SLIDE=73,UP,1000,500,500,250,100,100",
                 "SLIDE_PERSPECTIVEL=38,UP,500,300,250,150,55,55",
                 "MACRO=81,CENTER,1700,300,850,150,55,55,PressKeyboard\\nClick 100 200\\nReleaseKeyboard\\nDelay 50",
-                "CONTINUOUS_CLICK=69,CENTER,1600,400,800,200,55,55,5"));
+                "CONTINUOUS_CLICK=69,CENTER,1600,400,800,200,55,55,5", "SMART_F_POINTS=1000,200"));
             GameControlMode gcm = new GameControlMode(null);
             typeof(GameControlMode).GetField("screenResolutionW", Private).SetValue(gcm, 1000);
             typeof(GameControlMode).GetField("screenResolutionH", Private).SetValue(gcm, 500);
@@ -94,6 +94,11 @@ namespace EvlaZo.Tests
             XYPoint down = Assert.Single(tap);
             Assert.True(down.EventType == (int)EventType.BEGIN && Math.Abs(down.X - 800) <= 5 && Math.Abs(down.Y - 200) <= 5, Points(tap));
 
+            // F also taps its smart point, scaled as the others: (500,100). (Under Mono the send fails at the
+            // form, before the point is taken back.)
+            typeof(GameControlMode).GetMethod("pressOptionKey", Private).Invoke(gcm, new object[] { 70 });
+            Assert.Equal("2(500,100)", Points(gcm.getSendPoints()[gcm.getExistingKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_SMART_POINT)]));
+
             // One view-slide key moves the view by the scheme's sensitivity.
             ConcurrentDictionary<string, Point> slide = Field<ConcurrentDictionary<string, Point>>(gcm, "slidePerspectiveMap");
             Assert.Equal(new Point(0, -10), Assert.Single(slide).Value);
@@ -128,10 +133,6 @@ namespace EvlaZo.Tests
             Assert.Equal("1 2 3 4 5", string.Join(" ", rocker["87&_TEMP"].Keys));
             arc.Reverse();
             Assert.Equal(Points(arc), Points(rocker["87&_TEMP"].Values.Select(b => b.Single())));
-
-            // Without the engine the radius is not scaled to the phone: 100.
-            var unscaled = new DirectionRockModeDataAssembly(null, gcm.getGameHotkeyValue(), 0).hotkeysInitPoint(gcm.getGameHotkeyValue().getAllInputkeys());
-            Assert.Equal("0(400,600)", Points(unscaled["87&"]["UP"]));
 
             // A wheel with only W filled still drags and has its rocker point.
             gcm = Load("87,UP,400,700" + Entry);

@@ -433,8 +433,8 @@ namespace EvlaZo.GameHotKey.Control
                             int delay = GameBoundConversion.DELAY_TIME;
                             try
                             {
-                                x = StringHelper.ParseInt(pointSplit[0].Trim(), 0);
-                                y = StringHelper.ParseInt(pointSplit[1].Trim(), 0);
+                                x = controlMode.switchMobilePointX(StringHelper.ParseInt(pointSplit[0].Trim(), 0));
+                                y = controlMode.switchMobilePointY(StringHelper.ParseInt(pointSplit[1].Trim(), 0));
                             }
                             catch (Exception)
                             {
