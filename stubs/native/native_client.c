@@ -219,4 +219,21 @@ int get_imei(void *dev)
     return 0;
 }
 
-int download_app_folder(void *dev, const char *path) { log_line("download_app_folder path=%s", STR(path)); return 0; }
+/* The phone's app list: <path>/apps.properties, "package=label" for the app in front when
+   EVLAZO_PHONE names both. */
+int download_app_folder(void *dev, const char *path)
+{
+    struct phone p;
+    char file[4096];
+    log_line("download_app_folder path=%s", STR(path));
+    if (!path || !phone_get(&p))
+        return -1;
+    snprintf(file, sizeof file, "%s/apps.properties", path);
+    FILE *f = fopen(file, "w");
+    if (!f)
+        return -1;
+    if (p.label[0])
+        fprintf(f, "%s=%s\n", p.package, p.label);
+    fclose(f);
+    return 0;
+}

@@ -1,9 +1,9 @@
 /*
  * Shared by the phone stand-ins (native_client.c, screen_client32.c, device_manager.c), not a
  * library of its own: the log file each of them writes, and the one phone they pretend is there,
- * described by the environment setting EVLAZO_PHONE="serial,model,WIDTHxHEIGHT[,package]"
- * (for example "R58M12345,Pixel 7,1080x2400,com.example.game"; the package is the app in front,
- * the launcher when left out); unset means no phone.
+ * described by the environment setting EVLAZO_PHONE="serial,model,WIDTHxHEIGHT[,package[,label]]"
+ * (for example "R58M12345,Pixel 7,1080x2400,com.example.game,Example Game"; the package is the app
+ * in front, the launcher when left out, and label is its name); unset means no phone.
  */
 #include <pthread.h>
 #include <stdarg.h>
@@ -12,14 +12,14 @@
 #include <string.h>
 #include <time.h>
 
-struct phone { char serial[64]; char model[64]; int width, height; char package[256]; };
+struct phone { char serial[64]; char model[64]; int width, height; char package[256]; char label[128]; };
 
 /* 1 and the phone when EVLAZO_PHONE describes one, else 0 and an empty phone. */
 static int phone_get(struct phone *p)
 {
     const char *s = getenv("EVLAZO_PHONE");
     memset(p, 0, sizeof *p);
-    int n = s ? sscanf(s, "%63[^,],%63[^,],%dx%d,%255[^,]", p->serial, p->model, &p->width, &p->height, p->package) : 0;
+    int n = s ? sscanf(s, "%63[^,],%63[^,],%dx%d,%255[^,],%127[^,]", p->serial, p->model, &p->width, &p->height, p->package, p->label) : 0;
     if (n >= 4) {
         if (n == 4)
             strcpy(p->package, "com.android.launcher3");
