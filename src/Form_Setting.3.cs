@@ -220,6 +220,8 @@ namespace EvlaZo
             DeviceDiagnosisInfo diagnosisInfo;
             if (connection != null)
             {
+                // Refreshed first, as the Diagnosis menu does, so a quality changed since connecting is sent.
+                connection.GetDeviceInfo();
                 Connection.DeviceInfo device = connection.deviceInfo;
                 diagnosisInfo = new DeviceDiagnosisInfo();
                 diagnosisInfo.GraphicsCardModel = mainForm.GetGUPName();

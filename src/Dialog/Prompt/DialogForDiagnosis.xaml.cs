@@ -40,8 +40,8 @@ namespace EvlaZo.Dialog.Prompt
         /// </summary>
         public const int PICTURE_QUALITY_SUPERHD = 254;
         public const int PICTURE_QUALITY_HD = 0;
-        public const int PICTURE_QUALITY_NORMOL = 1;
-        public const int PICTURE_QUALITY_FAST = 2;
+        public const int PICTURE_QUALITY_NORMOL = 2;
+        public const int PICTURE_QUALITY_FAST = 4;
 
         /// <summary>
         /// Wi-Fi and cast connections both show the Wi-Fi caption.
@@ -258,7 +258,7 @@ namespace EvlaZo.Dialog.Prompt
                             dia_diagnosis_rendering_mode_value_lable.Content = PropertiesValue.getMessage("tg.mainframe.graphics.mode.render.directx");
                         }
 
-                        // 254 maps to super HD, 0 to HD, 1 to normal and 2 to fast.
+                        // 254 maps to super HD, 0 to HD, 2 to normal and 4 to fast (the values the settings write).
                         if (framConnectionDeviceInfo.deviceInfo.PictureQuality == PICTURE_QUALITY_SUPERHD)
                         {
                             dia_diagnosis_picture_quality_value_lable.Content = PropertiesValue.getMessage("tg.imagequliyicon.change.super");
