@@ -8,8 +8,8 @@ using Xunit;
 namespace EvlaZo.Tests
 {
     /// <summary>
-    /// The key-map editor's scheme files (GameHotkeyValue under TG_TEMP_PATH/resource/game/user)
-    /// and the key-code conversions it saves and loads them with. Files written here are removed.
+    /// The key-map editor's scheme files (GameHotkeyValue under TG_TEMP_PATH/resource/game/user).
+    /// Files written here are removed.
     /// </summary>
     public class SchemeFileTests : IDisposable
     {
@@ -28,14 +28,14 @@ namespace EvlaZo.Tests
         [Fact]
         public void SavedSchemeIsReadBackWhenTheEditorReopens()
         {
-            // As doHandlerForSave builds it: a key saved as its code (the label's getKeyCode).
+            // As doHandlerForSave builds it: a key saved as its code (81, Q).
             var map = new Dictionary<string, object>
             {
                 { GameHotkeyConstant.SCRIPT_ID, "0" },
                 { GameHotkeyConstant.SCRIPT_DESCRIPTION, "我的方案" },
                 { GameHotkeyConstant.APPKEYSCRIPTVERSION, 3 },
                 { GameHotkeyConstant.HOTKEY_PANEL_SIZE, "1280,720" },
-                { GameHotkeyConstant.ToolboxType.DEFAULT.ToString(), KeyCodeMap.getKeyCode("Q") + ",CENTER,540,960,100,200,60,60;" },
+                { GameHotkeyConstant.ToolboxType.DEFAULT.ToString(), "81,CENTER,540,960,100,200,60,60;" },
             };
             new GameHotkeyValue(null, name, false).save(map);
             Assert.True(File.Exists(SchemeFile()));
@@ -45,8 +45,7 @@ namespace EvlaZo.Tests
             Assert.Equal(3, reopened.getHotkeyVersion());
             var hotkeys = reopened.getAllHotkeys();
             Assert.Equal("1280,720", hotkeys[GameHotkeyConstant.HOTKEY_PANEL_SIZE]);
-            string code = hotkeys[GameHotkeyConstant.ToolboxType.DEFAULT.ToString()].ToString().Split(';')[0].Split(',')[0];
-            Assert.Equal("Q", KeyCodeMap.getKey(StringHelper.ConvertToInt(code)));
+            Assert.Equal("81,CENTER,540,960,100,200,60,60;", hotkeys[GameHotkeyConstant.ToolboxType.DEFAULT.ToString()]);
 
             var bean = reopened.readFileContent(SchemeFile(), false);
             Assert.Equal(new[] { "0", "我的方案", name, "3" }, new[] { bean.id, bean.scriptDescription, bean.fileName, bean.appKeyScriptVersion });

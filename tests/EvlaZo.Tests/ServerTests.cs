@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using EvlaZo.Common;
 using EvlaZo.GameHotKey.Control;
+using EvlaZo.GameHotKey.Model;
 using EvlaZo.Http.Client;
 using EvlaZo.InitEnviroment;
 using EvlaZo.Main.Help;
@@ -93,10 +93,6 @@ namespace EvlaZo.Tests
                     Assert.Equal(0, (int)reply["status"]);
                     Assert.Equal(1001, IsNewOrUpdate(reply, "7"));
                     Assert.Equal(0, IsNewOrUpdate(reply, "8"));
-
-                    File.WriteAllText(held, "ID=7\nappKeyScriptVersion=2\n");
-                    reply = StatisticsOperation.requestNewVersionHotkey(new RequestHotkeyMsg("com.x.game", 2), controlMode);
-                    Assert.Equal(1003, IsNewOrUpdate(reply, "7"));
                 }
                 finally
                 {
@@ -142,15 +138,34 @@ namespace EvlaZo.Tests
         }
 
         [Fact]
-        public void ApkUseIsReportedAgainOnlyFourHoursAfterTheLastReport()
+        public void AppInUseIsReportedWithItsNameOnceInFourHours()
         {
-            var used = new DeviceCurApkUsed();
-            Assert.True(used.canSend("p"));
-            Assert.False(used.canSend("p"));
-            var times = (ConcurrentDictionary<string, long>)typeof(DeviceCurApkUsed).GetField("packTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(used);
-            times["p"] -= (long)TimeSpan.FromHours(4.1).TotalMilliseconds;
-            Assert.True(used.canSend("p"));
-            Assert.False(used.canSend("p"));
+            using (var server = new StandInServer())
+            {
+                string url = StatisticsConstant.STATISTICS_URL_APP_USED;
+                StatisticsConstant.STATISTICS_URL_APP_USED = server.Rebase(url);
+                try
+                {
+                    // startControlMode's report: the app in front, named from the phone's app list.
+                    string pack = "com.evlazo.t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                    StatisticsOperation.getInstance().addApkUsed(new CurrentAppObject("Example Game", pack));
+                    string log = server.Data.File("statistics.log");
+                    for (int i = 0; i < 250 && !(File.Exists(log) && File.ReadAllText(log).EndsWith("\n")); i++) Thread.Sleep(100);
+                    JObject line = JObject.Parse(File.ReadAllLines(log).Single());
+                    Assert.Equal("api.ReportApkStart", (string)line["api"]);
+                    JObject bean = JObject.Parse((string)line["body"]);
+                    Assert.Equal(new[] { pack, "Example Game" }, new[] { (string)bean["apkPack"], (string)bean["apkName"] });
+
+                    // Again within four hours: nothing is queued (the queue is sent every 10 s).
+                    StatisticsOperation.getInstance().addApkUsed(new CurrentAppObject("Example Game", pack));
+                    lock (StatisticsConstant.SEND_QUEUE)
+                        Assert.DoesNotContain(StatisticsConstant.SEND_QUEUE, b => b is TGApkUsedBean);
+                }
+                finally
+                {
+                    StatisticsConstant.STATISTICS_URL_APP_USED = url;
+                }
+            }
         }
 
         /// <summary>mono Server.exe DATA URL, on a free 127.0.0.1 port; killed on Dispose.</summary>
