@@ -70,7 +70,7 @@ namespace EvlaZo.AppCenter
             if (mainForm.IsGameCore() && !browser.Visible)
             {
                 Log.UserWarning("TGWebBrowserAdapter - locationChanged. On the GameCenter but webBrowser is hidden.");
-                browser.Visible = true;
+                browser.BeginInvoke((Action)(() => browser.Visible = true));
             }
             var serverIp = AppCenterConstant.getServerIp(frameLoadStartArgs.Url);
             if (!mainForm.getWebUserHandler().isOutterNet(serverIp))
