@@ -53,7 +53,7 @@ namespace EvlaZo.BackgroundListener
                             continue;
                         }
                         Log.SystemInfo("The message[" + content + "] from " + ip_add ?? "");
-                        if (StringHelper.EqualsIgnoreCase(content, EXIT_APP_MSG))
+                        if (StringHelper.EqualsIgnoreCase(content, EXIT_APP_MSG) && LOCAL_ADDRESS.Equals(ip_add))
                         {
                             //Exit main app.
                             formControl.ExitApp();
@@ -218,6 +218,8 @@ namespace EvlaZo.BackgroundListener
                     }
                     catch (Exception udpReceiveEx)
                     {
+                        if (sock == null || udpReceiveEx is ObjectDisposedException)
+                            break;
                         Log.UserErr("Backgroud Wifi handle data:" + udpReceiveEx.Message);
                     }
                 }
