@@ -23,6 +23,7 @@ namespace EvlaZo.Common
             proc.StartInfo.RedirectStandardOutput = true;
             proc.StartInfo.UseShellExecute = false;
             proc.Start();
+            proc.BeginErrorReadLine();
             proc.StandardInput.WriteLine(command);
             proc.StandardInput.AutoFlush = true;
             outPut = proc.StandardOutput.ReadToEnd();
