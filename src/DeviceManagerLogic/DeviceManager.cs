@@ -991,6 +991,8 @@ namespace EvlaZo.DeviceManagerLogic
             string name = Marshal.PtrToStringAnsi(str);
             if (null == name)
             {
+                if (str == IntPtr.Zero)
+                    return string.Empty;
                 // The fallback reads a fixed 16 bytes and decodes them as UTF-8, so any zero bytes
                 // are kept in the resulting string.
                 byte[] tmp = new byte[sz];
