@@ -230,8 +230,8 @@ namespace EvlaZo
             if (Convert.ToInt32(textBox_EffectValue.Tag) == 1)
             {
                 int val = 0;
-                if (textBox_EffectValue.Text != string.Empty)
-                    val = Convert.ToInt32(textBox_EffectValue.Text);
+                if (textBox_EffectValue.Text != string.Empty && !int.TryParse(textBox_EffectValue.Text, out val))
+                    return;
                 if (val > 100)
                     val = 100;
                 else if (val < -100)
@@ -249,8 +249,8 @@ namespace EvlaZo
             else if (Convert.ToInt32(textBox_EffectValue.Tag) == 2)
             {
                 int val = 0;
-                if (textBox_EffectValue.Text != string.Empty)
-                    val = Convert.ToInt32(textBox_EffectValue.Text);
+                if (textBox_EffectValue.Text != string.Empty && !int.TryParse(textBox_EffectValue.Text, out val))
+                    return;
                 if (val > 100)
                     val = 100;
                 else if (val < -100)
@@ -264,8 +264,8 @@ namespace EvlaZo
             else if (Convert.ToInt32(textBox_EffectValue.Tag) == 3)
             {
                 int val = 0;
-                if (textBox_EffectValue.Text != string.Empty)
-                    val = Convert.ToInt32(textBox_EffectValue.Text);
+                if (textBox_EffectValue.Text != string.Empty && !int.TryParse(textBox_EffectValue.Text, out val))
+                    return;
                 if (val > 100)
                     val = 100;
                 else if (val < -100)
