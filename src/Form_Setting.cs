@@ -829,7 +829,7 @@ namespace EvlaZo
         #region Set UIEvent
         private void SettingList_DrawItem(object sender, DrawItemEventArgs e)
         {
-            // Every call repaints all tabs gray with normal text, then paints the selected tab
+            // Every call repaints all unselected tabs gray with normal text, then paints the selected tab
             // blue with bold white text. This works because DrawMode is OwnerDrawFixed, set in the
             // constructor.
             SolidBrush blueBrush = new SolidBrush(Color.FromArgb(109, 145, 248));
@@ -843,6 +843,8 @@ namespace EvlaZo
             Font font = new Font("微软雅黑", 10);
             for (int i = 0; i < this.tabControl_SettingList.TabPages.Count; i++)
             {
+                if (i == tabControl_SettingList.SelectedIndex)
+                    continue;
                 Rectangle tabRec = this.tabControl_SettingList.GetTabRect(i);
                 e.Graphics.FillRectangle(grayBrush, tabRec);
                 e.Graphics.DrawString(this.tabControl_SettingList.TabPages[i].Text, font, blackBrush, tabRec, stringF);
