@@ -578,9 +578,9 @@ namespace EvlaZo.GameHotKey.Control
                         }
                         catch (Exception)
                         {
-                            // When there is only one argument, parArray[1] throws here inside the
-                            // catch, and that exception is not caught.
-                            formatExpForCommand(oper_key, parArray[0] + "," + parArray[1]);
+                            // All arguments present are joined for the log, whether there are one
+                            // or two.
+                            formatExpForCommand(oper_key, String.Join(",", parArray));
                         }
                     }
                 }
