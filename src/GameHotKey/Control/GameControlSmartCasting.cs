@@ -426,6 +426,10 @@ namespace EvlaZo.GameHotKey.Control
             float lenB = py1 - py2;
             //求出斜边长度
             float lenC = (float)Math.Sqrt(Math.Pow(lenA, 2) + Math.Pow(lenB, 2));
+            if (lenC == 0)
+            {
+                return 0;
+            }
             //求出cos值
             float tempLenX = lenA / lenC;
             //弧度制2π 360度,1度= PI/180
@@ -451,6 +455,10 @@ namespace EvlaZo.GameHotKey.Control
             float lenB = point.Y - keyPressPoint.Y;
             //求出斜边长度
             float lenC = (float)Math.Sqrt(Math.Pow(lenA, 2) + Math.Pow(lenB, 2));
+            if (lenC == 0)
+            {
+                return point;
+            }
             float Y = lenC;
             float X = lenC / 2;
             // Upward drags use a taller ratio than downward ones. For 1280x720: up (720+400)/1280
