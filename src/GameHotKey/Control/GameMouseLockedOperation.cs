@@ -186,6 +186,10 @@ namespace EvlaZo.GameHotKey.Control
                         if(item == null)
                             return;
                     }
+                    else
+                    {
+                        this.isWorkPointOnWaiting = true;
+                    }
                 }
 
                 // Marks the worker busy before the move, so EnqueueTask does not signal while
@@ -239,12 +243,12 @@ namespace EvlaZo.GameHotKey.Control
             {
                 this.tasks.Enqueue(task);
 
-            }
-            // Signals only when the worker reported waiting. Otherwise it is already looping and
-            // will drain the queue.
-            if (isWorkPointOnWaiting)
-            {
-                this.waitHandle.Set();
+                // Signals only when the worker reported waiting. Otherwise it is already looping and
+                // will drain the queue.
+                if (isWorkPointOnWaiting)
+                {
+                    this.waitHandle.Set();
+                }
             }
 
             // If the cursor has escaped the lock rectangle during aim, for example after the
