@@ -118,7 +118,10 @@ namespace EvlaZo.GameHotKey
         {
             // DragMove throws unless the left button is down, and only the title row is wired to
             // this handler.
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left && e.ButtonState == MouseButtonState.Pressed)
+            {
+                this.DragMove();
+            }
         }
     }
 }
