@@ -316,11 +316,11 @@ namespace EvlaZo.GameHotKey.Smartkeys
 
                         OpenCvSharp.Mat findMat = null; findMat = this.ImageSeekTool.ScreenIntToMat(this.ControlMode.getScreenResolutionW(), this.ControlMode.getScreenResolutionH());
                         if (findMat == null) { continue; }
-                        findImage = null;
+                        findImage = null; calculationRect(elements);
 
 
-                        // This loop never calls calculationRect, so the area searched is whatever
-                        // BigRect the last calculationRect call left behind.
+                        // calculationRect runs first so the area searched is this element's own
+                        // region, not the BigRect an earlier item left behind.
                         OpenCvSharp.Rect findRect = default(Rect);
                         if (default(Rect) != this.BigRect) { findRect = this.BigRect; }
                         matchPoint = this.ImageSeekTool.StartImageSeek(findMat, small, true, elements.getSim(), SmartMatchConstant.SMART_MATCH_METHOD, false, elements.getHandleVal(), findRect); this.GrayTempMat.Release();
@@ -520,7 +520,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             // Converts into the shared GrayTempMat and returns it. The result is overwritten by
             // the next call and released after each seek, so copy it if it must live longer. Null
             // input gives null.
-            Cv2.CvtColor(bigMat, GrayTempMat, ColorConversionCodes.BayerBG2GRAY); return GrayTempMat;
+            Cv2.CvtColor(bigMat, GrayTempMat, bigMat.Channels() == 4 ? ColorConversionCodes.BGRA2GRAY : ColorConversionCodes.BGR2GRAY); return GrayTempMat;
         }
         /** 将在手机屏幕上的坐标点对应转换到具体的操作手机坐标点 */
         public OpenCvSharp.Point switchToMobileLoc(int imageW, int imageH, int piX, int piY)
@@ -879,7 +879,10 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         },
                         response =>
                         {
-                            return Image.FromStream(response.GetResponseStream());
+                            MemoryStream imageStream = new MemoryStream();
+                            response.GetResponseStream().CopyTo(imageStream);
+                            imageStream.Position = 0;
+                            return Image.FromStream(imageStream);
                         });
                         mImg.Save(imageBase);
                        
