@@ -35,7 +35,7 @@ namespace EvlaZo.GameHotKey.Update
             if (time == 0)
             {
                 //设置
-                packTime.Add(packName, Constants.getCurrentTimeMillis());
+                packTime[packName] = Constants.getCurrentTimeMillis();
                 bl = true;
             }
             else
