@@ -163,7 +163,7 @@ namespace EvlaZo.GameHotKey.Update
 
         private void DownloadBtn_Click(object sender, RoutedEventArgs e)
         {
-            if (mainForm != null)
+            if (mainForm != null && this.SelectRadio != null)
             {
                 // SelectRadio is set only through loadResult or a radio check, so it is null when
                 // no row could be built.
@@ -203,9 +203,12 @@ namespace EvlaZo.GameHotKey.Update
 
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // The borderless window has no title bar, so a mouse-down anywhere on it starts a
+            // The borderless window has no title bar, so a left-button press anywhere on it starts a
             // drag.
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+            {
+                this.DragMove();
+            }
         }
 
     }
