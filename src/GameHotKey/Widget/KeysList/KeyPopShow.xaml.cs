@@ -129,9 +129,11 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
 
         // 拖动窗口
         private void Grid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
-            // DragMove throws unless the left button is down, so a right or middle press on the
-            // grid raises an exception here.
-            this.DragMove();
+            // DragMove throws unless the left button is down, so only a left press on the
+            // grid starts the drag.
+            if (e.ChangedButton == MouseButton.Left) {
+                this.DragMove();
+            }
         }
         #endregion
     }
