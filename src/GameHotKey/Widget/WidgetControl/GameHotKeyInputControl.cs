@@ -86,6 +86,7 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                     // Capture goes on the parent widget, not the text box. The matching release in
                     // the up handler must use the same element.
                     element.CaptureMouse();
+                    isDragging = true;
                     #endregion
                 } else {
                     // other mouse button
@@ -99,8 +100,8 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                 TextBox tb = sender as TextBox;
                 UIElement element = tb.Parent as UIElement;
                 FrameworkElement parent = tb.Parent as FrameworkElement;
-                // Nothing moves unless isDragging is true. Neither the down handler nor any other
-                // shown code sets it to true.
+                // Nothing moves unless isDragging is true. The down handler sets it to true on a
+                // left press.
                 if (isDragging && parent != null && element != null) {
                     Point position = e.GetPosition(m_setDlg.HotKeySetPanel);
                     double elementLeft = Canvas.GetLeft(element);
