@@ -725,7 +725,8 @@ namespace EvlaZo
             int keyCode = KeyCodeMap.getKeyCode(text);
             if (InputTextMap.ContainsKey(keyCode))
             {
-                TextBox textBox = InputTextMap[keyCode] as TextBox;
+                List<TextBox> list = InputTextMap[keyCode] as List<TextBox>;
+                TextBox textBox = (list != null && list.Count > 0) ? list[0] : null;
                 if (textBox != null)
                 {
                     return textBox;
