@@ -255,10 +255,14 @@ namespace EvlaZo
             {
                 string type = m.Groups[1].ToString();
 
-                // Only click commands are rescaled here, and the match is case-sensitive.
-                // Long-press and shot-mode lines keep their stored coordinates, although
-                // retSpecifyTypePoint accepts them case-insensitively.
-                if (type.Equals("点击") || type.Equals("Click"))
+                // Click, shot-mode and long-press commands are rescaled here, matched the same
+                // way as in retSpecifyTypePoint.
+                if (type.Equals("点击")
+                    || type.Equals("Click", StringComparison.InvariantCultureIgnoreCase)
+                    || type.Equals("进入射击模式")
+                    || type.Equals("EnterShotMode", StringComparison.InvariantCultureIgnoreCase)
+                    || type.Equals("长按")
+                    || type.Equals("LongPress", StringComparison.InvariantCultureIgnoreCase))
                 {
                     string tem = m.Groups[2].ToString();
                     if (tem != null)
