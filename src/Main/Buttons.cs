@@ -214,7 +214,7 @@ namespace EvlaZo.Main
         {
             for (int i = 0; i < this.Count; i++)
             {
-                if (this[i].Rect.Contains(p))
+                if (this[i].Visible && this[i].Rect.Contains(p))
                 {
                     return this[i];
                 }
