@@ -29,10 +29,11 @@ namespace EvlaZo.Main.ScreenShot
         const int SCREENSHOT_TYPE_CLIPBOARD = 2;
 
         /// <summary>
-        /// picCount is the request id. It is incremented on background threads without locking, and
+        /// picCount is the request id. It is incremented on background threads under shotLock, and
         /// the id sent to the device must match the key in tipDictonary.
         /// </summary>
         static int picCount = 0;
+        static readonly object shotLock = new object();
         /// <summary>
         /// shotDictonary holds the clipboard buffers until the callback, keyed by request id.
         /// tipDictonary maps each id to SCREENSHOT_TYPE_FILE or SCREENSHOT_TYPE_CLIPBOARD.
@@ -109,10 +110,17 @@ namespace EvlaZo.Main.ScreenShot
                 }
 
                 String path = getRealSavepath();
-                if (!Directory.Exists(path))
+                try
                 {
-                    Directory.CreateDirectory(path);
-                    Log.SystemInfo("Create snapshort dir path="+path);
+                    if (!Directory.Exists(path))
+                    {
+                        Directory.CreateDirectory(path);
+                        Log.SystemInfo("Create snapshort dir path="+path);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Log.SystemErr("doScreenShot create dir error. " + e.ToString());
                 }
 
                 // The timestamp goes down to ten-thousandths of a second, so quick repeated shots
@@ -129,12 +137,16 @@ namespace EvlaZo.Main.ScreenShot
                 {
                     try
                     {
-                        picCount++;
+                        int id;
                         // The id is recorded before the device call, so a callback that arrives
                         // early can still find its type.
-                        tipDictonary.Add(picCount, SCREENSHOT_TYPE_FILE);
+                        lock (shotLock)
+                        {
+                            id = ++picCount;
+                            tipDictonary.Add(id, SCREENSHOT_TYPE_FILE);
+                        }
                         mainFrom.getConnectionLogic().ConnectApiPtr.scr_snapshot2file(
-                            picCount, name, 1, quality, 0, 0, 0, 0);
+                            id, name, 1, quality, 0, 0, 0, 0);
                     }
                     catch (Exception e)
                     {
@@ -145,19 +157,23 @@ namespace EvlaZo.Main.ScreenShot
                 {
                     try
                     {
-                        picCount++;
-                        tipDictonary.Add(picCount, SCREENSHOT_TYPE_CLIPBOARD);
+                        int id;
 
                         // Room for 4 bytes per pixel plus 10. For example, 1080×1920 gives 8294410
                         // bytes. The product is built as a string and parsed, so it fails if the
                         // result is not a valid uint.
                         uint bufferLen = uint.Parse("" + (mainFrom.getConnectionLogic().deviceInfo.DevWidth * mainFrom.getConnectionLogic().deviceInfo.DevHeight * 4 + 10));
                         Byte[] buffer = new Byte[bufferLen];
-                        mainFrom.getConnectionLogic().ConnectApiPtr.scr_snapshot2buffer(picCount, buffer, bufferLen, 100,
+                        // The buffer is stored before the call, so a callback that arrives early
+                        // can still find it.
+                        lock (shotLock)
+                        {
+                            id = ++picCount;
+                            tipDictonary.Add(id, SCREENSHOT_TYPE_CLIPBOARD);
+                            shotDictonary.Add(id, buffer);
+                        }
+                        mainFrom.getConnectionLogic().ConnectApiPtr.scr_snapshot2buffer(id, buffer, bufferLen, 100,
                             0, 0, 0, 0);
-                        // The buffer is only stored after the call returns, so a callback that
-                        // arrives sooner finds no buffer and shows the failure notice.
-                        shotDictonary.Add(picCount, buffer);
                     }
                     catch (Exception e)
                     {
@@ -184,6 +200,7 @@ namespace EvlaZo.Main.ScreenShot
             // The thread is STA because Clipboard.SetImage needs a single-threaded apartment.
             Thread thread = new Thread(() =>
             {
+                lock (shotLock)
                 if (tipDictonary.ContainsKey(id))
                 {
                     int type = tipDictonary[id];
