@@ -70,7 +70,8 @@ namespace EvlaZo.Main
         //鼠标按下时，允许拖动窗体
         private void Grid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == System.Windows.Input.MouseButton.Left && e.ButtonState == System.Windows.Input.MouseButtonState.Pressed)
+                DragMove();
         }
     }
 }
