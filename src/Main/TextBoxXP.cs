@@ -188,6 +188,7 @@ namespace EvlaZo.Main
                     // Width-1 and Height-1 because DrawRectangle includes its right and bottom
                     // edges.
                     g.DrawRectangle(p, 0, 0, this.Width - 1, this.Height - 1); //重绘边框
+                    g.Dispose();
                     p.Dispose();
                 }
                 m.Result = IntPtr.Zero;
