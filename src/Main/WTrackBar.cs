@@ -883,7 +883,7 @@ namespace EvlaZo.Main
             // 92*0.5+6 = 52, 0 gives 6 and 100 gives 98.
             float interval = _maxValue - _minValue;
             float val = _currValue - _minValue;
-            float percent = val / interval;
+            float percent = interval == 0 ? 0 : val / interval;
             float valLength = 1;
             switch (orientation)
             {
@@ -1115,7 +1115,7 @@ namespace EvlaZo.Main
         {
             float interval = _maxValue - _minValue;
             float val = curvalue - _minValue;
-            float percent = val / interval;
+            float percent = interval == 0 ? 0 : val / interval;
             float valLength = 1;
             switch (orientation)
             {
@@ -1352,6 +1352,7 @@ namespace EvlaZo.Main
         private static unsafe void GrayImage(Bitmap bmp)
         {
             if (bmp == null) return;
+            if (Image.GetPixelFormatSize(bmp.PixelFormat) < 24) return;
 
             Rectangle Rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
             int px = Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
