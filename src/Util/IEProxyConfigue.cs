@@ -122,14 +122,15 @@ namespace EvlaZo.Util
             localProcess.StartInfo.RedirectStandardOutput = true;
             localProcess.StartInfo.RedirectStandardError = true;
             localProcess.Start();
+            localProcess.BeginErrorReadLine();
             localProcess.StandardInput.WriteLine(cmd);
             localProcess.StandardInput.AutoFlush = true;
 
             StreamReader sReader = localProcess.StandardOutput;
             string str = "";
             List<string> list = new List<string>();
-            // Standard error is redirected but never read. Only standard output is drained before
-            // WaitForExit.
+            // Standard error is drained in the background, so a command with much error output
+            // cannot block cmd.exe while standard output is read here before WaitForExit.
             while (!sReader.EndOfStream)
             {
                 str = sReader.ReadLine();

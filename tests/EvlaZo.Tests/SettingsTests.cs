@@ -67,6 +67,12 @@ namespace EvlaZo.Tests
                     string[] commands = File.ReadAllLines(log);
                     Assert.Equal(3, commands.Length);
                     Assert.Contains("/v ProxyServer /d \"1.2.3.4:8080\" /f", commands[2]);
+
+                    // Much error output beside the answer does not hold the read up.
+                    File.WriteAllText(dir.File("cmd.exe"), "#!/bin/sh\nread -r c\nyes 'ERROR: Access is denied.' | head -c 100000 >&2\n"
+                        + "echo \"    ProxyEnable    REG_DWORD    0x1\"\n");
+                    Task<bool> open = Task.Run(() => IEProxyConfigue.isOpenProxy());
+                    Assert.True(open.Wait(15000) && open.Result);
                 }
                 finally
                 {
