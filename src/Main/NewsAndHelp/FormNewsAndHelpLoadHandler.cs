@@ -25,7 +25,7 @@ namespace EvlaZo.Main.NewsAndHelp
             // Same check as the app centre: a browser hidden by an earlier close is shown again.
             if (!browser.Visible)
             {
-                browser.Visible = true;
+                browser.BeginInvoke((System.Action)(() => browser.Visible = true));
             }
         }
 
