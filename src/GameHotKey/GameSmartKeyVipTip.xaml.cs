@@ -119,7 +119,8 @@ namespace EvlaZo.GameHotKey
         //移动窗口
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
     }
 }

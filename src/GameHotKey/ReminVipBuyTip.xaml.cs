@@ -104,7 +104,8 @@ namespace EvlaZo.GameHotKey
 
         private void ShowGrid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
     }
 }

@@ -103,7 +103,8 @@ namespace EvlaZo.GameHotKey.Update
         /// </summary>
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
     }
 }

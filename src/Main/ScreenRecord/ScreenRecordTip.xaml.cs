@@ -93,7 +93,8 @@ namespace EvlaZo.Main.ScreenRecord
 
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
     }

@@ -197,7 +197,8 @@ namespace EvlaZo.Main.ScreenShot
 
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
 
         /// <summary>

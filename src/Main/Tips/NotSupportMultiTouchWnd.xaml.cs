@@ -90,7 +90,8 @@ namespace EvlaZo.Main.Tips
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Lets the borderless window be dragged by its title row.
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
     }

@@ -168,7 +168,8 @@ namespace EvlaZo.Main.Tips
         /// </summary>
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
 
     }
