@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EvlaZo.Common;
 using EvlaZo.GameHotKey.Hotkey;
 using EvlaZo.GameHotKey.Model;
-using WindowsFormsApplication3.Client.Logic.Connection;
 
 namespace EvlaZo.GameHotKey.Control
 {

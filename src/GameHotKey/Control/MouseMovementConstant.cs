@@ -1,4 +1,4 @@
-namespace WindowsFormsApplication3.Client.Logic.Connection
+namespace EvlaZo.GameHotKey.Control
 {
     /// <summary>
     /// Touch states sent to the phone in XYPoint.EventType, under the names the mouse code uses.

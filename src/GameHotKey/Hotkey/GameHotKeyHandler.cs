@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Threading;
 using EvlaZo.Common;
 using EvlaZo.GameHotKey.Control;
-using WindowsFormsApplication3.Client.Logic.Connection;
 
 namespace EvlaZo.GameHotKey.Hotkey
 {
