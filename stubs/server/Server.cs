@@ -1,4 +1,4 @@
-// Stand-in for the product's HTTP server (issue 12). It answers the requests EvlaZo sends to
+// Stand-in for the product's HTTP server. It answers the requests EvlaZo sends to
 // SERVER_URL (src/resource/server.properties) from the content of a data folder: statistics
 // reports are recorded, key-map schemes, smart-key material, the connection-guide pack and the
 // app-centre, news and feedback pages are served from the folder, private schemes are renamed and deleted
