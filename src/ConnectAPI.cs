@@ -769,7 +769,7 @@ namespace EvlaZo
                 return (int)ConnectStatus.ENUM_D_ERR_NO_BUFFER;
 
             stop_audio_client(ScreenPtr);
-            return 0;
+            return (int)ConnectStatus.ENUM_D_ERR_OK;
         }
 
         public int scr_stop_recording_client()

@@ -280,7 +280,7 @@ namespace EvlaZo.DeviceManagerLogic
                         Log.UserInfo(sRet);
                         // A zero lParam means there is no device handle, so the event is dropped
                         // before any DeviceAPI call reads from it.
-                        if (lParam == 0) return 0;
+                        if (lParam == 0) return PM_SUCCESS;
                         IntPtr serialHandle = DeviceAPI.DeviceGetADBSerial(lParam);
                         string serial = GetStringFromIntPtr(serialHandle);           
 
@@ -641,7 +641,7 @@ namespace EvlaZo.DeviceManagerLogic
                         short errCode = HIshort(wParam);
                         string sRet = RetCodeToString(errCode);
                         if (lParam == 0)
-                            return 0;
+                            return PM_SUCCESS;
                         IntPtr serialHandle = DeviceAPI.DeviceGetADBSerial(lParam);
                         string serial = GetStringFromIntPtr(serialHandle);
                         if (wParam == BEGIN_EVENT_WORK)
@@ -668,7 +668,7 @@ namespace EvlaZo.DeviceManagerLogic
                          short errCode = HIshort(wParam);
                          string sRet = RetCodeToString(errCode);
                          if (lParam == 0)
-                             return 0;
+                             return PM_SUCCESS;
                          IntPtr serialHandle = DeviceAPI.DeviceGetADBSerial(lParam);
                          string serial = GetStringFromIntPtr(serialHandle);
 
@@ -700,7 +700,7 @@ namespace EvlaZo.DeviceManagerLogic
                         short errCode_apk  = HIshort(wParam);
                         string sRet_apk = RetCodeToString(errCode_apk);
                         if (lParam == 0)
-                            return 0;
+                            return PM_SUCCESS;
                         IntPtr serialHandle_apk_model = DeviceAPI.DeviceGetADBSerial(lParam);
                         string serial_apk_model = GetStringFromIntPtr(serialHandle_apk_model);
                         {
@@ -760,7 +760,7 @@ namespace EvlaZo.DeviceManagerLogic
                         string sRet_ma = RetCodeToString(errCode_ma);
                         uint lparam = lParam;
                         if (lparam == 0)
-                            return 0;
+                            return PM_SUCCESS;
 
                         IntPtr serialHandle_ma_model = DeviceAPI.DeviceGetADBSerial(lParam);
                         string serial_ma_model = GetStringFromIntPtr(serialHandle_ma_model);
@@ -803,7 +803,7 @@ namespace EvlaZo.DeviceManagerLogic
                     short errCode_ser = HIshort(wParam);
                     string sRet_ser = RetCodeToString(errCode_ser);
                     if (lParam == 0)
-                        return 0;
+                        return PM_SUCCESS;
 
                     IntPtr serialHandle_ser = DeviceAPI.DeviceGetADBSerial(lParam); 
                     string serial_ser = GetStringFromIntPtr(serialHandle_ser);
@@ -848,7 +848,7 @@ namespace EvlaZo.DeviceManagerLogic
                     short errCode_dem = HIshort(wParam);
                     string sRet_dem = RetCodeToString(errCode_dem);
                     if (lParam == 0)
-                        return 0;
+                        return PM_SUCCESS;
                     
                     IntPtr serialHandle_dem = DeviceAPI.DeviceGetADBSerial(lParam);                  
                     string serial_dem = GetStringFromIntPtr(serialHandle_dem);
@@ -1088,9 +1088,8 @@ namespace EvlaZo.DeviceManagerLogic
         {
             string cmd_result = "";
 
-            // Message 5 is the same value as UI_DISPLAY_APP_ROOM, so each step appears as a
-            // progress line in the window.
-            CallUpdateUI( 5, null, "Start MA", null);//Device connection verification one of the verification methods
+            // UI_DISPLAY_APP_ROOM makes each step appear as a progress line in the window.
+            CallUpdateUI(UI_DISPLAY_APP_ROOM, null, "Start MA", null);//Device connection verification one of the verification methods
 
             // The agent is started before the forwards are set up, and the trailing & keeps the
             // shell call from waiting for it to exit.
@@ -1100,22 +1099,22 @@ namespace EvlaZo.DeviceManagerLogic
 
 
 
-            CallUpdateUI(5, null, "ADB forward tcp: 10001 tcp: 12001", null);
+            CallUpdateUI(UI_DISPLAY_APP_ROOM, null, "ADB forward tcp: 10001 tcp: 12001", null);
             string adbCmdList_0 = "adb2.exe -s " + QuoteArgument(DeviceID) + " forward "+"tcp:10001 "+ "tcp:12001";
             Console.WriteLine(adbCmdList_0);
             PublicAPI.RunCMDCommand(adbCmdList_0, out cmd_result);
 
-            CallUpdateUI(5, null, "ADB forward tcp:10003 tcp:12010", null);
+            CallUpdateUI(UI_DISPLAY_APP_ROOM, null, "ADB forward tcp:10003 tcp:12010", null);
             string adbCmdList_2_1 = "adb2.exe -s " + QuoteArgument(DeviceID) + " forward " + "tcp:10003 " + "tcp:12010";
             Console.WriteLine(adbCmdList_2_1);
             PublicAPI.RunCMDCommand(adbCmdList_2_1, out cmd_result);
 
-            CallUpdateUI(5, null, "ADB forward tcp:10002 tcp:12002", null);
+            CallUpdateUI(UI_DISPLAY_APP_ROOM, null, "ADB forward tcp:10002 tcp:12002", null);
             string adbCmdList_1 = "adb2.exe -s " + QuoteArgument(DeviceID) + " forward " + "tcp:10002 " + "tcp:12002";
             Console.WriteLine(adbCmdList_1);
             PublicAPI.RunCMDCommand(adbCmdList_1, out cmd_result);
 
-            CallUpdateUI(5, null, "ADB forward tcp:10004 tcp:12003", null);
+            CallUpdateUI(UI_DISPLAY_APP_ROOM, null, "ADB forward tcp:10004 tcp:12003", null);
             string adbCmdList_1_1 = "adb2.exe -s " + QuoteArgument(DeviceID) + " forward " + "tcp:10004 " + "tcp:12003";
             Console.WriteLine(adbCmdList_1_1);
             PublicAPI.RunCMDCommand(adbCmdList_1_1, out cmd_result);

@@ -53,7 +53,7 @@ namespace EvlaZo.Setting
         private void LockMouseTextBox_KeyDown(object sender, KeyEventArgs e)
         {
             int code = (int)e.KeyCode;
-            if (code == 16 || code == 17 || code == 18 || KeyCodeMap.isShieldKeyCode(code))
+            if (code == (int)Keys.ShiftKey || code == (int)Keys.ControlKey || code == (int)Keys.Menu || KeyCodeMap.isShieldKeyCode(code))
             {
                 return;
             }

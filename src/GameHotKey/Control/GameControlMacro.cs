@@ -271,7 +271,7 @@ namespace EvlaZo.GameHotKey.Control
             if (s >= 720)
             {
                 // 初始化前先清除所有的图片信息
-                this.ClearAndStopOrInitSmartImage(2);
+                this.ClearAndStopOrInitSmartImage(SmartMatchConstant.IMAGE_SEEK_STOP_INIT);
             }
             else
             {

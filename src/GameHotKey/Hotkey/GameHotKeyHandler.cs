@@ -237,7 +237,7 @@ namespace EvlaZo.GameHotKey.Hotkey
             {//方向键摇杆状态下
                 // 16 is the Windows Shift virtual key. With the joystick bound to Shift, holding
                 // it switches to the faster radius and releasing it restores the normal one.
-                if (keyCode == 16)
+                if (keyCode == (int)System.Windows.Forms.Keys.ShiftKey)
                 {//组合按键shift加速
                     if (isPressed)
                     {

@@ -875,16 +875,16 @@ namespace EvlaZo.GameHotKey.Smartkeys
             {
                 switch (msg)
                 {
-                    case 3:
+                    case UI_CONNECTED:
                         RefreshImageSize(deviceInfo.PicWidth, deviceInfo.PicHeight);
                         break;
-                    case 7:
+                    case UI_PICTURE_CHANGED:
                         RefreshImageSize(deviceInfo.PicWidth, deviceInfo.PicHeight);
                         break;
                     case 1:
                         ClearImageData();
                         break;
-                    case 6:
+                    case UI_DISCONNECTED:
                         ClearImageData();
                         break;
                 }

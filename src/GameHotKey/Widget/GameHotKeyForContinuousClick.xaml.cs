@@ -165,8 +165,8 @@ namespace EvlaZo.GameHotKey.Widget
                 TextBox tb = sender as TextBox;
                 // Typed text is clamped to 1..10, and unparsable text counts as 1. For example,
                 // "25" becomes "10" and "0" becomes "1". Empty text parses as 1 and is left empty.
-                int count = 10;
-                int defaultValue = 1;
+                int count = GameHotkeyConstant.HOTKEY_CONTINUOUS_CLICK_SPEED_MAX;
+                int defaultValue = GameHotkeyConstant.HOTKEY_CONTINUOUS_CLICK_SPEED_MIN;
                 int value;
                 if (!int.TryParse(tb.Text, out value))
                 {

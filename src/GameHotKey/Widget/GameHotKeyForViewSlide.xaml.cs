@@ -264,8 +264,8 @@ namespace EvlaZo.GameHotKey.Widget
                 TextBox targetText = sender as TextBox;
                 // The speed is clamped to 1..30 on each key release. For example, "45" becomes
                 // "30", "0" becomes "1", and text that is not a number counts as 1.
-                int intMax = 30;
-                int intMin = 1;
+                int intMax = GameHotkeyConstant.SIDE_PERSPECTIVE_VAL_MAX;
+                int intMin = GameHotkeyConstant.SIDE_PERSPECTIVE_VAL_MIN;
                 int changeIntnum;
                 if (!int.TryParse(targetText.Text, out changeIntnum))
                 {

@@ -584,7 +584,7 @@ namespace EvlaZo.GameHotKey.Widget.KeysList
                                 NormalList.DragWnd.tipForNameSuccess();
                                 return;
                             }
-                            else if (-2200 == status)
+                            else if (GameHotkeyConstant.HOTKEY_MODIFY_PRIVATE_TITLE_REPEAT == status)
                             {
                                 NormalList.DragWnd.tipForNameRepeat();
                                 return;

@@ -197,13 +197,13 @@ namespace EvlaZo.GameHotKey.Widget.WidgetControl {
                 int keyValue = KeyInterop.VirtualKeyFromKey(e.Key);
                 // 设置Ctrl,Shift等组合键的内码  17 - 16 - 18
                 if (e.Key == Key.LeftShift || e.Key == Key.RightShift) {
-                    keyValue = 16;
+                    keyValue = (int)System.Windows.Forms.Keys.ShiftKey;
                 } else if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl) {
-                    keyValue = 17;
+                    keyValue = (int)System.Windows.Forms.Keys.ControlKey;
                 } else if (e.SystemKey == Key.LeftAlt || e.SystemKey == Key.RightAlt) {
-                    keyValue = 18;
+                    keyValue = (int)System.Windows.Forms.Keys.Menu;
                 } else if (e.SystemKey == Key.F10) {
-                    keyValue = 121;
+                    keyValue = (int)System.Windows.Forms.Keys.F10;
                 }
                 // The result is not used. keyInputCheck looks the string up again.
                 string newKeychar = KeyCodeMap.getKey(keyValue);
