@@ -295,8 +295,7 @@ namespace EvlaZo
         /// </summary>
         public int ConnectDevice(uint id)
         {
-            int ret;
-            ret = device_connect(DevicePtr, id);
+            int ret = device_connect(DevicePtr, id);
             if (ret < 0)
             {
                 Log.UserErr("Connect device client failed");

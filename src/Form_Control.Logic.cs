@@ -566,7 +566,7 @@ namespace EvlaZo
             {
                 // Clicking the sleep overlay asks the phone to wake, only while the device is
                 // connected.
-                getConnectionLogic().ConnectApiPtr.ctr_wakeup((uint)0);
+                getConnectionLogic().ConnectApiPtr.ctr_wakeup(0);
             }
         }
 

@@ -22,7 +22,7 @@ namespace EvlaZo.AppCenter
             InitializeComponent();
            
             ShowInTaskbar = false;
-            Owner = (Form)mainForm;
+            Owner = mainForm;
 
             ShowUrl.Paint += ShowUrl_Paint;
         }

@@ -202,10 +202,8 @@ namespace EvlaZo.Common
 
             foreach (object key in list)
             {
-                string keyStr = "";
-                keyStr = key + "";
-                string value = "";
-                value = this[key] + "";
+                string keyStr = key + "";
+                string value = this[key] + "";
                 // A '#' entry is written as its value, or as its key when the value is empty, so a
                 // loaded comment line comes back as it was read.
                 if (keyStr.StartsWith("#"))

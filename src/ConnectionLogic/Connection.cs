@@ -470,7 +470,7 @@ namespace EvlaZo.ConnectionLogic
                         FormControlPtr.startControlMode(FormControlPtr.KeysLock.getLockedAppObject().getPackName(), true, true);
                     break;
                 case MSG_SNAPSHOT:
-                    ScreenShotUtil.CallbackScreenShot((int)wparam, (int)(long)lparam, FormControlPtr);
+                    ScreenShotUtil.CallbackScreenShot((int)wparam, (int)lparam, FormControlPtr);
                     break;
                 case MSG_SCREEN_LOCKED:
                     FormControlPtr.CallbackScreenLocked();

@@ -24,8 +24,7 @@ namespace EvlaZo.GameHotKey
             base.OnRender(drawingContext);
             if (this.mDraggedElement != null)
             {
-                Win32.POINT ptScreenSpace;
-                ptScreenSpace = new Win32.POINT();
+                Win32.POINT ptScreenSpace = new Win32.POINT();
                 // The mouse position comes from Win32 in screen pixels, since during a drag WPF
                 // mouse events may not be raised; it is turned into adorner coordinates.
                 if (Win32.GetCursorPos(ref ptScreenSpace))

@@ -670,8 +670,8 @@ namespace EvlaZo.GameHotKey
                 // Centres the background image inside the saved key box after converting device
                 // pixels to layout units with the form's DPI ratio. For example, at ratio 1 a key
                 // at 100 with box 45 and image 40 is placed at 100 + (45 - 40) / 2 = 102.5.
-                double newX = (w_x / dialog.getMainForm().DpiRatio_X) + (w_w / dialog.getMainForm().DpiRatio_X - (double)image.Width) / 2;
-                double newY = (w_y / dialog.getMainForm().DpiRatio_Y) + (w_h / dialog.getMainForm().DpiRatio_Y - (double)image.Height) / 2;
+                double newX = (w_x / dialog.getMainForm().DpiRatio_X) + (w_w / dialog.getMainForm().DpiRatio_X - image.Width) / 2;
+                double newY = (w_y / dialog.getMainForm().DpiRatio_Y) + (w_h / dialog.getMainForm().DpiRatio_Y - image.Height) / 2;
 
                 // Moves the widget by half of the extra box size that comes from scaling. With box
                 // 45 and widgetScale 1.5 it moves 45 * 0.5 / 2 = 11.25. At scale 1 nothing
@@ -694,8 +694,8 @@ namespace EvlaZo.GameHotKey
                && image != null && image.Width != 0 && image.Width.ToString() != string.Empty
                && image.Height != 0 && image.Height.ToString() != string.Empty)
             {
-                double newX = (w_x / dialog.getMainForm().DpiRatio_X) + (w_w / dialog.getMainForm().DpiRatio_X - (double)image.Width) / 2;
-                double newY = (w_y / dialog.getMainForm().DpiRatio_Y) + (w_h / dialog.getMainForm().DpiRatio_Y - (double)image.Height) / 2;
+                double newX = (w_x / dialog.getMainForm().DpiRatio_X) + (w_w / dialog.getMainForm().DpiRatio_X - image.Width) / 2;
+                double newY = (w_y / dialog.getMainForm().DpiRatio_Y) + (w_h / dialog.getMainForm().DpiRatio_Y - image.Height) / 2;
 
                 Canvas.SetLeft(imageWidget, newX);
                 Canvas.SetTop(imageWidget, newY);

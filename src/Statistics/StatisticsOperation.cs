@@ -657,7 +657,7 @@ namespace EvlaZo.Statistics
                         String tempVersion = System.Text.RegularExpressions.Regex.Split(HotkeyDic[tempName], GameHotkeyConstant.SCRIPT_OFFICIAL_GROUP_SEPARATOR, System.Text.RegularExpressions.RegexOptions.IgnoreCase)[1];
                         Dictionary<string, object> tempmap1 = new Dictionary<string, object>();
                         tempmap1.Add("scriptId", tempName);
-                        tempmap1.Add("scriptVersion", (object)(tempVersion));
+                        tempmap1.Add("scriptVersion", tempVersion);
                         jsonMapMiddle.Add(tempmap1);
                         tempmap1 = null;
                     }

@@ -417,7 +417,7 @@ namespace EvlaZo.GameHotKey.Control
                 //等比放大换算手机分辨率与电脑分辨率的长度耗时执行操作事件
                 float dis2 = (float)(dis * radiusPix);
                 //根据半径及弧度和长宽等比计算出椭圆上点
-                outPoint = calPointOnCircle(this.keyCodeCenterPoint.X, this.keyCodeCenterPoint.Y, (float)dis2, rad);
+                outPoint = calPointOnCircle(this.keyCodeCenterPoint.X, this.keyCodeCenterPoint.Y, dis2, rad);
                 outPoint = inOvalRad(outPoint, this.keyCodeCenterPoint, rad);
             }
             else

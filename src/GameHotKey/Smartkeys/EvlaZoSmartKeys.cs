@@ -252,7 +252,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         if (elements.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_EXPAND_EN)) { continue; }
                         // A new capture is taken for every element, so each search sees the screen
                         // after any earlier tap in this loop.
-                        OpenCvSharp.Mat findMat = null; findMat = this.ImageSeekTool.ScreenIntToMat(this.ControlMode.getScreenResolutionW(), this.ControlMode.getScreenResolutionH());
+                        OpenCvSharp.Mat findMat = this.ImageSeekTool.ScreenIntToMat(this.ControlMode.getScreenResolutionW(), this.ControlMode.getScreenResolutionH());
                         if (findMat == null) { continue; }
                         // calculationRect runs before each search because BigRect is shared by all
                         // elements and must hold this element's region.
@@ -314,7 +314,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                             continue;
                         }
 
-                        OpenCvSharp.Mat findMat = null; findMat = this.ImageSeekTool.ScreenIntToMat(this.ControlMode.getScreenResolutionW(), this.ControlMode.getScreenResolutionH());
+                        OpenCvSharp.Mat findMat = this.ImageSeekTool.ScreenIntToMat(this.ControlMode.getScreenResolutionW(), this.ControlMode.getScreenResolutionH());
                         if (findMat == null) { continue; }
                         findImage = null; calculationRect(elements);
 

@@ -423,13 +423,13 @@ namespace EvlaZo.GameHotKey.Smartkeys
             // The result of MatchTemplate has one cell per position where the template fits wholly
             // inside the search image. For example, a 720x1568 frame and a 100x40 template give
             // 621 columns and 1529 rows.
-            int num = getBigMatTemp().Cols - getSmallMatTemp().Cols + 1;
-            int num2 = getBigMatTemp().Rows - getSmallMatTemp().Rows + 1;
-            getResultMatTemp().Create(num2, num, MatType.CV_32FC1);
+            int resultCols = getBigMatTemp().Cols - getSmallMatTemp().Cols + 1;
+            int resultRows = getBigMatTemp().Rows - getSmallMatTemp().Rows + 1;
+            getResultMatTemp().Create(resultRows, resultCols, MatType.CV_32FC1);
             // A mask is passed only for the SqDiff and CCorrNormed modes. All other modes ignore
             // useMask.
-            bool flag = TemplateMatchModes.SqDiff.Equals(matchMethod) || TemplateMatchModes.CCorrNormed.Equals(matchMethod);
-            if (useMask && flag)
+            bool modeTakesMask = TemplateMatchModes.SqDiff.Equals(matchMethod) || TemplateMatchModes.CCorrNormed.Equals(matchMethod);
+            if (useMask && modeTakesMask)
             {
                 Cv2.MatchTemplate(getBigMatTemp(), getSmallMatTemp(), getResultMatTemp(), matchMethod, getMaskMatTemp());
             }
@@ -819,50 +819,50 @@ namespace EvlaZo.GameHotKey.Smartkeys
         /// </summary>
         public void switchToMobileLoc(int req_w_t, int req_h_t)
         {
-            int num = 0;
-            double num2 = 0.0;
+            int shortSide = 0;
+            double ratio = 0.0;
             if (req_w_t > req_h_t)
             {
-                num = req_h_t;
-                num2 = 1.0 * (double)req_h_t / (1.0 * (double)req_w_t);
+                shortSide = req_h_t;
+                ratio = 1.0 * req_h_t / (1.0 * req_w_t);
             }
             else
             {
-                num = req_w_t;
-                num2 = 1.0 * (double)req_w_t / (1.0 * (double)req_h_t);
+                shortSide = req_w_t;
+                ratio = 1.0 * req_w_t / (1.0 * req_h_t);
             }
-            int num3 = 0;
-            int num4 = 0;
-            if (num != 720)
+            int width = 0;
+            int height = 0;
+            if (shortSide != 720)
             {
-                num = 720;
+                shortSide = 720;
             }
-            num3 = num;
-            double num5 = (double)num / num2;
-            int num6 = (int)num5;
+            width = shortSide;
+            double longSide = shortSide / ratio;
+            int longSideInt = (int)longSide;
             // Adding 15 and then masking with -16 clears the low four bits, which rounds up to a
             // multiple of 16. The plain mask below rounds down. When the raw value is already a
             // multiple, both give the same number.
-            int num7 = num6 + 15 & -16;
-            int num8 = num6 & -16;
-            double num9 = 1.0 * (double)num / (1.0 * (double)num7);
-            double num10 = 1.0 * (double)num / (1.0 * (double)num8);
+            int roundedUp = longSideInt + 15 & -16;
+            int roundedDown = longSideInt & -16;
+            double ratioUp = 1.0 * shortSide / (1.0 * roundedUp);
+            double ratioDown = 1.0 * shortSide / (1.0 * roundedDown);
             // These are the distances from the device ratio to the ratios of the rounded-up and
             // rounded-down sizes. A tie picks the rounded-up size.
-            double num11 = num2 - num9;
-            double num12 = num10 - num2;
-            num4 = ((!(num11 > num12)) ? num7 : num8);
-            // The calculation above treats num3 as the short side, so for landscape input the two
+            double distanceUp = ratio - ratioUp;
+            double distanceDown = ratioDown - ratio;
+            height = ((!(distanceUp > distanceDown)) ? roundedUp : roundedDown);
+            // The calculation above treats width as the short side, so for landscape input the two
             // are swapped back to match the device orientation.
             if (req_w_t > req_h_t)
             {
-                int num13 = num4;
-                num4 = num3;
-                num3 = num13;
+                int swap = height;
+                height = width;
+                width = swap;
             }
-            ScreenWidth = num3;
-            ScreenHeight = num4;
-            m_screenHandleSize = new OpenCvSharp.Size(num3, num4);
+            ScreenWidth = width;
+            ScreenHeight = height;
+            m_screenHandleSize = new OpenCvSharp.Size(width, height);
         }
 
         /// <summary>

@@ -319,8 +319,8 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 // The position is cut to whole pixels. For example, a left of 12.7 is reported as
                 // 12.
-                this.m_widgetRect.X = (double)((int)Canvas.GetLeft(this));
-                this.m_widgetRect.Y = (double)((int)Canvas.GetTop(this));
+                this.m_widgetRect.X = (int)Canvas.GetLeft(this);
+                this.m_widgetRect.Y = (int)Canvas.GetTop(this);
                 this.m_widgetRect.Width = this.Width;
                 this.m_widgetRect.Height = this.Height;
                 return this.m_widgetRect;

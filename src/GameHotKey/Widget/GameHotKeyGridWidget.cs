@@ -27,10 +27,10 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 // Position and size are cut to whole numbers. For example, a width of 60.6 is
                 // reported as 60.
-                this.m_widgetRect.X = (double) ((int)Canvas.GetLeft(this));
-                this.m_widgetRect.Y = (double) ((int)Canvas.GetTop(this));
-                this.m_widgetRect.Width = (double) (int)this.Width;
-                this.m_widgetRect.Height = (double) (int)this.Height;
+                this.m_widgetRect.X = (int)Canvas.GetLeft(this);
+                this.m_widgetRect.Y = (int)Canvas.GetTop(this);
+                this.m_widgetRect.Width = (int)this.Width;
+                this.m_widgetRect.Height = (int)this.Height;
                 return this.m_widgetRect;
             }
             set { this.m_widgetRect = value; }
