@@ -425,7 +425,7 @@ namespace EvlaZo.GameHotKey.Control
                 int newX = point.X + dx;
                 int newY = point.Y + dy;
                 ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                tempPointList.Add(new XYPoint(0, newX, newY, DIRECTION_DELAY_TIME));
+                tempPointList.Add(new XYPoint((int)EventType.MOVE, newX, newY, DIRECTION_DELAY_TIME));
                 // The orientation text itself is the sort key here, so the list holds exactly one
                 // entry.
                 posSortedList.Add(orientation, tempPointList);
@@ -446,7 +446,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // Keys are "1" to "5". Ordinal string order matches numeric order only while
                     // RANGE_ANGLE stays below 10.
                     posSortedList.Add(i.ToString(), tempPointList);
@@ -464,7 +464,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -481,7 +481,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -496,7 +496,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -514,7 +514,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -529,7 +529,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -545,7 +545,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -560,7 +560,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -578,7 +578,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
 
@@ -594,7 +594,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -610,7 +610,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -625,7 +625,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y - directionCircle * Math.Sin(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -643,7 +643,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -658,7 +658,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -674,7 +674,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     posSortedList.Add(i.ToString(), tempPointList);
                 }
             }
@@ -689,7 +689,7 @@ namespace EvlaZo.GameHotKey.Control
                     int dy_temp = (int)(point.Y + directionCircle * Math.Cos(ANGLE * i / 180));
                     ///目标位置=原有坐标+增量
                     ConcurrentBag<XYPoint> tempPointList = new ConcurrentBag<XYPoint>();
-                    tempPointList.Add(new XYPoint(0, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
+                    tempPointList.Add(new XYPoint((int)EventType.MOVE, dx_temp, dy_temp, DIRECTION_DELAY_TIME));
                     // The return arc runs the other way: its keys count down from "5" to "1".
                     posSortedList.Add((RANGE_ANGLE + 1 - i).ToString(), tempPointList);
                 }
@@ -718,7 +718,7 @@ namespace EvlaZo.GameHotKey.Control
                 int dx_temp = (int)(point.X - directionCircle * Math.Sin(Math.PI / 4 * i / DIRECTION_SWIPE_CIRCLE));
                 int dy_temp = (int)(point.Y + directionCircle * Math.Cos(Math.PI / 4 * i / DIRECTION_SWIPE_CIRCLE));
                 // Every point is shifted by one pixel on both axes.
-                pointList.Add(new XYPoint(0, dx_temp + 1, dy_temp + 1, ringDelayTime));
+                pointList.Add(new XYPoint((int)EventType.MOVE, dx_temp + 1, dy_temp + 1, ringDelayTime));
 
             }
         }

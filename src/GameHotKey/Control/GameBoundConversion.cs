@@ -605,7 +605,7 @@ namespace EvlaZo.GameHotKey.Control
             //前置清理避免循环调用时数据重刷
             Constants.ClearBag(pointList);
             // x,y坐标-绝对坐标转化为相对地面 // 0-down 2.move 1.up
-            pointList.Add(new XYPoint(2, point.X, point.Y, DELAY_TIME));
+            pointList.Add(new XYPoint((int)EventType.BEGIN, point.X, point.Y, DELAY_TIME));
         }
 
         /// <summary>
@@ -684,11 +684,11 @@ namespace EvlaZo.GameHotKey.Control
                     // and continue that touch.
                     if (i == 0)
                     {
-                        pointList.Add(new XYPoint(2, _x, _y, _delaty));
+                        pointList.Add(new XYPoint((int)EventType.BEGIN, _x, _y, _delaty));
                     }
                     else
                     {
-                        pointList.Add(new XYPoint(0, _x, _y, _delaty));
+                        pointList.Add(new XYPoint((int)EventType.MOVE, _x, _y, _delaty));
                     }
                 }
             }
@@ -699,7 +699,7 @@ namespace EvlaZo.GameHotKey.Control
                 int _y = (int)(point.Y - directionCircle * Math.Cos(45 * (2 * Math.PI) / 360));
                 // Every single-point branch adds 1 to x and y and uses DIRECTION_DELAY_TIME (5 by
                 // default) as its delay.
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_UP_CENTER_UP_BACK.ToString().Equals(orientation))
             {
@@ -709,105 +709,105 @@ namespace EvlaZo.GameHotKey.Control
                 // given point. Here the point is the DOWN key's, so the result is one radius above
                 // it.
                 int _y = point.Y - directionCircle;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_UP_CENTER_DOWN.ToString().Equals(orientation))
             {
                 /** right_up-right_up_center_down**/
                 int _x = (int)(point.X + directionCircle * Math.Sin(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y - directionCircle * Math.Cos(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_UP_CENTER_DOWN_BACK.ToString().Equals(orientation))
             {
                 /**right_up_center_down_back **/
                 int _x = point.X + directionCircle;
                 int _y = point.Y;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_UP.ToString().Equals(orientation))
             {
                 /** right_down-right_down_center_up**/
                 int _x = (int)(point.X + directionCircle * Math.Cos(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y + directionCircle * Math.Sin(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_UP_BACK.ToString().Equals(orientation))
             {
                 /** right_down_center_up_back**/
                 int _x = point.X + directionCircle;
                 int _y = point.Y;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_DOWN.ToString().Equals(orientation))
             {
                 /** right_down-right_down_center_down**/
                 int _x = (int)(point.X + directionCircle * Math.Cos(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y + directionCircle * Math.Sin(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_DOWN_BACK.ToString().Equals(orientation))
             {
                 /** right_down_center_down_back **/
                 int _x = point.X;
                 int _y = point.Y + directionCircle;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_UP_CENTER_UP.ToString().Equals(orientation))
             {
                 /** left_up-left_up_center_up**/
                 int _x = (int)(point.X - directionCircle * Math.Cos(45 * (2 * Math.PI) / 360));
                 int _y = (int)(point.Y - directionCircle * Math.Sin(45 * (2 * Math.PI) / 360));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_UP_CENTER_UP_BACK.ToString().Equals(orientation))
             {
                 /** left_up_center_up_back **/
                 int _x = point.X;
                 int _y = point.Y - directionCircle;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_UP_CENTER_DOWN.ToString().Equals(orientation))
             {
                 /** left_up-left_up_center_down**/
                 int _x = (int)(point.X - directionCircle * Math.Cos(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y - directionCircle * Math.Sin(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_UP_CENTER_DOWN_BACK.ToString().Equals(orientation))
             {
                 /**left_up_center_down_back **/
                 int _x = point.X - directionCircle;
                 int _y = point.Y;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_UP.ToString().Equals(orientation))
             {
                 /** left_down-left_down_center_up**/
                 int _x = (int)(point.X - directionCircle * Math.Sin(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y + directionCircle * Math.Cos(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_UP_BACK.ToString().Equals(orientation))
             {
                 /** left_down_center_up_back**/
                 int _x = point.X - directionCircle;
                 int _y = point.Y;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_DOWN.ToString().Equals(orientation))
             {
                 /** left_down-left_down_center_down**/
                 int _x = (int)(point.X - directionCircle * Math.Sin(45 * (Math.PI / 180)));
                 int _y = (int)(point.Y + directionCircle * Math.Cos(45 * (Math.PI / 180)));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
             else if (GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_DOWN_BACK.ToString().Equals(orientation))
             {
                 /** left_down_center_down_back **/
                 int _x = point.X;
                 int _y = point.Y + directionCircle;
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, DIRECTION_DELAY_TIME));
             }
         }
 
@@ -827,7 +827,7 @@ namespace EvlaZo.GameHotKey.Control
                 // The list is appended to without being cleared first, unlike move and slide.
                 int _x = (int)(point.X - directionCircle * Math.Sin(45 * (Math.PI / 180) * i / DIRECTION_SWIPE_CIRCLE));
                 int _y = (int)(point.Y + directionCircle * Math.Cos(45 * (Math.PI / 180) * i / DIRECTION_SWIPE_CIRCLE));
-                pointList.Add(new XYPoint(0, _x + 1, _y + 1, delaty));
+                pointList.Add(new XYPoint((int)EventType.MOVE, _x + 1, _y + 1, delaty));
             }
         }
 
@@ -888,11 +888,11 @@ namespace EvlaZo.GameHotKey.Control
                 }
                 if (i == 0)
                 {
-                    pointList.Add(new XYPoint(2, _x, _y, _delaty));
+                    pointList.Add(new XYPoint((int)EventType.BEGIN, _x, _y, _delaty));
                 }
                 else
                 {
-                    pointList.Add(new XYPoint(0, _x, _y, _delaty));
+                    pointList.Add(new XYPoint((int)EventType.MOVE, _x, _y, _delaty));
                 }
 
                 // 最后一个点追加抬起
@@ -900,7 +900,7 @@ namespace EvlaZo.GameHotKey.Control
                 {
                     // The lift is appended at the same position and with the same zero delay as
                     // the last move, which ends the touch.
-                    pointList.Add(new XYPoint(1, _x, _y, _delaty));
+                    pointList.Add(new XYPoint((int)EventType.END, _x, _y, _delaty));
                 }
             }
         }

@@ -281,7 +281,7 @@ namespace EvlaZo.GameHotKey.Control
                 }
 
                 // 停止后 将持续点击的点 设置成弹起状态
-                XYPoint pointVo = new XYPoint(1, radX, radY, 50);
+                XYPoint pointVo = new XYPoint((int)EventType.END, radX, radY, 50);
                 ConcurrentBag<XYPoint> pointList = new ConcurrentBag<XYPoint>();
                 pointList.Add(pointVo);
 
@@ -331,7 +331,7 @@ namespace EvlaZo.GameHotKey.Control
                         radX = x + m_con_Control.getRandom(-5, 5);
                         radY = y + m_con_Control.getRandom(-5, 5);
                         Console.WriteLine("radX= " + radX + ", radY= " + radY);
-                        XYPoint pointVo = new XYPoint(2, radX, radY, 50); // 按下
+                        XYPoint pointVo = new XYPoint((int)EventType.BEGIN, radX, radY, 50); // 按下
                         ConcurrentBag<XYPoint> pointList = new ConcurrentBag<XYPoint>();
                         pointList.Add(pointVo);
 
@@ -358,7 +358,7 @@ namespace EvlaZo.GameHotKey.Control
                         }
                         // The release goes to the exact (x, y) and not to the jittered press
                         // point.
-                        pointVo = new XYPoint(1, x, y, 50); // 弹起
+                        pointVo = new XYPoint((int)EventType.END, x, y, 50); // 弹起
                         pointList = new ConcurrentBag<XYPoint>();
                         pointList.Add(pointVo);
 

@@ -115,12 +115,12 @@ namespace EvlaZo.GameHotKey.Control
             // The press and the later release each ask for a key number under the same stuck-point
             // code, so they are matched by that code.
             int keyHand = controlMode.getNewKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_STUCK_POINT);
-            XYPoint mousePoint = new XYPoint(2, staticX, staticY, GameBoundConversion.DELAY_TIME);
+            XYPoint mousePoint = new XYPoint((int)EventType.BEGIN, staticX, staticY, GameBoundConversion.DELAY_TIME);
             ConcurrentBag<XYPoint> list = new ConcurrentBag<XYPoint>();
             list.Add(mousePoint);
             Constants.addDataToTable(controlMode.getSendPoints(), keyHand, list);
             controlMode.sendToMobile(controlMode.getActionCodeForNoAction(), keyHand, GameHotkeyConstant.VIRTUAL_CODE_STUCK_POINT);
-            mousePoint.EventType = 0;
+            mousePoint.EventType = (int)EventType.MOVE;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace EvlaZo.GameHotKey.Control
             {
                 getDeviceResolution();
                 int keyHand = controlMode.getNewKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_STUCK_POINT);
-                XYPoint mousePoint = new XYPoint(1, staticX, staticY, GameBoundConversion.DELAY_TIME);
+                XYPoint mousePoint = new XYPoint((int)EventType.END, staticX, staticY, GameBoundConversion.DELAY_TIME);
                 ConcurrentBag<XYPoint> list = new ConcurrentBag<XYPoint>();
                 list.Add(mousePoint);
                 Constants.addDataToTable(controlMode.getSendPoints(), keyHand, list);
@@ -223,11 +223,11 @@ namespace EvlaZo.GameHotKey.Control
                 // The first wheel event of a gesture presses at the start point, then sends five
                 // moves of 10 px each, so the touch has already travelled 50 px before the swipe
                 // step is added.
-                controlMode.sendMouseEventToMobile(2, lastX, lastY, 0);//A2 DOWN
+                controlMode.sendMouseEventToMobile((int)EventType.BEGIN, lastX, lastY, 0);//A2 DOWN
                 for (int i = 0; i <= 4; i++)
                 {
                     lastY += 10;
-                    controlMode.sendMouseEventToMobile(0, lastX, lastY, 0);//A0 MOVE
+                    controlMode.sendMouseEventToMobile((int)EventType.MOVE, lastX, lastY, 0);//A0 MOVE
                 }
                 // The step is only added to lastY here and no event is sent for it, so the next
                 // wheel event continues from that point.
@@ -240,7 +240,7 @@ namespace EvlaZo.GameHotKey.Control
                 // the next wheel event starts a fresh press.
                 if (lastY > (controlMode.getScreenResolutionH() - 100))
                 {//move out of range
-                    controlMode.sendMouseEventToMobile(1, lastX, controlMode.getScreenResolutionH() - 100, 0);//A0 UP
+                    controlMode.sendMouseEventToMobile((int)EventType.END, lastX, controlMode.getScreenResolutionH() - 100, 0);//A0 UP
 
                     lastX = 0;
                     lastY = 0;
@@ -259,7 +259,7 @@ namespace EvlaZo.GameHotKey.Control
                         for (int i = 0; i <= 4; i++)
                         {
                             lastY += 10;
-                            controlMode.sendMouseEventToMobile(0, lastX, lastY, 0);//wheelDown A0 MOVE
+                            controlMode.sendMouseEventToMobile((int)EventType.MOVE, lastX, lastY, 0);//wheelDown A0 MOVE
                         }
                     }
                 }
@@ -314,11 +314,11 @@ namespace EvlaZo.GameHotKey.Control
                     getWheelXYPoint(wheelUpXYPoint);
                 }
                 moseSize = this.wheelPix * 1080 / 6;
-                controlMode.sendMouseEventToMobile(2, lastX, lastY, 0);//A2 DOWN
+                controlMode.sendMouseEventToMobile((int)EventType.BEGIN, lastX, lastY, 0);//A2 DOWN
                 for (int i = 0; i <= 4; i++)
                 {
                     lastY -= 10;
-                    controlMode.sendMouseEventToMobile(0, lastX, lastY, 0);//wheelUp A0  MOVE
+                    controlMode.sendMouseEventToMobile((int)EventType.MOVE, lastX, lastY, 0);//wheelUp A0  MOVE
                 }
                 lastY -= (int)moseSize;
             }
@@ -328,7 +328,7 @@ namespace EvlaZo.GameHotKey.Control
                 // The upward swipe is lifted at 100 px from the top edge, and the state is reset.
                 if (lastY < 100)
                 {//move out of range
-                    controlMode.sendMouseEventToMobile(1, lastX, 100, 0);//A0 UP
+                    controlMode.sendMouseEventToMobile((int)EventType.END, lastX, 100, 0);//A0 UP
 
                     lastX = 0;
                     lastY = 0;
@@ -345,7 +345,7 @@ namespace EvlaZo.GameHotKey.Control
                         for (int i = 0; i <= 4; i++)
                         {
                             lastY -= 10;
-                            controlMode.sendMouseEventToMobile(0, lastX, lastY, 0);//wheelUp A0 MOVE
+                            controlMode.sendMouseEventToMobile((int)EventType.MOVE, lastX, lastY, 0);//wheelUp A0 MOVE
                         }
                     }
                 }
@@ -367,7 +367,7 @@ namespace EvlaZo.GameHotKey.Control
         private void doSendFirstMoveRun(object source, ElapsedEventArgs e)
         {
             if (lastX > 0)
-                controlMode.sendMouseEventToMobile(0, lastX, lastY, 0);//A0 MOVE
+                controlMode.sendMouseEventToMobile((int)EventType.MOVE, lastX, lastY, 0);//A0 MOVE
             sendFirstMove.Close();
         }
 
@@ -404,7 +404,7 @@ namespace EvlaZo.GameHotKey.Control
         /// </summary>
         private void doResetUpTimerRun(object source, ElapsedEventArgs e)
         {
-            controlMode.sendMouseEventToMobile(1, lastX, lastY, 0);//A0 UP
+            controlMode.sendMouseEventToMobile((int)EventType.END, lastX, lastY, 0);//A0 UP
             lastX = 0;
             lastY = 0;
             sendUptimer.Close();
@@ -451,13 +451,13 @@ namespace EvlaZo.GameHotKey.Control
                             }
                             //Press
                             int keyHand = controlMode.getNewKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_SMART_POINT);
-                            XYPoint point = new XYPoint(2, x, y, delay);
+                            XYPoint point = new XYPoint((int)EventType.BEGIN, x, y, delay);
                             ConcurrentBag<XYPoint> list = new ConcurrentBag<XYPoint>();
                             list.Add(point);
                             Constants.addDataToTable(controlMode.getSendPoints(), keyHand, list);
                             controlMode.sendToMobile(controlMode.getActionCodeForNoAction(), keyHand, GameHotkeyConstant.VIRTUAL_CODE_SMART_POINT);
                             //release
-                            XYPoint point2 = new XYPoint(1, x, y, delay);
+                            XYPoint point2 = new XYPoint((int)EventType.END, x, y, delay);
                             ConcurrentBag<XYPoint> list2 = new ConcurrentBag<XYPoint>();
                             list2.Add(point2);
 
@@ -643,7 +643,7 @@ namespace EvlaZo.GameHotKey.Control
             controlMode.stopMouseStaticReset();
             // The fire point is converted to mobile coordinates before it becomes the aim point.
             // The same object sits in the list, so the press uses the converted values.
-            XYPoint point2 = new XYPoint(2, controlMode.getFirePoint().X, controlMode.getFirePoint().Y, 0);
+            XYPoint point2 = new XYPoint((int)EventType.BEGIN, controlMode.getFirePoint().X, controlMode.getFirePoint().Y, 0);
             ConcurrentBag<XYPoint> list = new ConcurrentBag<XYPoint>();
             list.Add(point2);
             point2.X = controlMode.switchMobilePointX(point2.X);

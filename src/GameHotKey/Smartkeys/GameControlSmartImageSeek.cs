@@ -85,7 +85,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         /// 2 means the next turn starts with a touch down, 0 means moving, and 1 (sent by
         /// wheelRelease) means the touch is lifted.
         /// </summary>
-        private int wheelEventType = 2;   //2表示初始化滚轮
+        private int wheelEventType = (int)EventType.BEGIN;   //2表示初始化滚轮
 
         /// <summary>
         /// Holds the direction the wheel thread moves in. It is already flipped for reversed icons.
@@ -248,12 +248,12 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     // the key script and restarts seeking.
                     switch (msg)
                     {
-                        case 0:
+                        case SmartMatchConstant.IMAGE_SEEK_STOP:
                             break;
-                        case 1:
+                        case SmartMatchConstant.IMAGE_SEEK_STOP_CLEAR:
                             clearAll();
                             break;
-                        case 2:
+                        case SmartMatchConstant.IMAGE_SEEK_STOP_INIT:
                             string packName = controlMode.getPackName();
                             // Each early return stores the package name in pluginFailedTipApp,
                             // which records the app the smart keys could not start for.
@@ -530,8 +530,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         }
                         string tempCode = temp.getKeyCode();
 
-                        Mat mat = null;
-                        mat = imageSeekTool.ScreenIntToMat(ControlMode.getScreenResolutionW(), ControlMode.getScreenResolutionH());
+                        Mat mat = imageSeekTool.ScreenIntToMat(ControlMode.getScreenResolutionW(), ControlMode.getScreenResolutionH());
 
                         if (mat == null)
                         {
@@ -937,8 +936,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                             continue;
                         }
                         string tempCode = temp.getKeyCode();
-                        Mat mat = null;
-                        mat = imageSeekTool.ScreenIntToMat(ControlMode.getScreenResolutionW(), ControlMode.getScreenResolutionH());
+                        Mat mat = imageSeekTool.ScreenIntToMat(ControlMode.getScreenResolutionW(), ControlMode.getScreenResolutionH());
 
                         if (mat == null)
                         {
@@ -1297,7 +1295,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                 return null;
             }
 
-            bigMat.CvtColor((ColorConversionCodes)89, 0);
+            bigMat.CvtColor(ColorConversionCodes.BayerGR2GRAY, 0);
 
             return bigMat;
         }
@@ -1362,7 +1360,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             //释放掉当前的标签或滚轮操作
             ConcurrentBag<XYPoint> sendPointsList = new ConcurrentBag<XYPoint>();
             // Type 1 lifts the finger at the last point the wheel thread reached.
-            sendPointsList.Add(new XYPoint(1, wheelPoint.X, wheelPoint.Y, 0));
+            sendPointsList.Add(new XYPoint((int)EventType.END, wheelPoint.X, wheelPoint.Y, 0));
 
             if (ControlMode.getSendPoints().ContainsKey(ControlMode.getNewKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_WHEEL)))
                 ControlMode.getSendPoints()[ControlMode.getNewKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_WHEEL)] = sendPointsList;
@@ -1377,7 +1375,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
             ControlMode.removeKeyNumMapsByCode(GameHotkeyConstant.VIRTUAL_CODE_WHEEL);
 
             // Makes the next wheel turn start with a fresh touch down.
-            wheelEventType = 2;
+            wheelEventType = (int)EventType.BEGIN;
 
             // After a release, wheelPoint is moved back to the stored anchor so the next gesture
             // starts from the icon and not from where the last swipe ended.
@@ -1451,10 +1449,10 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         // Type 2 starts a new gesture with a touch down. After that, only type 0
                         // moves are sent until wheelRelease sends type 1 and sets the type back to
                         // 2.
-                        if (wheelEventType == 2)
+                        if (wheelEventType == (int)EventType.BEGIN)
                         {
                             sendMouseEventToMobile(new XYPoint(tempType, wheelPoint.X, wheelPoint.Y, 0));
-                            wheelEventType = 0; //如果已经初始化点击，则开始滑动，不进入此判断
+                            wheelEventType = (int)EventType.MOVE; //如果已经初始化点击，则开始滑动，不进入此判断
                             tempType = wheelEventType;
                             // The loop runs four times (i = 0..3), moving 5 px with a 5 ms pause
                             // each time. This is a 20 px nudge right after touch down and comes
@@ -1536,10 +1534,10 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     else
                     {
                         #region 变焦上，发生平移
-                        if (wheelEventType == 2)
+                        if (wheelEventType == (int)EventType.BEGIN)
                         {
                             sendMouseEventToMobile(new XYPoint(tempType, wheelPoint.X, wheelPoint.Y, 0));
-                            wheelEventType = 0; //如果已经初始化点击，则开始滑动，不进入此判断
+                            wheelEventType = (int)EventType.MOVE; //如果已经初始化点击，则开始滑动，不进入此判断
                             tempType = wheelEventType;
                             for (int i = 0; i <= 3; i++)
                             {
@@ -1710,7 +1708,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
                                         
 
                                         //转化为移动端坐标
-                                        if (wheelEventType == 2)
+                                        if (wheelEventType == (int)EventType.BEGIN)
                                         {
                                             wheelInitPoint = switchToMobileLoc(imageSeekTool.ScreenWidth, imageSeekTool.ScreenHeight, mousePoint);
                                             wheelPoint.X = wheelInitPoint.X;
