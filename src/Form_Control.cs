@@ -279,7 +279,7 @@ namespace EvlaZo
                 }
                 if (getGameControlMode().getControlMacro() != null)
                 {
-                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(0);
+                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(GameHotKey.Smartkeys.SmartMatchConstant.IMAGE_SEEK_STOP);
                 }
                 if (null != m_gameHotKeyDragDlg && m_gameHotKeyDragDlg.IsVisible)
                 {
@@ -624,7 +624,7 @@ namespace EvlaZo
                 // The stop tip is shown only when smart functions are on.
                 if (getGameControlMode() != null && getGameControlMode().IsOpenSmartFunc())
                 {
-                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(0);
+                    getGameControlMode().getControlMacro().ClearAndStopOrInitSmartImage(GameHotKey.Smartkeys.SmartMatchConstant.IMAGE_SEEK_STOP);
                     ShowStopTip();
                 }
             }
@@ -838,7 +838,7 @@ namespace EvlaZo
             // Each phone button sends 2 on mouse down and 1 on mouse up. A held button therefore
             // stays held on the device until release.
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65307, 2);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_BACK, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_DOWN);
             if (null != keymapDiaphaneity)
             {
                 keymapDiaphaneity.hideWnd();
@@ -853,7 +853,7 @@ namespace EvlaZo
         public void PhoneBackMouseUp()
         {
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65307, 1);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_BACK, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_UP);
             TroubleshootFocus();
         }
 
@@ -865,7 +865,7 @@ namespace EvlaZo
         public void PhoneHomeMouseDown()
         {
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65360, 2);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_HOME, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_DOWN);
             if (null != keymapDiaphaneity)
             {
                 keymapDiaphaneity.hideWnd();
@@ -880,7 +880,7 @@ namespace EvlaZo
         public void PhoneHomeMouseUp()
         {
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65360, 1);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_HOME, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_UP);
             TroubleshootFocus();
         }
         private void button_Home_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -891,7 +891,7 @@ namespace EvlaZo
         public void PhoneMenuMouseDown()
         {
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65440, 2);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_RECEN_APP, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_DOWN);
             if (null != keymapDiaphaneity)
             {
                 keymapDiaphaneity.hideWnd();
@@ -906,7 +906,7 @@ namespace EvlaZo
         public void PhoneMenuMouseUp()
         {
             if (ConnectionLogicObj != null)
-                ConnectionLogicObj.SendKeyEvents(65440, 1);
+                ConnectionLogicObj.SendKeyEvents(GameHotKey.Model.IClientConstants.MOBILE_KEY_RECEN_APP, GameHotKey.Model.IClientConstants.MRCP_MOUSE_KEYSTATE_UP);
             TroubleshootFocus();
         }
         private void button_Menu_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -925,7 +925,7 @@ namespace EvlaZo
             System.Windows.Forms.Keys iKey = e.KeyCode;
             // Key code 8 is the value of Keys.Back. It is sent as type 3 with no text. Enter is
             // sent as type 2. Typed characters come through TextChanged as type 1.
-            if ((int)(iKey) == 8)
+            if (iKey == System.Windows.Forms.Keys.Back)
             {
                 sendTextToDevice("", 3);
             }
@@ -1100,12 +1100,12 @@ namespace EvlaZo
         public bool IsProjection()
         {
             // Screen mode 0 counts as not projecting. Mode 1 is the AVC case.
-            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode != 0;
+            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode != DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE;
         }
 
         public bool IsProjectionAVC()
         {
-            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode == 1;
+            return getConnectionLogic() != null && getConnectionLogic().IsConnected() && getConnectionLogic().deviceInfo.CurrentScreenMode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC;
         }
 
         /// <summary>
@@ -1261,16 +1261,16 @@ namespace EvlaZo
                     ScreenRecordTip m_ScreenRecordTip = new ScreenRecordTip(this, getConnectionLogic().deviceInfo.Serial);
                     m_ScreenRecordTip.ShowWnd();
                 }
-                var screenMode = 0;
+                var screenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE;
                 // The mode is read from the ini file, with 0 used when no value is found.
                 screenMode = EvlaZo.Main.IniConfig.IniConfig.ReadIni("MOBILE_SETTINGS", "CurrentScreenMode", screenMode, DstIniFilePath);
                 TmpScreenMode = screenMode;
                 // Screen mode 3 lowers the projection quality to 1 for the recording, only once the
                 // connection is complete: StartMp4 starts nothing before that, and no stop would
                 // restore it. TmpScreenMode keeps the mode so that stopping can restore quality 3.
-                if (screenMode == 3 && ConnectSuccessComplete)
+                if (screenMode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG && ConnectSuccessComplete)
                 {
-                    SettingWin.SetProjectionQuality(1); //3 的时候给 1
+                    SettingWin.SetProjectionQuality(DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC); //3 的时候给 1
                 }
                 StartMp4();
             }
@@ -1280,9 +1280,9 @@ namespace EvlaZo
                 // during the stop is rejected.
                 StopRecordingComplete = false;
                 StopMp4(true);
-                if (TmpScreenMode == 3)
+                if (TmpScreenMode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
                 {
-                    SettingWin.SetProjectionQuality(3);
+                    SettingWin.SetProjectionQuality(DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG);
                 }
             }
         }

@@ -6,6 +6,7 @@ using System.Web;
 using EvlaZo.AppCenter;
 using EvlaZo.AppCenter.Event;
 using EvlaZo.Main;
+using EvlaZo.Dialog.Prompt;
 
 namespace EvlaZo
 {
@@ -91,9 +92,9 @@ namespace EvlaZo
                 }
                 // Encoder choice is pushed only in mode 0 with capture mode 6 or 5; any other
                 // combination leaves the phone's current encoder as it is.
-                if (0 == CurrentScreenMode && 6 == ScreenCcaptureMode)
+                if (DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE == CurrentScreenMode && DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE == ScreenCcaptureMode)
                 {
-                    ret = ConnectApiPtr.ctr_set_encoder(6, PictureQuality);
+                    ret = ConnectApiPtr.ctr_set_encoder(DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE, PictureQuality);
                     if (ret < 0)
                     {
                         Log.UserErr("Control set HA1 encoder failed, ret = " + ret);
@@ -101,9 +102,9 @@ namespace EvlaZo
                     }
                     Log.UserInfo("Control set HA1 encoder success");
                 }
-                else if (0 == CurrentScreenMode && 5 == ScreenCcaptureMode)
+                else if (DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE == CurrentScreenMode && DialogForDiagnosis.SCREEN_CAPTURE_MODE_SOFTWARE == ScreenCcaptureMode)
                 {
-                    ret = ConnectApiPtr.ctr_set_encoder(5, PictureQuality);
+                    ret = ConnectApiPtr.ctr_set_encoder(DialogForDiagnosis.SCREEN_CAPTURE_MODE_SOFTWARE, PictureQuality);
                     if (ret < 0)
                     {
                         Log.UserErr("Screen set HA2 failed, ret = " + ret);
@@ -150,19 +151,19 @@ namespace EvlaZo
             // stays unchanged but is still sent and saved.
             if (Convert.ToInt32(rdo.Tag) == 1)
             {
-                DynamicPictureQuality = 30;
+                DynamicPictureQuality = DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_30;
             }
             else if (Convert.ToInt32(rdo.Tag) == 2)
             {
-                DynamicPictureQuality = 45;
+                DynamicPictureQuality = DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_45;
             }
             else if (Convert.ToInt32(rdo.Tag) == 3)
             {
-                DynamicPictureQuality = 60;
+                DynamicPictureQuality = DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_60;
             }
             else if (Convert.ToInt32(rdo.Tag) == 4)
             {
-                DynamicPictureQuality = 75;
+                DynamicPictureQuality = DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_75;
             }
             if (null != ConnectApiPtr)
             {
@@ -304,7 +305,7 @@ namespace EvlaZo
             if (mode == 1)
             {
                 panel_DPQ.Visible = true;
-                CurrentScreenMode = 1; 
+                CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC; 
                 if (null != ConnectApiPtr)
                     SetProjectionQuality(CurrentScreenMode);
             }
@@ -312,7 +313,7 @@ namespace EvlaZo
             {
 
                 panel_DPQ.Visible = false;
-                CurrentScreenMode = 3;
+                CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG;
                 SetProjectionQuality(CurrentScreenMode);
             }
             // Screen mode is saved for every user, unlike the picture effects, which only paid
@@ -386,7 +387,7 @@ namespace EvlaZo
 
             // The decoding mode read from the ini file is replaced here, so hardware decoding (1)
             // is always selected after loading, whatever is stored.
-            DecodingMode = 1;
+            DecodingMode = DialogForDiagnosis.DECODING_MODE_HARDWARE;
             RenderMode = Main.IniConfig.IniConfig.ReadIni("CLIENT_SETTINGS", "RenderMode", RenderMode, IniPath);
 
             Resolution = Main.IniConfig.IniConfig.ReadIni("MOBILE_SETTINGS", "Resolution", Resolution, IniPath);
@@ -404,11 +405,11 @@ namespace EvlaZo
             UpdateProjectionUI(CurrentScreenMode);
       
 
-            if (9 == RenderMode)
+            if (DialogForDiagnosis.RENDER_MODE_DIRECTX == RenderMode)
                 radioButton_DirectX.Checked = true;
             else
                 radioButton_GDI.Checked = true;
-            if (1 == DecodingMode)
+            if (DialogForDiagnosis.DECODING_MODE_HARDWARE == DecodingMode)
                 radioButton_HWD.Checked = true;
             else
                 radioButton_SFD.Checked = true;
@@ -427,34 +428,34 @@ namespace EvlaZo
 
             // Mode 0 is native with AVC, mode 1 is projection with AVC and mode 3 is projection
             // with JPEG. Other values leave these buttons as they were.
-            if (0 == CurrentScreenMode)
+            if (DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE == CurrentScreenMode)
             {
                 radioButton_Native.Checked = true;
                 radioButton_AVC.Checked = true;
             }
-            else if (1 == CurrentScreenMode)
+            else if (DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC == CurrentScreenMode)
             {
                 radioButton_Projection.Checked = true;
                 radioButton_AVC.Checked = true;
             }
-            else if (3 == CurrentScreenMode)
+            else if (DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG == CurrentScreenMode)
             {
                 radioButton_Projection.Checked = true;
                 radioButton_JPEG.Checked = true;
             }
             
-            if (6 == ScreenCcaptureMode)
+            if (DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE == ScreenCcaptureMode)
                 radioButton_HC.Checked = true;
             else
                 radioButton_SC.Checked = true;
 
             // Picture quality 254 maps to UHD, 0 to HD and 2 to Mid. Any other stored value falls
             // back to Low.
-            if (254 == PictureQuality)
+            if (DialogForDiagnosis.PICTURE_QUALITY_SUPERHD == PictureQuality)
                 radioButton_UHD.Checked = true;
-            else if (0 == PictureQuality)
+            else if (DialogForDiagnosis.PICTURE_QUALITY_HD == PictureQuality)
                 radioButton_HD.Checked = true;
-            else if (2 == PictureQuality)
+            else if (DialogForDiagnosis.PICTURE_QUALITY_NORMOL == PictureQuality)
                 radioButton_Mid.Checked = true;
             else
                 radioButton_Low.Checked = true;
@@ -471,11 +472,11 @@ namespace EvlaZo
 
             // Any dynamic quality other than 30, 45 or 60 selects DPQ4. This includes values that
             // no button writes.
-            if (30 == DynamicPictureQuality)
+            if (DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_30 == DynamicPictureQuality)
                 radioButton_DPQ1.Checked = true;
-            else if (45 == DynamicPictureQuality)
+            else if (DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_45 == DynamicPictureQuality)
                 radioButton_DPQ2.Checked = true;
-            else if (60 == DynamicPictureQuality)
+            else if (DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_60 == DynamicPictureQuality)
                 radioButton_DPQ3.Checked = true;
             else
                 radioButton_DPQ4.Checked = true;

@@ -18,6 +18,7 @@ using EvlaZo.ConnectionLogic;
 using System.Diagnostics;
 using System.CodeDom.Compiler;
 using CefSharp;
+using EvlaZo.Dialog.Prompt;
 
 namespace EvlaZo
 {
@@ -228,14 +229,14 @@ namespace EvlaZo
                 diagnosisInfo.DeviceModel = device.Brand + " " + device.Model;
                 // A screen mode of 0 is reported as native casting; any other value is reported as
                 // projection.
-                diagnosisInfo.Screening = device.CurrentScreenMode == 0 ? PropertiesValue.getMessage("tg.setting.device.setting.cast.native") : PropertiesValue.getMessage("tg.setting.device.setting.cast.projection");//当前投屏的情况
+                diagnosisInfo.Screening = device.CurrentScreenMode == DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE ? PropertiesValue.getMessage("tg.setting.device.setting.cast.native") : PropertiesValue.getMessage("tg.setting.device.setting.cast.projection");//当前投屏的情况
                 //SportQulity 动画质量
                 switch (device.DynamicPictureQuality)
                 {
-                    case 30: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.one"); break;
-                    case 45: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.two"); break;
-                    case 60: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.three"); break;
-                    case 75: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.four"); break;
+                    case DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_30: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.one"); break;
+                    case DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_45: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.two"); break;
+                    case DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_60: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.three"); break;
+                    case DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_75: diagnosisInfo.SportQulity = PropertiesValue.getMessage("tg.setting.device.setting.screen.qulity.four"); break;
                     // Unmapped quality values are sent as empty strings, so the JSON always
                     // contains every field.
                     default: diagnosisInfo.SportQulity = ""; break;
@@ -243,8 +244,8 @@ namespace EvlaZo
                 //ScreenshotMode 画面捕捉方式
                 switch (device.ScreenCcaptureMode)
                 {
-                    case 6: diagnosisInfo.ScreenshotMode = PropertiesValue.getMessage("tg.setting.device.setting.screenshot.one"); break;
-                    case 5: diagnosisInfo.ScreenshotMode = PropertiesValue.getMessage("tg.setting.device.setting.screenshot.two"); break;
+                    case DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE: diagnosisInfo.ScreenshotMode = PropertiesValue.getMessage("tg.setting.device.setting.screenshot.one"); break;
+                    case DialogForDiagnosis.SCREEN_CAPTURE_MODE_SOFTWARE: diagnosisInfo.ScreenshotMode = PropertiesValue.getMessage("tg.setting.device.setting.screenshot.two"); break;
                     default: diagnosisInfo.ScreenshotMode = ""; break;
                 }
                 //CodeMode编码方式
@@ -252,23 +253,23 @@ namespace EvlaZo
                 {
                     // Modes 0 and 1 both map to the same message key, and mode 2 falls through to
                     // empty.
-                    case 0: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.two"); break;
-                    case 1: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.two"); break;
-                    case 3: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.four"); break;
+                    case DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.two"); break;
+                    case DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.two"); break;
+                    case DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG: diagnosisInfo.CodeMode = PropertiesValue.getMessage("tg.setting.device.setting.code.four"); break;
                     default: diagnosisInfo.CodeMode = ""; break;
                 }
                 //DecodeMode解码方式
                 switch (device.DecodingMode)
                 {
-                    case 1: diagnosisInfo.DecodeMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.decode.hardware"); break;
-                    case 0: diagnosisInfo.DecodeMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.decode.software"); break;
+                    case DialogForDiagnosis.DECODING_MODE_HARDWARE: diagnosisInfo.DecodeMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.decode.hardware"); break;
+                    case DialogForDiagnosis.DECODING_MODE_SOFTWARE: diagnosisInfo.DecodeMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.decode.software"); break;
                     default: diagnosisInfo.DecodeMode = ""; break;
                 }
                 //RenderMode 渲染方式
                 switch (device.RenderMode)
                 {
-                    case 8: diagnosisInfo.RenderMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.render.gdi"); break;
-                    case 9: diagnosisInfo.RenderMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.render.directx"); break;
+                    case DialogForDiagnosis.RENDER_MODE_GDI: diagnosisInfo.RenderMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.render.gdi"); break;
+                    case DialogForDiagnosis.RENDER_MODE_DIRECTX: diagnosisInfo.RenderMode = PropertiesValue.getMessage("tg.mainframe.graphics.mode.render.directx"); break;
                     default: diagnosisInfo.RenderMode = ""; break;
                 }
                 //ImageQuality 画质设置
@@ -276,16 +277,16 @@ namespace EvlaZo
                 {
                     // The qualities the settings send: 254 UHD, 0 HD, 2 Mid, 4 Low; any other
                     // value gives an empty label.
-                    case 254:
+                    case DialogForDiagnosis.PICTURE_QUALITY_SUPERHD:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.super");
                         break;
-                    case 0:
+                    case DialogForDiagnosis.PICTURE_QUALITY_HD:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.hd");
                         break;
-                    case 2:
+                    case DialogForDiagnosis.PICTURE_QUALITY_NORMOL:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.nomol");
                         break;
-                    case 4:
+                    case DialogForDiagnosis.PICTURE_QUALITY_FAST:
                         diagnosisInfo.ImageQuality = PropertiesValue.getMessage("tg.imagequliyicon.change.fueny");
                         break;
                     default:
@@ -307,9 +308,9 @@ namespace EvlaZo
                 diagnosisInfo.Version = VersionControl.GetTCGVersion();
                 switch (device.CurrentConnectMode)
                 {
-                    case 1: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.usb.control"); break;//USB连接USB控制
-                    case 0: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.wifi.control"); break;//WiFi连接WiFi控制
-                    case 2: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.wifi.screen"); break;//WiFi连接投屏
+                    case DialogForDiagnosis.CURRENT_CONNECT_MODE_USB: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.usb.control"); break;//USB连接USB控制
+                    case DialogForDiagnosis.CURRENT_CONNECT_MODE_WIFI: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.wifi.control"); break;//WiFi连接WiFi控制
+                    case DialogForDiagnosis.CURRENT_CONNECT_MODE_CAST: diagnosisInfo.ConnectionType = PropertiesValue.getMessage("tg.connect.way.wifi.screen"); break;//WiFi连接投屏
                     default: diagnosisInfo.ConnectionType = ""; break;
                 }
             }

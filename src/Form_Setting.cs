@@ -14,6 +14,7 @@ using EvlaZo.Setting;
 using System.Threading;
 using System.Threading.Tasks;
 using EvlaZo.Main;
+using EvlaZo.Dialog.Prompt;
 
 
 namespace EvlaZo
@@ -322,7 +323,7 @@ namespace EvlaZo
         private ConnectAPI ConnectApiPtr = null;
 
         private int[] resolution = null;
-        private int ConnectMode = 1;
+        private int ConnectMode = DialogForDiagnosis.CURRENT_CONNECT_MODE_USB;
         public Form_Control MainForm
         {
             get { return mainForm; }
@@ -330,7 +331,7 @@ namespace EvlaZo
         }
 
         private int NativeOrProjection = -1;
-        private int CurrentScreenMode = 0;
+        private int CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE;
         private int CurrentConnectMode = 0;
         private int AVC_JPEG = -1;
         private int Brightness = 0;
@@ -340,15 +341,15 @@ namespace EvlaZo
         /// Default dynamic picture quality. It is passed unchanged in both projection encoder
         /// calls.
         /// </summary>
-        private int DynamicPictureQuality = 45;
-        private int DecodingMode = 1;
+        private int DynamicPictureQuality = DialogForDiagnosis.DISPLAY_DYNAMIC_QUALITY_GOP_45;
+        private int DecodingMode = DialogForDiagnosis.DECODING_MODE_HARDWARE;
         /// <summary>
         /// Defaults match the first radio choices: render 9, decoding 1, capture encoder 6 and 720
         /// lines.
         /// </summary>
-        private int RenderMode =9;
-        private int ScreenCcaptureMode = 6;
-        private int PictureQuality = 0;
+        private int RenderMode =DialogForDiagnosis.RENDER_MODE_DIRECTX;
+        private int ScreenCcaptureMode = DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE;
+        private int PictureQuality = DialogForDiagnosis.PICTURE_QUALITY_HD;
         private int Resolution = 720;
         private int FPS = 0;
         private int Timestamp = 0;
@@ -395,7 +396,7 @@ namespace EvlaZo
             this.ConnectMode = ConnectMode;
             // Connection mode 2 allows projection only. Native is disabled and projection is
             // forced on.
-            if (ConnectMode == 2)
+            if (ConnectMode == DialogForDiagnosis.CURRENT_CONNECT_MODE_CAST)
             {
                 radioButton_Native.Enabled = false;
                 radioButton_Projection.Checked = true;
@@ -430,14 +431,14 @@ namespace EvlaZo
             // checked and to 3 (JPEG) otherwise.
             if (mode == 1)
             {
-                CurrentScreenMode = 0;
+                CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE;
             }
             else if (mode == 2)
             {
                 if (radioButton_AVC.Checked)
-                    CurrentScreenMode = 1;
+                    CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC;
                 else
-                    CurrentScreenMode = 3;
+                    CurrentScreenMode = DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG;
             }
             SwitchScreenCastingMode(CurrentScreenMode, true);
             // The lock-app tip is shown only after the switch has been requested, and only for
@@ -502,21 +503,21 @@ namespace EvlaZo
         /// </summary>
         public void UpdateProjectionUI(int mode)
         {
-            if (mode == 0)
+            if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE)
             {
                 Log.UserInfo("Choose Native Screen-casting Mode");
                 radioButton_JPEG.Hide();
                 label_VIP_JPEG.Hide();
                 panel_ScreenCaptureMode.Show();
             }
-            else if (mode == 1 || mode == 3)
+            else if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC || mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
             {
                 Log.UserInfo("Choose Projection Screen-casting Mode");
                 radioButton_JPEG.Show();
                 label_VIP_JPEG.Show();
                 panel_ScreenCaptureMode.Hide();
                 // Mode 3 hides the DPQ panel here. SwitchScreenCastingMode disables it instead.
-                if (mode == 3)
+                if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
                     panel_DPQ.Visible = false;
                 else
                     panel_DPQ.Visible = true;
@@ -528,7 +529,7 @@ namespace EvlaZo
             // The field is updated before the connection checks. If the checks return early, the
             // new mode stays in memory but is not written to the ini file.
             CurrentScreenMode = mode;
-            if (mode == 0)
+            if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_NATIVE)
             {
                 Log.UserInfo("Choose Native Screen-casting Mode");
                 radioButton_JPEG.Hide();
@@ -549,8 +550,8 @@ namespace EvlaZo
                     ConnectionObj.ConnectionSwitching(true, mode);
                 }
             }
-            else if (mode == 1
-                     || mode == 3)
+            else if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC
+                     || mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
             {
                 Log.UserInfo("Choose Projection Screen-casting Mode");
                 radioButton_JPEG.Show();
@@ -558,7 +559,7 @@ namespace EvlaZo
                 panel_ScreenCaptureMode.Hide();
                 // JPEG projection (mode 3) disables the dynamic picture quality panel. AVC keeps
                 // it enabled.
-                if (mode == 3)
+                if (mode == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
                     panel_DPQ.Enabled = false;
                 else
                     panel_DPQ.Enabled = true;
@@ -600,19 +601,19 @@ namespace EvlaZo
             // tag keeps the previous value.
             if (Convert.ToInt32(rb.Tag) == 1)
             {
-                PictureQuality = 254;
+                PictureQuality = DialogForDiagnosis.PICTURE_QUALITY_SUPERHD;
             }
             else if (Convert.ToInt32(rb.Tag) == 2)
             {
-                PictureQuality = 0;
+                PictureQuality = DialogForDiagnosis.PICTURE_QUALITY_HD;
             }
             else if (Convert.ToInt32(rb.Tag) == 3)
             {
-                PictureQuality = 2;
+                PictureQuality = DialogForDiagnosis.PICTURE_QUALITY_NORMOL;
             }
             else if (Convert.ToInt32(rb.Tag) == 4)
             {
-                PictureQuality = 4;
+                PictureQuality = DialogForDiagnosis.PICTURE_QUALITY_FAST;
             }
             if (ConnectApiPtr != null)
             {
@@ -644,28 +645,28 @@ namespace EvlaZo
             int Picture = 65;
             // AVC sends the raw PictureQuality code. JPEG sends the mapped percentage. Any other
             // AvcJpeg value sends nothing.
-            if (AvcJpeg == 1)
+            if (AvcJpeg == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_AVC)
             {
                 Log.UserDebug("Projection AVC mode: Resolution: " + Resolution + " AvcJpeg: " + AvcJpeg + " Quality: " + PictureQuality + " DynamicPictureQuality: " + DynamicPictureQuality);
                 // The trailing 100 is passed as a fixed value in both projection encoder calls.
                 ConnectApiPtr.ctr_project_set_encoder(Resolution, AvcJpeg, PictureQuality, DynamicPictureQuality, 100);
             }
-            else if (AvcJpeg == 3)
+            else if (AvcJpeg == DialogForDiagnosis.CURRENT_SCREEN_MODE_PROJECTION_JPEG)
             {
                 // JPEG quality is mapped from the stored PictureQuality code. 0 gives 80, 254
                 // gives 65, 2 gives 50 and 4 gives 35. Any other code keeps the default of 65.
                 switch (PictureQuality)
                 {
-                    case 0:
+                    case DialogForDiagnosis.PICTURE_QUALITY_HD:
                         Picture = 80;
                         break;
-                    case 254:
+                    case DialogForDiagnosis.PICTURE_QUALITY_SUPERHD:
                         Picture = 65;
                         break;
-                    case 2:
+                    case DialogForDiagnosis.PICTURE_QUALITY_NORMOL:
                         Picture = 50;
                         break;
-                    case 4:
+                    case DialogForDiagnosis.PICTURE_QUALITY_FAST:
                         Picture = 35;
                         break;
                     default:
@@ -745,13 +746,13 @@ namespace EvlaZo
             {
                 // Tag 1 selects render mode 9 and enables the picture effect panel. Tag 2 selects
                 // mode 8 and disables it.
-                RenderMode = 9;
+                RenderMode = DialogForDiagnosis.RENDER_MODE_DIRECTX;
                 panel_Effect.Enabled = true;
             }
             else if (Convert.ToInt32(rb.Tag) == 2)
             {
                 panel_Effect.Enabled = false;
-                RenderMode = 8;
+                RenderMode = DialogForDiagnosis.RENDER_MODE_GDI;
             }
             if (ConnectApiPtr != null)
                 ConnectApiPtr.scr_screen_setting(DecodingMode, RenderMode, -1, -1, -1);
@@ -771,9 +772,9 @@ namespace EvlaZo
             // Tag 1 maps to decoding mode 1 and tag 2 to mode 0. The same call as for rendering
             // sends both values together.
             if (Convert.ToInt32(rb.Tag) == 1)
-                DecodingMode = 1;
+                DecodingMode = DialogForDiagnosis.DECODING_MODE_HARDWARE;
             else if (Convert.ToInt32(rb.Tag) == 2)
-                DecodingMode = 0;
+                DecodingMode = DialogForDiagnosis.DECODING_MODE_SOFTWARE;
             if (ConnectApiPtr != null)
                 ConnectApiPtr.scr_screen_setting(DecodingMode, RenderMode, -1, -1, -1);
             IniConfig.WriteIni("CLIENT_SETTINGS", "DecodingMode", DecodingMode, IniPath);
@@ -799,8 +800,8 @@ namespace EvlaZo
             if (Convert.ToInt32(rb.Tag) == 1)
             {
                 if (ConnectApiPtr != null)
-                    ConnectApiPtr.ctr_set_encoder(6, PictureQuality);
-                ScreenCcaptureMode = 6;
+                    ConnectApiPtr.ctr_set_encoder(DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE, PictureQuality);
+                ScreenCcaptureMode = DialogForDiagnosis.SCREEN_CAPTURE_MODE_HARDWARE;
                 Log.UserInfo("Screencapture mode checked changed, set encoder: HA1");
                 IniConfig.WriteIni("MOBILE_SETTINGS", "ScreenCcaptureMode",
                     ScreenCcaptureMode, IniPath);
@@ -808,8 +809,8 @@ namespace EvlaZo
             else
             {
                 if (ConnectApiPtr != null)
-                    ConnectApiPtr.ctr_set_encoder(5, PictureQuality);
-                ScreenCcaptureMode = 5;
+                    ConnectApiPtr.ctr_set_encoder(DialogForDiagnosis.SCREEN_CAPTURE_MODE_SOFTWARE, PictureQuality);
+                ScreenCcaptureMode = DialogForDiagnosis.SCREEN_CAPTURE_MODE_SOFTWARE;
                 Log.UserInfo("Screencapture mode checked changed, set encoder: HA2");
                 IniConfig.WriteIni("MOBILE_SETTINGS", "ScreenCcaptureMode",
                     ScreenCcaptureMode, IniPath);
