@@ -974,8 +974,8 @@ namespace EvlaZo
             int s;
             do
             {
-                TimeSpan spand = DateTime.Now - now;
-                s = spand.Seconds;
+                TimeSpan elapsed = DateTime.Now - now;
+                s = elapsed.Seconds;
                 Application.DoEvents();
             }
             while (s > delayTime);

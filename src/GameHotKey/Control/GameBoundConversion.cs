@@ -137,12 +137,12 @@ namespace EvlaZo.GameHotKey.Control
             // Such a key ends up with an empty bag.
             foreach (string key in inputkeys.Keys)
             {
-                ConcurrentDictionary<String, object> _hm = inputkeys[key];
+                ConcurrentDictionary<String, object> keyData = inputkeys[key];
                 ConcurrentBag<XYPoint> _xypointlist = new ConcurrentBag<XYPoint>();
                 // 默认
-                if (_hm.ContainsKey(GameHotkeyConstant.ToolboxType.DEFAULT.ToString().ToUpper()))
+                if (keyData.ContainsKey(GameHotkeyConstant.ToolboxType.DEFAULT.ToString().ToUpper()))
                 {
-                    object data = _hm[GameHotkeyConstant.ToolboxType.DEFAULT.ToString().ToUpper()];
+                    object data = keyData[GameHotkeyConstant.ToolboxType.DEFAULT.ToString().ToUpper()];
                     if (data != null && data is Point)
                     {
                         Point point = (Point)data;
@@ -153,15 +153,15 @@ namespace EvlaZo.GameHotKey.Control
                     }
                 }
                 // 方向
-                else if (_hm.ContainsKey(GameHotkeyConstant.ToolboxType.DIRECTION.ToString().ToUpper()))
+                else if (keyData.ContainsKey(GameHotkeyConstant.ToolboxType.DIRECTION.ToString().ToUpper()))
                 {
                     // The key is stored with its separator removed, so the names in the set match
                     // the concatenated combo keys built later, which also carry no separator.
                     getDirectionSet().Add(key.Replace(GameHotkeyConstant.SEPARATOR.ToString(), ""));
                     // The indexer throws KeyNotFoundException when the orientation field is
                     // absent, so every DIRECTION entry must carry one.
-                    object orientation = _hm[GameHotkeyConstant.ORIENTATION_FIELD];
-                    object data = _hm[GameHotkeyConstant.ToolboxType.DIRECTION.ToString().ToUpper()];
+                    object orientation = keyData[GameHotkeyConstant.ORIENTATION_FIELD];
+                    object data = keyData[GameHotkeyConstant.ToolboxType.DIRECTION.ToString().ToUpper()];
                     if (data != null && orientation != null)
                     {
                         if (data != null && data is Point)
@@ -178,12 +178,12 @@ namespace EvlaZo.GameHotKey.Control
                     }
                 }
                 // 只有单纯上下左右时使用，便于特殊键区分
-                else if (_hm.ContainsKey(GameHotkeyConstant.ToolboxType.SLIDE.ToString().ToUpper()))
+                else if (keyData.ContainsKey(GameHotkeyConstant.ToolboxType.SLIDE.ToString().ToUpper()))
                 {
                     // As with DIRECTION, a SLIDE entry must carry the orientation field or the
                     // indexer throws.
-                    object orientation = _hm[GameHotkeyConstant.ORIENTATION_FIELD];
-                    object data = _hm[GameHotkeyConstant.ToolboxType.SLIDE.ToString().ToUpper()];
+                    object orientation = keyData[GameHotkeyConstant.ORIENTATION_FIELD];
+                    object data = keyData[GameHotkeyConstant.ToolboxType.SLIDE.ToString().ToUpper()];
                     if (data != null && orientation != null)
                     {
                         if (data != null && data is Point)
@@ -604,7 +604,7 @@ namespace EvlaZo.GameHotKey.Control
         {
             //前置清理避免循环调用时数据重刷
             Constants.ClearBag(pointList);
-            // x,y坐标-绝对坐标转化为相对地面 // 0-down 2.move 1.up
+            // x,y坐标-绝对坐标转化为相对地面 // 2-down 0.move 1.up
             pointList.Add(new XYPoint((int)EventType.BEGIN, point.X, point.Y, DELAY_TIME));
         }
 
@@ -651,11 +651,11 @@ namespace EvlaZo.GameHotKey.Control
             {
                 // 加强版
                 int _DELAY_TIME = DIRECTION_DELAY_TIME + DIRECTION_HV_DELAY_TIME;
-                int delaty = (int)(_DELAY_TIME / DIRECTION_SWIPE_NUM);
+                int delaty = _DELAY_TIME / DIRECTION_SWIPE_NUM;
 
                 //间距过大间接过小时需控制方向移动-step 1 to 10   
-                int _stepX = (int)(x / DIRECTION_SWIPE_NUM);
-                int _stepY = (int)(y / DIRECTION_SWIPE_NUM);
+                int _stepX = x / DIRECTION_SWIPE_NUM;
+                int _stepY = y / DIRECTION_SWIPE_NUM;
                 for (int i = 0; i <= DIRECTION_SWIPE_NUM; i++)
                 {
                     //x,y坐标-绝对坐标转化为相对地面
@@ -821,7 +821,7 @@ namespace EvlaZo.GameHotKey.Control
             int DELAY_TIME = DIRECTION_DELAY_TIME + DIRECTION_HV_DELAY_TIME;
             // With the defaults, 35/9 gives 3 by integer division, and every arc point gets this
             // same delay rather than a countdown.
-            int delaty = (int)(DELAY_TIME / DIRECTION_SWIPE_CIRCLE);
+            int delaty = DELAY_TIME / DIRECTION_SWIPE_CIRCLE;
             for (int i = 0; i <= DIRECTION_SWIPE_CIRCLE; i++)
             {
                 // The list is appended to without being cleared first, unlike move and slide.
@@ -867,11 +867,11 @@ namespace EvlaZo.GameHotKey.Control
             int _DELAY_TIME = DELAY_TIME + 15;
             // swipeNum 范围0-10 delaty delaty关联
             int swipeNum = 5;
-            int delaty = (int)(_DELAY_TIME / swipeNum);
+            int delaty = _DELAY_TIME / swipeNum;
 
             //间距过大间接过小时需控制方向移动-step 1 to 10
-            int _stepX = (int)(x / (swipeNum * 2));
-            int _stepY = (int)(y / (swipeNum * 2));
+            int _stepX = x / (swipeNum * 2);
+            int _stepY = y / (swipeNum * 2);
             for (int i = 0; i <= swipeNum; i++)
             {
                 int _x = point.X + i * _stepX;
