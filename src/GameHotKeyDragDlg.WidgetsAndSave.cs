@@ -9,7 +9,6 @@ using EvlaZo.Common;
 using EvlaZo.GameHotKey;
 using EvlaZo.GameHotKey.Widget;
 using HotkeyConstant = EvlaZo.Common.GameHotkeyConstant;
-using HotkeyLog = EvlaZo.Log;
 
 namespace EvlaZo
 {
@@ -686,7 +685,7 @@ namespace EvlaZo
             {
                 // Any parse or index failure stops the rest of this toolbox. Widgets already added
                 // stay on the panel.
-                HotkeyLog.SystemErr("do restart err. " + err.ToString());
+                Log.SystemErr("do restart err. " + err.ToString());
             }
         }
 
@@ -713,11 +712,11 @@ namespace EvlaZo
                 // a current width of 1000 give 333.3333, not the full fraction.
                 decimal ratio = Math.Round(cursSized / savedSized, 4);
 
-                decimal camVal = new decimal(value);
+                decimal valueDecimal = new decimal(value);
                 // Both the ratio and the result are rounded, and the ratio is kept in widgetScale
                 // for the later centring step. Example: saved 800, current 1200, value 100 gives
                 // ratio 1.5 and result 150.
-                adaptiveValue = (int)Math.Round(ratio * camVal, 1);
+                adaptiveValue = (int)Math.Round(ratio * valueDecimal, 1);
                 // Every call overwrites widgetScale. The last width or height call before a
                 // centring step decides the scale that step uses, so the height ratio wins over
                 // the width ratio.
@@ -732,7 +731,7 @@ namespace EvlaZo
         /// </summary>
         public void toolForClear()
         {
-            HotkeyLog.SystemWarning("Game hotkey setting - remove all hotkeys on widget：" + this.StorageImgs);
+            Log.SystemWarning("Game hotkey setting - remove all hotkeys on widget：" + this.StorageImgs);
         }
 
         /// <summary>
@@ -740,12 +739,12 @@ namespace EvlaZo
         /// </summary>
         public void toolForSaveAll(Boolean isClose)
         {
-            HotkeyLog.SystemInfo("toolForSaveAll - isClose={" + isClose + "}, isOfficialKey={" + this.OfficialKey + "}, isPrivateKey={" + this.PrivateKey + "}.");
+            Log.SystemInfo("toolForSaveAll - isClose={" + isClose + "}, isOfficialKey={" + this.OfficialKey + "}, isPrivateKey={" + this.PrivateKey + "}.");
 
             // 付费热键
             if (this.VipUse && !AppCenterConstant.checkIsVip(this))
             {
-                HotkeyLog.SystemWarning("toolForSaveAll - Illegal operation cannot be saved.");
+                Log.SystemWarning("toolForSaveAll - Illegal operation cannot be saved.");
                 return;
             }
 
@@ -780,7 +779,7 @@ namespace EvlaZo
                     Boolean state = doHandlerForSave(isClose);
                     if (state)
                     {
-                        HotkeyLog.SystemInfo("toolForSaveAll - modify the hotkey name from { " + ScriptDescription + " } to { " + newScriptDescription + " }.");
+                        Log.SystemInfo("toolForSaveAll - modify the hotkey name from { " + ScriptDescription + " } to { " + newScriptDescription + " }.");
                         this.ScriptDescription = newScriptDescription;
                     }
                 }));
@@ -810,7 +809,7 @@ namespace EvlaZo
                     }
                 }
 
-                HotkeyLog.SystemInfo("checkIllegalData - savedCount={" + savedCount + "}, cmpCount={" + containersCount + "}.");
+                Log.SystemInfo("checkIllegalData - savedCount={" + savedCount + "}, cmpCount={" + containersCount + "}.");
                 // The data counts as damaged only when nothing is stored but the panel shows
                 // widgets. A non-zero mismatch passes.
                 if (savedCount == 0 && containersCount > savedCount)
@@ -820,7 +819,7 @@ namespace EvlaZo
             }
             catch (Exception err)
             {
-                HotkeyLog.SystemErr("checkIllegalData err.  " + err.ToString());
+                Log.SystemErr("checkIllegalData err.  " + err.ToString());
             }
             return true;
         }
@@ -835,7 +834,7 @@ namespace EvlaZo
             // case covers a null that was turned into a string.
             if (this.SavedFileName == null || this.SavedFileName.Trim().Equals(String.Empty) || this.SavedFileName.Equals("null"))
             {
-                HotkeyLog.SystemErr("checkSavedFileNameIsValid - FileName invalid. SavedFileName={" + this.SavedFileName + "}");
+                Log.SystemErr("checkSavedFileNameIsValid - FileName invalid. SavedFileName={" + this.SavedFileName + "}");
                 return false;
             }
             return true;

@@ -10,7 +10,7 @@ using EvlaZo.GameHotKey;
 using EvlaZo.GameHotKey.Model;
 using EvlaZo.GameHotKey.Widget;
 using EvlaZo.GameHotKey.Widget.KeysList;
-using HotKVal = EvlaZo.Common.GameHotkeyConstant;
+using HotkeyConstant = EvlaZo.Common.GameHotkeyConstant;
 
 namespace EvlaZo
 {
@@ -256,27 +256,27 @@ namespace EvlaZo
                                 // target widget can be saved per layout.
                                 if (item is GameHotKeyForTarget)
                                 {
-                                    GameHotKeyForTarget gGH = item as GameHotKeyForTarget;
+                                    GameHotKeyForTarget widget = item as GameHotKeyForTarget;
 
-                                    saveData.Add(HotKVal.ToolboxType.AIM_X.ToString(), gGH.AIM_X.Text);
-                                    saveData.Add(HotKVal.ToolboxType.AIM_Y.ToString(), gGH.AIM_Y.Text);
-                                    saveData.Add(HotKVal.ToolboxType.BOUNDARYPOINTERBACK.ToString(), gGH.c_BackMode.IsChecked);
-                                    saveData.Add(HotKVal.MOUSEAIM_BACK_MODE,
+                                    saveData.Add(HotkeyConstant.ToolboxType.AIM_X.ToString(), widget.AIM_X.Text);
+                                    saveData.Add(HotkeyConstant.ToolboxType.AIM_Y.ToString(), widget.AIM_Y.Text);
+                                    saveData.Add(HotkeyConstant.ToolboxType.BOUNDARYPOINTERBACK.ToString(), widget.c_BackMode.IsChecked);
+                                    saveData.Add(HotkeyConstant.MOUSEAIM_BACK_MODE,
                                         getMouseAimMode());
 
                                     // The format is "keycode,CENTER,bounds", where the bounds come
                                     // from the widget rect and its half width and height.
-                                    saveData.Add(entry.Key.ToString(), KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER,"
-                                    + getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2));
+                                    saveData.Add(entry.Key.ToString(), KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER,"
+                                    + getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2));
                                 }
                                 else if (item is GameHotKeyForViewSlide)
                                 {
-                                    GameHotKeyForViewSlide gGH = item as GameHotKeyForViewSlide;
+                                    GameHotKeyForViewSlide widget = item as GameHotKeyForViewSlide;
                                     // The speed is written before the text-box check, so it is
                                     // stored even when no key text follows.
-                                    saveData.Add(GameHotkeyConstant.SIDE_PERSPECTIVEL_SENSITIVITY, gGH.getSpeed());
+                                    saveData.Add(GameHotkeyConstant.SIDE_PERSPECTIVEL_SENSITIVITY, widget.getSpeed());
                                     String eachSaveValue = "";
-                                    List<TextBox> textboxchild = this.GetChildObjects<TextBox>(gGH);
+                                    List<TextBox> textboxchild = this.GetChildObjects<TextBox>(widget);
                                     // Key text is collected only when the widget holds at least
                                     // two text boxes. Each non-empty box adds
                                     // "keycode,tag,bounds", using the box's Tag as the direction
@@ -291,7 +291,7 @@ namespace EvlaZo
                                             if (tbitem.Text != null && tbitem.Text != string.Empty)
                                             {
                                                 eachSaveValue = eachSaveValue + KeyCodeMap.getKeyCode(tbitem.Text) + "," +
-                                                    tbitem.Tag + "," + getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2);
+                                                    tbitem.Tag + "," + getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2);
                                                 
                                             }
                                         }
@@ -303,14 +303,14 @@ namespace EvlaZo
                                 }
                                 else if (item is GameHotKeyForDirection)
                                 {
-                                    GameHotKeyForDirection gGH = item as GameHotKeyForDirection;
+                                    GameHotKeyForDirection widget = item as GameHotKeyForDirection;
                                     // The switch button is saved inverted: a checked switch stores
                                     // DIRECTION_MODE as false.
-                                    saveData.Add(GameHotkeyConstant.DIRECTION_MODE, !gGH.c_SwitchButton.IsChecked);
-                                    saveData.Add(GameHotkeyConstant.DIRECTION_ROCK_MODE_BIND_SHIFT, gGH.c_ShiftBind.IsChecked);
-                                    saveData.Add(GameHotkeyConstant.DIRECTION_ROCK_MODE_VAL, gGH.getSpeed());
+                                    saveData.Add(GameHotkeyConstant.DIRECTION_MODE, !widget.c_SwitchButton.IsChecked);
+                                    saveData.Add(GameHotkeyConstant.DIRECTION_ROCK_MODE_BIND_SHIFT, widget.c_ShiftBind.IsChecked);
+                                    saveData.Add(GameHotkeyConstant.DIRECTION_ROCK_MODE_VAL, widget.getSpeed());
                                     String eachSaveValue = "";
-                                    List<TextBox> textboxchild = this.GetChildObjects<TextBox>(gGH);
+                                    List<TextBox> textboxchild = this.GetChildObjects<TextBox>(widget);
                                     if (textboxchild != null && textboxchild.Count > 1)
                                     {
                                         foreach (UIElement textbox in textboxchild)
@@ -327,7 +327,7 @@ namespace EvlaZo
                                                 )
                                             {
                                                 eachSaveValue = eachSaveValue + KeyCodeMap.getKeyCode(tbitem.Text) + "," +
-                                                    tbitem.Tag + "," + getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2);
+                                                    tbitem.Tag + "," + getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2);
                                                 
                                             }
                                         }
@@ -348,11 +348,11 @@ namespace EvlaZo
                                     String eachSaveValue = "";
                                     if (item is GameHotKeyForDefault)
                                     {
-                                        GameHotKeyForDefault gGH = item as GameHotKeyForDefault;
-                                        if (gGH.getInputText() != null && gGH.getInputText() != string.Empty)
+                                        GameHotKeyForDefault widget = item as GameHotKeyForDefault;
+                                        if (widget.getInputText() != null && widget.getInputText() != string.Empty)
                                         {
-                                            clickSaveStr = clickSaveStr + KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER," +
-                                                getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2);
+                                            clickSaveStr = clickSaveStr + KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER," +
+                                                getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2);
                                         }
                                     }
                                     else if (item is GameHotKeyForFire)
@@ -363,54 +363,54 @@ namespace EvlaZo
                                     }
                                     else if (item is GameHotKeyForRightMouseMove)
                                     {
-                                        GameHotKeyForRightMouseMove gGH = item as GameHotKeyForRightMouseMove;
-                                        if (gGH.getInputText() != null && gGH.getInputText() != string.Empty)
+                                        GameHotKeyForRightMouseMove widget = item as GameHotKeyForRightMouseMove;
+                                        if (widget.getInputText() != null && widget.getInputText() != string.Empty)
                                         {
-                                            rightMouseClickMoveStr = rightMouseClickMoveStr + KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER," +
-                                                getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2);
+                                            rightMouseClickMoveStr = rightMouseClickMoveStr + KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER," +
+                                                getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2);
                                         }
                                     }
                                     else if (item is GameHotKeyForMacro)
                                     {
-                                        GameHotKeyForMacro gGH = item as GameHotKeyForMacro;
-                                        if (gGH.getInputText() != null && gGH.getInputText() != string.Empty)
+                                        GameHotKeyForMacro widget = item as GameHotKeyForMacro;
+                                        if (widget.getInputText() != null && widget.getInputText() != string.Empty)
                                         {
                                             // Macro, continuous-click and smart-casting entries
                                             // use getBoundsStrNotEnd, append their own extra
                                             // fields, and end with ";". Many widgets of one kind
                                             // therefore form one ";"-separated string.
-                                            macroSaveStr = macroSaveStr + KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER," +
-                                                getBoundsStrNotEnd(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2)
-                                                + gGH.MacroSaveStr + ";";
+                                            macroSaveStr = macroSaveStr + KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER," +
+                                                getBoundsStrNotEnd(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2)
+                                                + widget.MacroSaveStr + ";";
                                         }
                                     }
                                     else if (item is GameHotKeyForContinuousClick)
                                     {
-                                        GameHotKeyForContinuousClick gGH = item as GameHotKeyForContinuousClick;
-                                        if (gGH.getInputText() != null && gGH.getInputText() != string.Empty)
+                                        GameHotKeyForContinuousClick widget = item as GameHotKeyForContinuousClick;
+                                        if (widget.getInputText() != null && widget.getInputText() != string.Empty)
                                         {
-                                            touchContinousClickSaveStr = touchContinousClickSaveStr + KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER," +
-                                                getBoundsStrNotEnd(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2)
-                                                + gGH.getSpeed() + ";";
+                                            touchContinousClickSaveStr = touchContinousClickSaveStr + KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER," +
+                                                getBoundsStrNotEnd(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2)
+                                                + widget.getSpeed() + ";";
                                         }
                                     }
     			   else if (item is GameHotKeyForSmartCasting)
                                     {
-                                        GameHotKeyForSmartCasting gGH = item as GameHotKeyForSmartCasting;
-                                        if (gGH.getInputText() != null && gGH.getInputText() != string.Empty)
+                                        GameHotKeyForSmartCasting widget = item as GameHotKeyForSmartCasting;
+                                        if (widget.getInputText() != null && widget.getInputText() != string.Empty)
                                         {
                                             // Extra fields in order: the converted casting radius,
                                             // then FastCasting, CastRange and CastStopMove, each
                                             // separated by a comma.
-                                            touchSmartCastingSaveStr = touchSmartCastingSaveStr + KeyCodeMap.getKeyCode(gGH.getInputText()) + ",CENTER," +
-                                                getBoundsStrNotEnd(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2)
-                                                + switchMobilePointRadius(gGH.getCastingRangeRealValue()) + "," + gGH.FastCasting + "," 
-                                                + gGH.CastRange + "," + gGH.CastStopMove + ";";
+                                            touchSmartCastingSaveStr = touchSmartCastingSaveStr + KeyCodeMap.getKeyCode(widget.getInputText()) + ",CENTER," +
+                                                getBoundsStrNotEnd(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2)
+                                                + switchMobilePointRadius(widget.getCastingRangeRealValue()) + "," + widget.FastCasting + "," 
+                                                + widget.CastRange + "," + widget.CastStopMove + ";";
     			   }
                                     }
     			    else if (item is GameHotKeyForFourViewSlide) {
-                                        GameHotKeyForFourViewSlide gGH = item as GameHotKeyForFourViewSlide;
-                                        List<TextBox> textboxchild = this.GetChildObjects<TextBox>(gGH);
+                                        GameHotKeyForFourViewSlide widget = item as GameHotKeyForFourViewSlide;
+                                        List<TextBox> textboxchild = this.GetChildObjects<TextBox>(widget);
                                         if (textboxchild != null && textboxchild.Count > 1) {
                                             foreach (UIElement textbox in textboxchild) {
                                                 TextBox tbitem = textbox as TextBox;
@@ -418,7 +418,7 @@ namespace EvlaZo
                                                     eachSaveValue = eachSaveValue +
                                                         KeyCodeMap.getKeyCode(tbitem.Text) + "," +
                                                         tbitem.Tag + "," +
-                                                        getBoundsStr(gGH.WidgetRect, gGH.WidgetRect, gGH.Width / 2, gGH.Height / 2);
+                                                        getBoundsStr(widget.WidgetRect, widget.WidgetRect, widget.Width / 2, widget.Height / 2);
                                                 }
                                             }
                                         }

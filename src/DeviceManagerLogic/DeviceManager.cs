@@ -304,10 +304,10 @@ namespace EvlaZo.DeviceManagerLogic
                             default:
                                 info = "Init failed, " + sRet + "  device: " + serial;
                                 // Prompt the phone to connect exception
-                                int[] nlist1 = new int[] { IErrorConstants.USB_ERR_006 };
+                                int[] errorCodes = new int[] { IErrorConstants.USB_ERR_006 };
                                 // Access to VID information
-                                string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));
-                                CallUpdateUI(UI_OTHER_ERROR, serial, vidit, nlist1);
+                                string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));
+                                CallUpdateUI(UI_OTHER_ERROR, serial, vid, errorCodes);
                                 result = serial + " " + info;
                                 Log.UserInfo(result);
                                 break;
@@ -559,7 +559,7 @@ namespace EvlaZo.DeviceManagerLogic
                     break;
                 case ADB_INIT_EVENT:
                     {
-                        bool AdbFormulaInitError = false;
+                        bool adbInitFailed = false;
                         switch (wParam)
                         {
                             case BEGIN_EVENT_WORK:
@@ -571,14 +571,14 @@ namespace EvlaZo.DeviceManagerLogic
                             case END_EVENT_WORK_ERROR:
                             default:
                                 info = "ADB initialization failed, file not found.";
-                                AdbFormulaInitError = true;
+                                adbInitFailed = true;
                                 break;
                         }
                         Log.UserInfo(info);
-                        if (AdbFormulaInitError)
+                        if (adbInitFailed)
                         {
-                            int[] nlist1 = new int[] { IErrorConstants.USB_ERR_0030 };
-                            CallUpdateUI(UI_OTHER_ERROR, null, null, nlist1);
+                            int[] errorCodes = new int[] { IErrorConstants.USB_ERR_0030 };
+                            CallUpdateUI(UI_OTHER_ERROR, null, null, errorCodes);
                         }
                         
                         break;
@@ -710,8 +710,8 @@ namespace EvlaZo.DeviceManagerLogic
                                 info_en = "Install apk service...";
                                 info = "安装APK ...";
 
-                                int[] nlist2 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_005 };
-                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, null, nlist2);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_005 };
+                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, null, errorCodes);
 
                                 // The start of an APK install returns 1 right after the prompt, so
                                 // nothing is logged and no progress row is shown for it.
@@ -729,8 +729,8 @@ namespace EvlaZo.DeviceManagerLogic
                                 bExit = true;
                                 info = "安装APK失败，" + sRet_apk;
 
-                                int[] nlist1 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_0019 };          
-                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, null, nlist1);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_0019 };          
+                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, null, errorCodes);
                                 // A failed install returns 3 before the log line and the bExit
                                 // branch below, so that branch is never reached.
                                 return 3;
@@ -741,9 +741,9 @@ namespace EvlaZo.DeviceManagerLogic
                             if (bExit) // BeginStart failed
                             {
                                 // prompt abnormal connections
-                                int[] nlist10 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_006 };
-                                string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));//Gets the VID information
-                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, vidit, nlist10);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_006 };
+                                string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));//Gets the VID information
+                                CallUpdateUI(UI_OTHER_ERROR, serial_apk_model, vid, errorCodes);
                             }
                             else
                             {
@@ -788,9 +788,9 @@ namespace EvlaZo.DeviceManagerLogic
 
                         if (bExit)
                         {
-                            int[] nlist3 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_006 };
-                            string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));// Access to VID information
-                            CallUpdateUI(UI_OTHER_ERROR, serial_ma_model, vidit, nlist3);
+                            int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_006 };
+                            string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));// Access to VID information
+                            CallUpdateUI(UI_OTHER_ERROR, serial_ma_model, vid, errorCodes);
                         }
                         else
                         {
@@ -832,9 +832,9 @@ namespace EvlaZo.DeviceManagerLogic
                         if (bExit) // Startup  act exception
                         {
                             //Prompt the service to start exception- USB_ERR_008
-                            int[] nlist4 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_008 };
-                            string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));// Access to VID information
-                            CallUpdateUI(UI_OTHER_ERROR, serial_ser, vidit, nlist4);
+                            int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_008 };
+                            string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));// Access to VID information
+                            CallUpdateUI(UI_OTHER_ERROR, serial_ser, vid, errorCodes);
                         }
                         else
                         {
@@ -881,9 +881,9 @@ namespace EvlaZo.DeviceManagerLogic
                         if (bExit) // BeginStart failed
                         {
                             //  Communicate with the front-endPC.APKExceptions - USB_ERR_007
-                            int[] nlist5 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_007 };
-                            string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));
-                            CallUpdateUI(UI_OTHER_ERROR, serial_dem, vidit, nlist5);
+                            int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_007 };
+                            string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(lParam));
+                            CallUpdateUI(UI_OTHER_ERROR, serial_dem, vid, errorCodes);
 
 
                         }
@@ -935,23 +935,23 @@ namespace EvlaZo.DeviceManagerLogic
                             // disabled, then driver not installed, then driver not started.
                             if (EvlaZo.DeviceInterface.DeviceAPI.DeviceIsInterfaceEnabled(handle1) == false)
                             {
-                                int[] nlist6 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_002 };
-                                string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
-                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vidit, nlist6);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_002 };
+                                string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
+                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vid, errorCodes);
 
                             }
                             else if (EvlaZo.DeviceInterface.DeviceAPI.DeviceIsDriverInstalled(handle1) == false)
                             {
-                                int[] nlist7 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_0016 };
-                                string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
-                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vidit, nlist7);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERR_0016 };
+                                string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
+                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vid, errorCodes);
 
                             }
                             else if (EvlaZo.DeviceInterface.DeviceAPI.DeviceIsDriverStarted(handle1) == false)
                             {
-                                int[] nlist8 = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERROR_0045 };
-                                string vidit = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
-                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vidit, nlist8);
+                                int[] errorCodes = new int[] { EvlaZo.Main.Help.IErrorConstants.USB_ERROR_0045 };
+                                string vid = System.Convert.ToString(EvlaZo.DeviceInterface.DeviceAPI.DeviceGetVid(handle1));//Gets the VID information
+                                CallUpdateUI(UI_OTHER_ERROR, usbSerial, vid, errorCodes);
 
                             }
                             Log.UserInfo(serial + " " + info_pm + " " + info_err);

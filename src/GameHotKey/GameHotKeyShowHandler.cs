@@ -282,32 +282,32 @@ namespace EvlaZo.GameHotKey
                                         double opacity = switchOpacity(gameKeyAlpha);
                                         if (isLongImage)
                                         {
-                                            GameHotKeyShowForDefaultLong keyV4 = new GameHotKeyShowForDefaultLong();
-                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV4.showLabel.Content = valueV0;
-                                            keyV4.Opacity = opacity;
-                                            keyV4.HorizontalAlignment = HorizontalAlignment.Left;
-                                            keyV4.VerticalAlignment = VerticalAlignment.Top;
+                                            GameHotKeyShowForDefaultLong keyShow = new GameHotKeyShowForDefaultLong();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
+                                            keyShow.HorizontalAlignment = HorizontalAlignment.Left;
+                                            keyShow.VerticalAlignment = VerticalAlignment.Top;
 
                                             // The width passed is fixed at 45 rather than valueW,
                                             // so the centring uses a 45-wide box whatever was
                                             // saved.
-                                            SetLocation(newX, newY, 45, valueH, image, keyV4);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的Widget
-                                            addWidgetOnPanel(keyV4);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                         else
                                         {
-                                            GameHotKeyShowForDefault keyV3 = new GameHotKeyShowForDefault();
-                                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV3.showLabel.Content = valueV0;
-                                            keyV3.Opacity = opacity;
-                                            keyV3.HorizontalAlignment = HorizontalAlignment.Left;
-                                            keyV3.VerticalAlignment = VerticalAlignment.Top;
+                                            GameHotKeyShowForDefault keyShow = new GameHotKeyShowForDefault();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
+                                            keyShow.HorizontalAlignment = HorizontalAlignment.Left;
+                                            keyShow.VerticalAlignment = VerticalAlignment.Top;
 
-                                            SetLocation(newX, newY, 45, valueH, image, keyV3);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的Widget
-                                            addWidgetOnPanel(keyV3);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                     }
                                 }
@@ -315,7 +315,7 @@ namespace EvlaZo.GameHotKey
                         }
                         else if (GameHotkeyConstant.ToolboxType.DIRECTION.Equals(toolKey))
                         {
-                            GameHotKeyShowForDirection keyV3 = new GameHotKeyShowForDirection();
+                            GameHotKeyShowForDirection keyShow = new GameHotKeyShowForDirection();
 
                             // These start at 0, so if no entry is valid, SetLocationDirection gets
                             // a zero size. The pad is then added without being positioned.
@@ -361,19 +361,19 @@ namespace EvlaZo.GameHotKey
                                     string valueV1 = valueV[1];
                                     if (GameHotkeyConstant.KEY.UP.ToString().Equals(valueV1))
                                     {
-                                        keyV3.labelTop.Content = valueV0;
+                                        keyShow.labelTop.Content = valueV0;
                                     }
                                     else if (GameHotkeyConstant.KEY.DOWN.ToString().Equals(valueV1))
                                     {
-                                        keyV3.labelBottom.Content = valueV0;
+                                        keyShow.labelBottom.Content = valueV0;
                                     }
                                     else if (GameHotkeyConstant.KEY.RIGHT.ToString().Equals(valueV1))
                                     {
-                                        keyV3.labelRight.Content = valueV0;
+                                        keyShow.labelRight.Content = valueV0;
                                     }
                                     else if (GameHotkeyConstant.KEY.LEFT.ToString().Equals(valueV1))
                                     {
-                                        keyV3.labelLeft.Content = valueV0;
+                                        keyShow.labelLeft.Content = valueV0;
                                     }
                                 }
                             }
@@ -384,15 +384,15 @@ namespace EvlaZo.GameHotKey
                                 image = Resources.icon_wasd_bg_blue;
                             }
 
-                            keyV3.HorizontalAlignment = HorizontalAlignment.Left;
-                            keyV3.VerticalAlignment = VerticalAlignment.Top;
+                            keyShow.HorizontalAlignment = HorizontalAlignment.Left;
+                            keyShow.VerticalAlignment = VerticalAlignment.Top;
 
-                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                            keyV3.Opacity = switchOpacity(gameKeyAlpha);
+                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                            keyShow.Opacity = switchOpacity(gameKeyAlpha);
 
-                            SetLocationDirection(newX, newY, newW, newH, image, keyV3);
+                            SetLocationDirection(newX, newY, newW, newH, image, keyShow);
                             // 添加新的显示widget
-                            addWidgetOnPanel(keyV3);
+                            addWidgetOnPanel(keyShow);
                         }
                         else if (GameHotkeyConstant.ToolboxType.MACRO.Equals(toolKey))
                         {
@@ -488,30 +488,30 @@ namespace EvlaZo.GameHotKey
                                         if (isLongImage)
                                         {
                                             // 宏MACRO的相关界面
-                                            GameHotKeyShowForMacroLong keyV4 = new GameHotKeyShowForMacroLong();
-                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV4.showLabel.Content = valueV0;
-                                            keyV4.Opacity = opacity;
-                                            keyV4.HorizontalAlignment = HorizontalAlignment.Left;
-                                            keyV4.VerticalAlignment = VerticalAlignment.Top;
+                                            GameHotKeyShowForMacroLong keyShow = new GameHotKeyShowForMacroLong();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
+                                            keyShow.HorizontalAlignment = HorizontalAlignment.Left;
+                                            keyShow.VerticalAlignment = VerticalAlignment.Top;
 
-                                            SetLocation(newX, newY, 45, valueH, image, keyV4);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的显示widget
-                                            addWidgetOnPanel(keyV4);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                         else
                                         {
                                             // 宏MACRO的相关界面
-                                            GameHotKeyShowForMacro keyV4 = new GameHotKeyShowForMacro();
-                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV4.showLabel.Content = valueV0;
-                                            keyV4.Opacity = opacity;
-                                            keyV4.HorizontalAlignment = HorizontalAlignment.Left;
-                                            keyV4.VerticalAlignment = VerticalAlignment.Top;
+                                            GameHotKeyShowForMacro keyShow = new GameHotKeyShowForMacro();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
+                                            keyShow.HorizontalAlignment = HorizontalAlignment.Left;
+                                            keyShow.VerticalAlignment = VerticalAlignment.Top;
 
-                                            SetLocation(newX, newY, 45, valueH, image, keyV4);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的显示widget
-                                            addWidgetOnPanel(keyV4);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                     }
                                 }
@@ -624,25 +624,25 @@ namespace EvlaZo.GameHotKey
                                         double opacity = switchOpacity(gameKeyAlpha);
                                         if (isLongImage)
                                         {
-                                            GameHotKeyShowForDefaultLong keyV4 = new GameHotKeyShowForDefaultLong();
-                                            keyV4.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV4.showLabel.Content = valueV0;
-                                            keyV4.Opacity = opacity;
+                                            GameHotKeyShowForDefaultLong keyShow = new GameHotKeyShowForDefaultLong();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
                                             
-                                            SetLocation(newX, newY, 45, valueH, image, keyV4);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的Widget
-                                            addWidgetOnPanel(keyV4);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                         else
                                         {
-                                            GameHotKeyShowForDefault keyV3 = new GameHotKeyShowForDefault();
-                                            keyV3.showImage.Source = Form_Control.BitmapToBitmapImage(image);
-                                            keyV3.showLabel.Content = valueV0;
-                                            keyV3.Opacity = opacity;
+                                            GameHotKeyShowForDefault keyShow = new GameHotKeyShowForDefault();
+                                            keyShow.showImage.Source = Form_Control.BitmapToBitmapImage(image);
+                                            keyShow.showLabel.Content = valueV0;
+                                            keyShow.Opacity = opacity;
 
-                                            SetLocation(newX, newY, 45, valueH, image, keyV3);
+                                            SetLocation(newX, newY, 45, valueH, image, keyShow);
                                             // 添加新的Widget
-                                            addWidgetOnPanel(keyV3);
+                                            addWidgetOnPanel(keyShow);
                                         }
                                     }
                                 }

@@ -269,10 +269,10 @@ namespace EvlaZo.GameHotKey {
 
         private void Window_MouseMove(object sender, MouseEventArgs e) {
             if (sender is Grid) {
-                Grid tmD = sender as Grid;
+                Grid grid = sender as Grid;
                 //准备开始拖动 
                 if (e.LeftButton == MouseButtonState.Pressed && !m_from.IsMaximization) {
-                    if (tmD != null && tmD.Name.Equals("c_ShowGrid")) {
+                    if (grid != null && grid.Name.Equals("c_ShowGrid")) {
                         m_isDrag = true;
                         if (m_from != null) {
                             //拖动画质提示按钮Dialog窗口大小和位置控制 

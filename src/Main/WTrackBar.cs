@@ -79,7 +79,7 @@ namespace EvlaZo.Main
         /// </summary>
         private Color _colorSliderDown = Color.FromArgb(121, 128, 134);
 
-        private Color _fontDrawBackgroundText = Color.Gray;
+        private Color _markerTextColor = Color.Gray;
 
         /// <summary>
         /// 滑轨底层图片
@@ -300,14 +300,14 @@ namespace EvlaZo.Main
       
 
         /// <summary>
-        /// This is the colour for marker text passed to DrawText, despite the name.
+        /// The colour of each marker's text, passed to DrawText.
         /// </summary>
-        public Color FontDrawBackgroundText
+        public Color MarkerTextColor
         {
-            get { return _fontDrawBackgroundText; }
+            get { return _markerTextColor; }
             set 
             {
-                this._fontDrawBackgroundText = value;
+                this._markerTextColor = value;
                 this.Invalidate();
             }
         }
@@ -611,7 +611,7 @@ namespace EvlaZo.Main
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public ButtonItemCollection Buttons
         {
-            get { return buttonItems1; }
+            get { return buttonItems; }
         }
 
         public bool IsDrawBackgroundText
@@ -622,7 +622,7 @@ namespace EvlaZo.Main
 
         protected bool isMouseDown = false;
 
-        protected ButtonItemCollection buttonItems1 = new ButtonItemCollection();
+        protected ButtonItemCollection buttonItems = new ButtonItemCollection();
 
         #region 鼠标事件
 
@@ -673,7 +673,7 @@ namespace EvlaZo.Main
                 // Markers are hit-tested before the slider, so a click on a marker sets Value to
                 // the marker's value and raises ButtonClick with the ButtonItem as sender, not the
                 // control.
-                ButtonItem item = buttonItems1.IndexOf(e.Location);
+                ButtonItem item = buttonItems.IndexOf(e.Location);
                 if (item != null)
                 {
                     // Setting isMouseDown lets a drag start from a marker continue through
@@ -1065,7 +1065,7 @@ namespace EvlaZo.Main
         {
             // Shows the marker's caption when the current value has a marker in Caption mode, and
             // the number otherwise.
-            ButtonItem bt=  buttonItems1.IndexOf(this.Value);
+            ButtonItem bt=  buttonItems.IndexOf(this.Value);
             if (bt != null)
             {
                 if (bt.DisplayModule == ButtonDisplayModule.Caption) return bt.Caption;
@@ -1075,32 +1075,32 @@ namespace EvlaZo.Main
 
         private void DrawBackgroundText(Graphics g) 
         {
-            for (int i = 0; i < buttonItems1.Count; i++)
+            for (int i = 0; i < buttonItems.Count; i++)
             {
-                int val = buttonItems1[i].Value;
+                int val = buttonItems[i].Value;
                
                 RectangleF Rect = new RectangleF(GetSliderPoint(val), _sliderSize);
 
                 // This stores the marker's rectangle on the item each paint. It runs only when
                 // IsDrawBackgroundText is set.
-                buttonItems1[i].SetRect(Rect.X, Rect.Y, Rect.Width, Rect.Height);
+                buttonItems[i].SetRect(Rect.X, Rect.Y, Rect.Width, Rect.Height);
 
                 Color colorBar = ColorBackLine;
                 // Markers strictly below the current value take the slider colour. A marker equal
                 // to the value keeps the back line colour.
-                if (this.Value > buttonItems1[i].Value)
+                if (this.Value > buttonItems[i].Value)
                     colorBar = _colorSliderNormal;
 
                 // This uses the same half-size radius as the main slider, so markers match its
                 // shape.
                 float rv = orientation == Orientation.Horizontal ? Rect.Width / 2f : Rect.Height / 2f;
-                buttonItems1[i].Display(g, colorBar, (int)rv);
+                buttonItems[i].Display(g, colorBar, (int)rv);
 
                 if (vewSliderValueFont)
                 {
-                    string va= buttonItems1[i].Value.ToString();
-                    if (buttonItems1[i].DisplayModule == ButtonDisplayModule.Caption) va = buttonItems1[i].Caption.ToString();
-                    buttonItems1[i].DrawText(g, this.Font, buttonItems1[i].Rect, va, _fontDrawBackgroundText);
+                    string va= buttonItems[i].Value.ToString();
+                    if (buttonItems[i].DisplayModule == ButtonDisplayModule.Caption) va = buttonItems[i].Caption.ToString();
+                    buttonItems[i].DrawText(g, this.Font, buttonItems[i].Rect, va, _markerTextColor);
                 }
                
             }

@@ -38,7 +38,7 @@ namespace EvlaZo.Main
             this.Focus();
             if (e.Button == MouseButtons.Left && e.Clicks == 1)
             {
-                ButtonItem btn = buttonItems1.IndexOf(e.Location);
+                ButtonItem btn = buttonItems.IndexOf(e.Location);
                 // A press that falls outside every button gives null and does nothing.
                 if (btn != null)
                 {

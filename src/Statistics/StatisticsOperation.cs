@@ -645,7 +645,7 @@ namespace EvlaZo.Statistics
                 jsonMap.Add("historyInfo", jobhistoryInfo);
 
                 // 增加现有的热键包信息
-                object jarryScript = new JObject();
+                object scriptInfo = new JObject();
                 if (!StringHelper.IsNullOrEmpty(HotkeyDic))
                 {
                     List<Dictionary<string, object>> jsonMapMiddle = new List<Dictionary<string, object>>();
@@ -661,13 +661,13 @@ namespace EvlaZo.Statistics
                         jsonMapMiddle.Add(tempmap1);
                         tempmap1 = null;
                     }
-                    jarryScript = JArray.FromObject(jsonMapMiddle);
+                    scriptInfo = JArray.FromObject(jsonMapMiddle);
 
                 }
 
                 // When there are no local scripts, scriptInfo is sent as an empty JSON object
                 // rather than an empty array.
-                jsonMap.Add("scriptInfo", jarryScript);
+                jsonMap.Add("scriptInfo", scriptInfo);
 
                 String url = StatisticsConstant.STATISTICS_URL_REQUEST_HOTKEY;
                 String json = (JObject.FromObject(jsonMap)).ToString();

@@ -220,10 +220,10 @@ namespace EvlaZo.GameHotKey.Control
                         mouseFirstMovePoint = MouseMovePoint;
                         // The target is computed once, then reached in three eased steps plus one
                         // exact step.
-                        Point sndTmp = calCircleConversion(mouseFirstMovePoint);
+                        Point firstMoveOnCircle = calCircleConversion(mouseFirstMovePoint);
                         // 将第一次移动分解到三下操作中去
-                        int xOffset = (sndTmp.X - keyCodeCenterPoint.X) / 3;
-                        int yOffset = (sndTmp.Y - keyCodeCenterPoint.Y) / 3;
+                        int xOffset = (firstMoveOnCircle.X - keyCodeCenterPoint.X) / 3;
+                        int yOffset = (firstMoveOnCircle.Y - keyCodeCenterPoint.Y) / 3;
                         for (int j = 1; j < 4; j++)
                         {
                             // 发送第一次移动三下操作
@@ -246,8 +246,8 @@ namespace EvlaZo.GameHotKey.Control
                             sendMouseEventToMobile(new XYPoint((int)MouseMovementConstant.ButtonMask.MouseMove, x2, y2, 20));
                         }
 
-                        latestX = sndTmp.X;
-                        latestY = sndTmp.Y;
+                        latestX = firstMoveOnCircle.X;
+                        latestY = firstMoveOnCircle.Y;
                         // 发送第一次移动正式操作                 
                         sendMouseEventToMobile(new XYPoint((int)MouseMovementConstant.ButtonMask.MouseMove, latestX, latestY, 0));
 

@@ -17,7 +17,7 @@ namespace EvlaZo.GameHotKey.Control
         private GameControlMode controlMode;
         public Rectangle validAreaRange = new Rectangle(0, 0, 0, 0);
         public Rectangle validEdgeRange = new Rectangle(0, 0, 0, 0);
-        private int screenHeight;
+        private int workingAreaHeight;
         private int lockedAreaMargin = 20;
         /// <summary>
         /// Scales every mouse delta before it is divided by the aim sensitivity. See
@@ -38,7 +38,7 @@ namespace EvlaZo.GameHotKey.Control
             this.controlMode = controlMode;
             isStartMouseEvent = false;
 
-            screenHeight = System.Windows.Forms.SystemInformation.WorkingArea.Height;
+            workingAreaHeight = System.Windows.Forms.SystemInformation.WorkingArea.Height;
         }
 
         public void startWindowMouseListener()
@@ -509,7 +509,7 @@ namespace EvlaZo.GameHotKey.Control
 
         public int getEffectiveHeight()
         {
-            return screenHeight;
+            return workingAreaHeight;
         }
 
         public bool IsNeedSendMousePoint()

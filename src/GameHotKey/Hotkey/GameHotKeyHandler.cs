@@ -71,17 +71,17 @@ namespace EvlaZo.GameHotKey.Hotkey
             {
                 if (controlMode.getMainFrame().getConnectionLogic() != null && controlMode.getMainFrame().getConnectionLogic().IsConnected())
                 {
-                    double timerMIS;
-                    DateTime dtn = System.DateTime.Now;
-                    TimeSpan tsn = new TimeSpan(dtn.Ticks);
-                    tsn = tsn.Subtract(checkTime);
-                    tsn = tsn.Duration();
-                    timerMIS = tsn.TotalMilliseconds;
+                    double sinceLastPressMs;
+                    DateTime now = System.DateTime.Now;
+                    TimeSpan sinceLastPress = new TimeSpan(now.Ticks);
+                    sinceLastPress = sinceLastPress.Subtract(checkTime);
+                    sinceLastPress = sinceLastPress.Duration();
+                    sinceLastPressMs = sinceLastPress.TotalMilliseconds;
 
                     // Stuck-key guard: a press arms the trigger and a release disarms it. If more
                     // than 2 s pass since the last press without a release, all pressed keys are
                     // force-released.
-                    if (getTriggerClearHotkey() && timerMIS > 2000)
+                    if (getTriggerClearHotkey() && sinceLastPressMs > 2000)
                     {
                         setTriggerClearHotkey(false);
                         cleanAbnormalKeys();

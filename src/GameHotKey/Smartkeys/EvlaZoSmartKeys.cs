@@ -8,7 +8,6 @@ using OpenCvSharp;
 
 using System.Windows.Forms;
 using System.Drawing;
-using OpenCvSharp;
 
 using EvlaZo.Common;
 
@@ -20,11 +19,7 @@ using Newtonsoft.Json;
 using EvlaZo.Statistics;
 using EvlaZo.Statistics.Model;
 using Newtonsoft.Json.Linq;
-using System.IO;
-using EvlaZo.Common;
-using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Net;
 using EvlaZo.GameHotKey.Control;
 using EvlaZo.Http.Client;
 
@@ -100,50 +95,50 @@ namespace EvlaZo.GameHotKey.Smartkeys
                 return;
             }
 
-            foreach (SmartMatcheElement temE in KeyMatches.Values)
+            foreach (SmartMatcheElement element in KeyMatches.Values)
             {
-                if (temE != null)
+                if (element != null)
                 {
                     // A blank key or name ends the whole load, not just this element. Elements
                     // later in the table, whose order Hashtable does not fix, stay unloaded.
-                    if (temE.getKeyCode() == null || temE.getKeyCode().Trim() == string.Empty)
+                    if (element.getKeyCode() == null || element.getKeyCode().Trim() == string.Empty)
                         return;
-                    if (temE.getFindImgName() == null || temE.getFindImgName().Trim() == string.Empty)
+                    if (element.getFindImgName() == null || element.getFindImgName().Trim() == string.Empty)
                         return;
 
                     // Names are switched to English first. The file path, the similarity checks,
                     // calculationRect and both seek loops all compare against the English
                     // constants.
-                    conversionLanguage(temE);
+                    conversionLanguage(element);
                     // bigTempMat only ever holds the latest icon. Each Mat lives on as a value in
                     // ElementAndMatchMap.
-                    bigTempMat = SmartMatchPictures.handleCNPathImage(basePath + System.IO.Path.DirectorySeparatorChar + temE.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
+                    bigTempMat = SmartMatchPictures.handleCNPathImage(basePath + System.IO.Path.DirectorySeparatorChar + element.getFindImgName() + SmartMatchConstant.SMART_MATCH_FIND_IMAGE_SUFFIX);
 
                     // A missing or unreadable icon also stops loading the remaining elements.
                     if (bigTempMat == null)
                     {
-                        Log.SystemErr("image name:" + temE.getFindImgName() + " ==> macro smart image seek init small mat error.");
+                        Log.SystemErr("image name:" + element.getFindImgName() + " ==> macro smart image seek init small mat error.");
                         return;
                     }
 
-                    temE.setHandleVal(8);
+                    element.setHandleVal(8);
                     // Battery uses 0.9, and the expand entry and burning bottle use 0.8. Other
                     // names keep the similarity the element already has.
-                    if (temE.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_BATTERY_EN))
+                    if (element.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_BATTERY_EN))
                     {
-                        temE.setSim(0.9f);
+                        element.setSim(0.9f);
                     }
-                    else if (temE.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_EXPAND_EN))
+                    else if (element.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_EXPAND_EN))
                     {
-                        temE.setSim(0.8f);
+                        element.setSim(0.8f);
                     }
-                    else if (temE.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_BURNINGBOTTLE_EN))
+                    else if (element.getFindImgName().Equals(SmartMatchConstant.SMART_MARCO_BURNINGBOTTLE_EN))
                     {
-                        temE.setSim(0.8f);
+                        element.setSim(0.8f);
                     }
-                    calculationRect(temE);
-                    ImageName.Add(temE.getFindImgName());
-                    ElementAndMatchMap.Add(temE, bigTempMat);
+                    calculationRect(element);
+                    ImageName.Add(element.getFindImgName());
+                    ElementAndMatchMap.Add(element, bigTempMat);
                 }
             }
         }
@@ -264,9 +259,9 @@ namespace EvlaZo.GameHotKey.Smartkeys
                             // Half the icon size is added to the returned point, so a top-left
                             // corner becomes the icon centre. A point of (100, 200) with a 64x48
                             // icon gives (132, 224).
-                            int matchdPX = matchPoint.X + small.Width / 2; int matchdPY = matchPoint.Y + small.Height / 2;
-                            OpenCvSharp.Point fP = this.switchToMobileLoc(this.ImageSeekTool.ScreenWidth, this.ImageSeekTool.ScreenHeight, matchdPX, matchdPY);
-                            this.ControlMode.macroClickPoint(fP.X, fP.Y, key + GameHotkeyConstant.SEPARATOR);
+                            int matchCenterX = matchPoint.X + small.Width / 2; int matchCenterY = matchPoint.Y + small.Height / 2;
+                            OpenCvSharp.Point phonePoint = this.switchToMobileLoc(this.ImageSeekTool.ScreenWidth, this.ImageSeekTool.ScreenHeight, matchCenterX, matchCenterY);
+                            this.ControlMode.macroClickPoint(phonePoint.X, phonePoint.Y, key + GameHotkeyConstant.SEPARATOR);
                             state = true;
                         }
                     }
@@ -327,9 +322,9 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         if (System.Drawing.Point.Empty != matchPoint)
                         {
 
-                            int matchdPX = matchPoint.X + small.Width / 2; int matchdPY = matchPoint.Y + small.Height / 2;
-                            OpenCvSharp.Point fP = this.switchToMobileLoc(this.ImageSeekTool.ScreenWidth, this.ImageSeekTool.ScreenHeight, matchdPX, matchdPY);
-                            this.ControlMode.macroClickPoint(fP.X, fP.Y, key + GameHotkeyConstant.SEPARATOR); state = true;
+                            int matchCenterX = matchPoint.X + small.Width / 2; int matchCenterY = matchPoint.Y + small.Height / 2;
+                            OpenCvSharp.Point phonePoint = this.switchToMobileLoc(this.ImageSeekTool.ScreenWidth, this.ImageSeekTool.ScreenHeight, matchCenterX, matchCenterY);
+                            this.ControlMode.macroClickPoint(phonePoint.X, phonePoint.Y, key + GameHotkeyConstant.SEPARATOR); state = true;
                         }
                     }
                 }
@@ -686,7 +681,7 @@ namespace EvlaZo.GameHotKey.Smartkeys
         }
         /**
          * 根据键值获取其value值。
-         * messageJson：JSONObject
+         * json：JObject
          * key：相关的键
          * returnString：返回字符串
          */
@@ -704,9 +699,9 @@ namespace EvlaZo.GameHotKey.Smartkeys
         }
         /**
          * 根据键值获取其value值。
-         * messageJson：JSONObject
+         * json：JObject
          * key：相关的键
-         * returnStringJSONArray：返回JSONArray
+         * 返回 JArray
          */
         public JArray getArrayValueByKey(JObject json, string key)
         {
@@ -716,8 +711,8 @@ namespace EvlaZo.GameHotKey.Smartkeys
             {
                 if (!StringHelper.IsNullOrEmpty(json.GetValue(key)))
                 {
-                    JArray returnJSONobject = JArray.Parse(JsonConvert.SerializeObject(json.GetValue(key)));
-                    return returnJSONobject;
+                    JArray array = JArray.Parse(JsonConvert.SerializeObject(json.GetValue(key)));
+                    return array;
                 }
 
             }

@@ -728,7 +728,7 @@ namespace EvlaZo.GameHotKey.Widget
         //检测是否提到最前面或者回到本来的位置
         private void check_ZIndex(object sender, Canvas canvas, bool isTopOrBottom)
         {
-            UIElement sen = sender as UIElement;
+            UIElement element = sender as UIElement;
             if (canvas != null)
             {
                 if (isTopOrBottom)
@@ -740,14 +740,14 @@ namespace EvlaZo.GameHotKey.Widget
                         // example, siblings at 0 and 3 put it at 4. If it is the panel's only
                         // child, its z-index is left unchanged.
                         var maxZindex = r.Select(x => Panel.GetZIndex(x)).Max();
-                        Panel.SetZIndex(sen, maxZindex + 1);
+                        Panel.SetZIndex(element, maxZindex + 1);
                     }
                 }
                 else
                 {
                     // On losing focus the widget drops back to z-index 0, whatever level it had
                     // been raised to.
-                    Panel.SetZIndex(sen, 0);
+                    Panel.SetZIndex(element, 0);
                 }
             }
         }
