@@ -43,7 +43,7 @@ namespace EvlaZo.Tests
         }
 
         [Fact]
-        public void ProxyIsReadFromAndWrittenToInternetSettingsOnlyWhenValid()
+        public async Task ProxyIsReadFromAndWrittenToInternetSettingsOnlyWhenValid()
         {
             // Without cmd.exe (or when it fails) the proxy counts as off and no address is read.
             Assert.False(IEProxyConfigue.isOpenProxy());
@@ -72,7 +72,8 @@ namespace EvlaZo.Tests
                     File.WriteAllText(dir.File("cmd.exe"), "#!/bin/sh\nread -r c\nyes 'ERROR: Access is denied.' | head -c 100000 >&2\n"
                         + "echo \"    ProxyEnable    REG_DWORD    0x1\"\n");
                     Task<bool> open = Task.Run(() => IEProxyConfigue.isOpenProxy());
-                    Assert.True(open.Wait(15000) && open.Result);
+                    Assert.Same(open, await Task.WhenAny(open, Task.Delay(15000)));
+                    Assert.True(await open);
                 }
                 finally
                 {
