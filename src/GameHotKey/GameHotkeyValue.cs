@@ -376,10 +376,9 @@ namespace EvlaZo.GameHotKey
             {
                 try
                 {
-                    // This replaces the instance's settings with the file just read. Listing
-                    // templates therefore leaves settings pointing at the last file read, and that
-                    // affects getHotkeyVersion, getAllHotkeys and getAllInputkeys afterwards.
-                    settings = new PropertyOper(readFile);
+                    // Read into a local, so listing templates leaves this instance's own
+                    // settings in place.
+                    PropertyOper settings = new PropertyOper(readFile);
                     // A template without a script id gets the id "0", so several such files share
                     // one id.
                     string key = settings.getProperty(GameHotkeyConstant.SCRIPT_ID, "0");
@@ -771,11 +770,9 @@ namespace EvlaZo.GameHotKey
                                     continue;
                                 }
                                 var single = eachElement[0].Split(',');
-                                // The check requires more than 3 fields but then reads field 6. An
-                                // entry with 4 to 6 fields throws IndexOutOfRangeException here,
-                                // and nothing in this method catches it. The radius is half of
-                                // field 6. Example: a field value of 200 gives a radius of 100.
-                                if (single != null && single.Length > 3 && (single.Contains(GameHotkeyConstant.KEY.UP.ToString()) 
+                                // The radius is half of field 6, so entries without it are
+                                // skipped. Example: a field value of 200 gives a radius of 100.
+                                if (single != null && single.Length > 6 && (single.Contains(GameHotkeyConstant.KEY.UP.ToString()) 
                                     || single.Contains(GameHotkeyConstant.KEY.DOWN.ToString()) 
                                     || single.Contains(GameHotkeyConstant.KEY.LEFT.ToString()) 
                                     || single.Contains(GameHotkeyConstant.KEY.RIGHT.ToString())))
@@ -793,10 +790,9 @@ namespace EvlaZo.GameHotKey
                                 }
 
                                 var single = eachElement[0].Split(',');
-                                if (single != null && single.Length > 3)
+                                if (single != null && single.Length > 6)
                                 {
-                                    // This has the same length check as above, and field 6 halved
-                                    // is the slide radius.
+                                    // As above, field 6 halved is the slide radius.
                                     slideCircle = (StringHelper.ParseInt(single[6],0))/2;
                                 }
                             }

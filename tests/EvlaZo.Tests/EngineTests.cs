@@ -41,12 +41,12 @@ namespace EvlaZo.Tests
         /// A scheme made at 2000x1000 on a 1000x500 panel; the phone now is 1000x500. The editor saves
         /// only the filled boxes of a group: the swipe group has only its UP key.
         /// </summary>
-        private GameControlMode Load(string wheel = Wheel)
+        private GameControlMode Load(string wheel = Wheel, string slide = "73,UP,1000,500,500,250,100,100")
         {
             File.WriteAllText(dir.File(Pack + ".properties"), string.Join("\n",
                 "RESOLUTION=2000,1000", "HOTKEY_PANEL_SIZE=1000,500", "SIDE_PERSPECTIVEL_SENSITIVITY=10",
                 "DEFAULT=70,CENTER,1500,600,750,300,55,55",
-                "DIRECTION=" + wheel, "SLIDE=73,UP,1000,500,500,250,100,100",
+                "DIRECTION=" + wheel, "SLIDE=" + slide,
                 "SLIDE_PERSPECTIVEL=38,UP,500,300,250,150,55,55",
                 "MACRO=81,CENTER,1700,300,850,150,55,55,PressKeyboard\\nClick 100 200\\nReleaseKeyboard\\nDelay 50",
                 "CONTINUOUS_CLICK=69,CENTER,1600,400,800,200,55,55,5", "SMART_F_POINTS=1000,200"));
@@ -80,6 +80,10 @@ namespace EvlaZo.Tests
             // The swipe key of the half-filled group swipes up from its point and lifts.
             Assert.Equal("2(1000,500) 0(1000,485) 0(1000,470) 0(1000,455) 0(1000,440) 0(1000,350) 1(1000,350)", Points(gcm.getGlobalKeyPoints()["73&"].Reverse()));
             Assert.Equal(new Point(750, 300), new Point(gcm.switchMobilePointX(1500), gcm.switchMobilePointY(600)));
+            // With left, up and down filled, left then up swipes up and to the left.
+            string group = ";74,LEFT,1000,500,500,250,100,100;75,DOWN,1000,500,500,250,100,100";
+            Assert.Equal("1(850,350)", Points(Load(slide: "73,UP,1000,500,500,250,100,100" + group).getGlobalKeyPoints()["74&73&"]
+                .Where(p => p.EventType == (int)EventType.END)));
             // The wheel's size (200 panel pixels) is a radius of 100 on the panel, 200 phone pixels.
             Assert.Equal(200, gcm.getDirectionMobileCircle());
 
@@ -130,14 +134,18 @@ namespace EvlaZo.Tests
             Assert.Equal("0(431,502) 0(461,509) 0(490,521) 0(517,538) 0(541,558)", Points(arc));
             Assert.All(arc, p => Assert.InRange(Math.Sqrt(Math.Pow(p.X - 400, 2) + Math.Pow(p.Y - 700, 2)), 198, 202));
             // Letting go of D while W stays held runs the same arc back, from D's side to W's.
-            Assert.Equal("1 2 3 4 5", string.Join(" ", rocker["87&_TEMP"].Keys));
+            Assert.Equal("1 2 3 4 5", string.Join(" ", rocker["87&68&_TEMP"].Keys));
             arc.Reverse();
-            Assert.Equal(Points(arc), Points(rocker["87&_TEMP"].Values.Select(b => b.Single())));
+            Assert.Equal(Points(arc), Points(rocker["87&68&_TEMP"].Values.Select(b => b.Single())));
+            // Letting go of A instead comes back from A's side.
+            Assert.True(rocker["87&65&_TEMP"].Values.First().Single().X < 400);
 
             // A wheel with only W filled still drags and has its rocker point.
             gcm = Load("87,UP,400,700" + Entry);
             Assert.Equal(Points(up), Points(gcm.getGlobalKeyPoints()["87&"]));
             Assert.Equal("0(400,500)", Points(Field<ConcurrentDictionary<string, SortedList<string, ConcurrentBag<XYPoint>>>>(gcm, "rockKeyPoints")["87&"]["UP"]));
+            // A wheel entry cut short after its point gives no size, and the other keys stay.
+            Assert.Equal("2(1500,600)", Points(Load("87,UP,400,700").getGlobalKeyPoints()["70&"]));
         }
 
         [Fact]

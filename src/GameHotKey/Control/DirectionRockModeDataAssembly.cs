@@ -189,20 +189,20 @@ namespace EvlaZo.GameHotKey.Control
 
                 // Each diagonal is stored under the two key names joined in press order, so
                 // pressing left then up and pressing up then left each find their own arc. The
-                // TEMPKEY entries hold the matching return arc.
+                // return arcs are stored under the key still held, the released key and TEMPKEY.
                 move(tempSortedList, posUD, GameHotkeyConstant.KEY.LEFT_UP_CENTER_UP.ToString());
                 Constants.addDataToTable(result, (leftKey + upKey), tempSortedList);
                 // A fresh list is needed for each result entry because move clears the list it is
                 // given before filling it.
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posDD, GameHotkeyConstant.KEY.LEFT_UP_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, (upKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (upKey + leftKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posLD, GameHotkeyConstant.KEY.LEFT_UP_CENTER_DOWN.ToString());
                 Constants.addDataToTable(result, (upKey + leftKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posRD, GameHotkeyConstant.KEY.LEFT_UP_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, (leftKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (leftKey + upKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
 
 
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
@@ -210,13 +210,13 @@ namespace EvlaZo.GameHotKey.Control
                 Constants.addDataToTable(result, (downKey + leftKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posRD, GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, (leftKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (leftKey + downKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posDD, GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_DOWN.ToString());
                 Constants.addDataToTable(result, (leftKey + downKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posUD, GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, (downKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (downKey + leftKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
             }
             // This block covers the right-hand diagonals. It still reads the left group, so it
             // depends on the same four directions as the block above.
@@ -256,25 +256,25 @@ namespace EvlaZo.GameHotKey.Control
                 Constants.addDataToTable(result, (rightKey + upKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posDD, GameHotkeyConstant.KEY.RIGHT_UP_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, (upKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (upKey + rightKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posRD, GameHotkeyConstant.KEY.RIGHT_UP_CENTER_DOWN.ToString());
                 Constants.addDataToTable(result, (upKey + rightKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posLD, GameHotkeyConstant.KEY.RIGHT_UP_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, (rightKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (rightKey + upKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posRD, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_UP.ToString());
                 Constants.addDataToTable(result, (downKey + rightKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posLD, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, (rightKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (rightKey + downKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posDD, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_DOWN.ToString());
                 Constants.addDataToTable(result, (rightKey + downKey), tempSortedList);
                 tempSortedList = new SortedList<string, ConcurrentBag<XYPoint>>();
                 move(tempSortedList, posUD, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, (downKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
+                Constants.addDataToTable(result, (downKey + rightKey + GameHotkeyConstant.TEMPKEY), tempSortedList);
             }
             return result;
         }

@@ -268,9 +268,7 @@ namespace EvlaZo.GameHotKey.Control
 
                 // 滑动处理 left_down -> down_left
                 _xypointlist = new ConcurrentBag<XYPoint>();
-                // The left diagonals all start from the LEFT key's point. Since slide only handles
-                // the four straight orientations, x and y stay 0 here and the generated path does
-                // not move from that point.
+                // The left diagonals all start from the LEFT key's point.
                 slide(_xypointlist, pointHead, GameHotkeyConstant.KEY.LEFT_DOWN.ToString());
                 Constants.addDataToTable(result, _left + _down, _xypointlist);
                 Constants.addDataToTable(result, _down + _left, _xypointlist);
@@ -316,7 +314,7 @@ namespace EvlaZo.GameHotKey.Control
 
         /// <summary>
         /// 方向类型的上下、左右组合键处理
-        /// 为每个组合键生成斜向移动，以及松开其中一个键时的回退移动(TEMPKEY)
+        /// 为每个组合键生成斜向移动，以及松开其中一个键时的回退移动(仍按住的键+松开的键+TEMPKEY)
         /// </summary>
         /// <param name="result"></param>
         /// <param name="map"></param>
@@ -369,10 +367,9 @@ namespace EvlaZo.GameHotKey.Control
                 /** 左上回退 left_up_center_up_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, downPoint, GameHotkeyConstant.KEY.LEFT_UP_CENTER_UP_BACK.ToString());
-                // The return moves are stored under the released key's name plus TEMPKEY. Both the
-                // up-left and the up-right branches write to the same TEMPKEY entry for a given
-                // key, so the one written last is the one that stays.
-                Constants.addDataToTable(result, _up + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                // The return moves are stored under the key still held, the released key and
+                // TEMPKEY, so each diagonal keeps its own way back.
+                Constants.addDataToTable(result, _up + _left + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 左上：先上后左 left_up_center_down **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -382,9 +379,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 左上回退 left_up_center_down_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, rightPoint, GameHotkeyConstant.KEY.LEFT_UP_CENTER_DOWN_BACK.ToString());
-                // The LEFT plus TEMPKEY entry is written here and again by the left-down branch
-                // below, so only the later value remains.
-                Constants.addDataToTable(result, _left + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _left + _up + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 左下：先下后左 left_down_center_up **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -394,7 +389,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 左下回退 left_down_center_up_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, rightPoint, GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, _left + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _left + _down + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 左下：先左后下 left_down_center_down **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -404,7 +399,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 左下回退 left_down_center_down_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, upPoint, GameHotkeyConstant.KEY.LEFT_DOWN_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, _down + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _down + _left + GameHotkeyConstant.TEMPKEY, _xypointlist);
             }
 
 
@@ -453,8 +448,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 右上回退 right_up_center_up_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, downPoint, GameHotkeyConstant.KEY.RIGHT_UP_CENTER_UP_BACK.ToString());
-                // This overwrites the up-plus-TEMPKEY entry written by the left-side block.
-                Constants.addDataToTable(result, _up + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _up + _right + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 右上：先上后右 right_up_center_down **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -464,7 +458,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 右上回退 right_up_center_down_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, leftPoint, GameHotkeyConstant.KEY.RIGHT_UP_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, _right + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _right + _up + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 右下：先下后右 right_down_center_up **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -474,7 +468,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 右下回退 right_down_center_up_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, leftPoint, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_UP_BACK.ToString());
-                Constants.addDataToTable(result, _right + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _right + _down + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
                 /** 右下：先右后下 right_down_center_down **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
@@ -484,7 +478,7 @@ namespace EvlaZo.GameHotKey.Control
                 /** 右下回退 right_down_center_down_back **/
                 _xypointlist = new ConcurrentBag<XYPoint>();
                 move(_xypointlist, upPoint, GameHotkeyConstant.KEY.RIGHT_DOWN_CENTER_DOWN_BACK.ToString());
-                Constants.addDataToTable(result, _down + GameHotkeyConstant.TEMPKEY, _xypointlist);
+                Constants.addDataToTable(result, _down + _right + GameHotkeyConstant.TEMPKEY, _xypointlist);
 
             }
             return result;
@@ -859,6 +853,26 @@ namespace EvlaZo.GameHotKey.Control
             }
             else if (GameHotkeyConstant.KEY.DOWN.ToString().Equals(orientation))
             {
+                y = this.slideCircle;
+            }
+            else if (GameHotkeyConstant.KEY.LEFT_UP.ToString().Equals(orientation))
+            {
+                x = -this.slideCircle;
+                y = -this.slideCircle;
+            }
+            else if (GameHotkeyConstant.KEY.LEFT_DOWN.ToString().Equals(orientation))
+            {
+                x = -this.slideCircle;
+                y = this.slideCircle;
+            }
+            else if (GameHotkeyConstant.KEY.RIGHT_UP.ToString().Equals(orientation))
+            {
+                x = this.slideCircle;
+                y = -this.slideCircle;
+            }
+            else if (GameHotkeyConstant.KEY.RIGHT_DOWN.ToString().Equals(orientation))
+            {
+                x = this.slideCircle;
                 y = this.slideCircle;
             }
 

@@ -135,8 +135,9 @@ namespace EvlaZo.GameHotKey.Control
             // key.
             if (macros != null && (macros.ToString()).Trim() != String.Empty)
             {
-                // Entries are separated by ';' and fields by ','. Field 0 is the key code, field 2
-                // the function, field 3 the description and field 8 the arguments.
+                // Entries are separated by ';' and fields by ','. Field 0 is the key code, fields 2
+                // and 3 the point (the editor writes "code,CENTER,x,y,left,top,w,h,speed") and
+                // field 8 the speed.
                 String[] macro_info = macros.ToString().Split(';');
                 try
                 {
@@ -154,8 +155,7 @@ namespace EvlaZo.GameHotKey.Control
                             String desc = macro[3];
                             if (macro.Length > 8)
                             {
-                                // Stored value is "func,desc,args", but initXYD reads parts 0 to 2
-                                // of it as x, y and speed.
+                                // Stored value is "x,y,speed", as initXYD reads it.
                                 String func_args = macro[8];
                                 if (this.getContClickKeyList().ContainsKey(key_code))
                                 {

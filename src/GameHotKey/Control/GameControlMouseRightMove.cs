@@ -383,6 +383,8 @@ namespace EvlaZo.GameHotKey.Control
             {
                 return;
             }
+            // A release still pending from the timer is not sent a second time.
+            this.stopMouseMoveReleaseTimer();
             this.sendMouseEventToMobile(new XYPoint((int)EventType.END, this.latestX, this.latestY, 0));
             Constants.RemoveKeyFromConcurrentDictionary(this.getControlMode().getSendPoints(), this.getControlMode().getExistingKeyNumber(GameHotkeyConstant.VIRTUAL_CODE_MOUSE_CLICK_MOVE));
             this.getControlMode().removeKeyNumMapsByCode(GameHotkeyConstant.VIRTUAL_CODE_MOUSE_CLICK_MOVE);
@@ -482,8 +484,10 @@ namespace EvlaZo.GameHotKey.Control
             float z = (float)Math.Sqrt(Math.Pow(x, 2) + Math.Pow(y, 2));
             //移动的时间范围,手机壳的半径
             this.releaseTime = (long)(speedMove * z);
-            // If the two points are the same, z is 0 and cosAngle becomes NaN, so the angle and
-            // any point built from it are NaN as well.
+            if (z == 0)
+            {
+                return 0;
+            }
             float cosAngle = x / z;
             //弧度
             float rad = (float)Math.Acos(cosAngle);
@@ -503,6 +507,10 @@ namespace EvlaZo.GameHotKey.Control
 
             // 按钮到移动圆圆心的距离
             float dist = (float)Math.Sqrt(Math.Pow(oppositeX, 2) + Math.Pow(oppositeY, 2));
+            if (dist == 0)
+            {
+                return point;
+            }
             float distY = dist;
             float distX = dist / 2;
             // Upward moves use a ratio based on height plus 400, and downward moves use height
