@@ -95,6 +95,9 @@ namespace EvlaZo.Tests
             {
                 Assert.Equal(System.Drawing.Point.Empty, tool.StartImageSeek(screen, small, true, drink.getSim(),
                     SmartMatchConstant.SMART_MATCH_METHOD, false, drink.getHandleVal(), drink.getFindRect()));
+                // A squared-difference search judges by its best, smallest difference too.
+                Assert.Equal(System.Drawing.Point.Empty, tool.StartImageSeek(screen, small, true, drink.getSim(),
+                    TemplateMatchModes.SqDiffNormed, false, drink.getHandleVal(), drink.getFindRect()));
             }
         }
     }

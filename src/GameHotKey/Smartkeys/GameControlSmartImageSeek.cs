@@ -334,9 +334,9 @@ namespace EvlaZo.GameHotKey.Smartkeys
 
         public void pauseImageSeekThread(Boolean isPause)
         {
-            // Pausing has effect only while the seek thread is in the Running state. Resuming also
-            // sets imageSeekLock, which wakes a thread waiting in WaitOne.
-            if (m_imageSeekThread != null && m_imageSeekThread.ThreadState == ThreadState.Running)
+            // Pausing has effect only while the seek thread is alive (a background thread, running
+            // or waiting). Resuming also sets imageSeekLock, which wakes a thread waiting in WaitOne.
+            if (m_imageSeekThread != null && m_imageSeekThread.IsAlive)
             {
                 NeedLockImageSeek = isPause;
                 if (!isPause)
@@ -1387,10 +1387,11 @@ namespace EvlaZo.GameHotKey.Smartkeys
                     wheelHash = StoreMatchResult[SmartMatchConstant.SMART_MATCH_FUNCPOINT_MOUSE_WHEEL] as Hashtable;
                     if (wheelHash != null)
                     {
-                        List<Point> pointList = wheelHash[SmartMatchConstant.SMART_MATCH_FUNCPOINT_MOUSE_WHEEL_SLIDE] as List<Point>;
-                        if (pointList != null)
+                        // The anchor is stored as one Point, as startWheel reads it.
+                        object anchor = wheelHash[SmartMatchConstant.SMART_MATCH_FUNCPOINT_MOUSE_WHEEL_SLIDE];
+                        if (anchor != null)
                         {
-                            Point point = pointList[0];
+                            Point point = (Point)anchor;
                             if (Point.Empty != point)
                             {
                                 wheelInitPoint = switchToMobileLoc(imageSeekTool.ScreenWidth, imageSeekTool.ScreenHeight, point);
@@ -1778,11 +1779,10 @@ namespace EvlaZo.GameHotKey.Smartkeys
                         if (tempHash != null)
                         {
                             Object obj = tempHash[SmartMatchConstant.SMART_MATCH_FUNCPOINT_MARCO_CLICK.ToString()];
-                            List<Point> pointList = obj as List<Point>;
 
-                            // If no click point list is stored, this line throws. The catch below
-                            // logs it and the method returns false.
-                            Point point = pointList[0];
+                            // The icon's point is stored as one Point. If none is stored, this
+                            // line throws; the catch below logs it and the method returns false.
+                            Point point = (Point)obj;
                             if (Point.Empty != point)
                             {
                                 Point mobileLoc = switchToMobileLoc(imageSeekTool.ScreenWidth, imageSeekTool.ScreenHeight, point);

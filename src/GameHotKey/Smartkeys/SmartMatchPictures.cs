@@ -440,12 +440,14 @@ namespace EvlaZo.GameHotKey.Smartkeys
             // The out parameters come in the order minVal, maxVal, minLoc, maxLoc. The variable
             // named maxLoc therefore receives the location of the minimum, and minLoc receives the
             // location of the maximum.
-            Cv2.MinMaxLoc(getResultMatTemp(), out var _, out var maxVal, out var maxLoc, out var minLoc);
+            Cv2.MinMaxLoc(getResultMatTemp(), out var minVal, out var maxVal, out var maxLoc, out var minLoc);
             // For the squared-difference modes the best match is the lowest score, so the minimum
-            // location is used. The other modes use the maximum location. When a sub-rectangle was
-            // searched, its offset is added so the point is in full-frame coordinates.
+            // location is used, and its score as a likeness is one less the difference. The other
+            // modes use the maximum. When a sub-rectangle was searched, its offset is added so the
+            // point is in full-frame coordinates.
             if (TemplateMatchModes.SqDiff.Equals(matchMethod) || TemplateMatchModes.SqDiffNormed.Equals(matchMethod))
             {
+                maxVal = 1 - minVal;
                 if (rect != default(OpenCvSharp.Rect))
                 {
                     // The point is the top-left corner of the matched area, not its centre.
