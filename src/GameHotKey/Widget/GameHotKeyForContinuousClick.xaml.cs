@@ -163,14 +163,19 @@ namespace EvlaZo.GameHotKey.Widget
             if (sender is TextBox)
             {
                 TextBox tb = sender as TextBox;
-                // Typed text is clamped to 1..10, and unparsable text counts as 1. For example,
-                // "25" becomes "10" and "0" becomes "1". Empty text parses as 1 and is left empty.
+                // Typed text is clamped to 1..10, and unparsable text (a paste) becomes 1. For
+                // example, "25" becomes "10" and "0" becomes "1". Empty text counts as 1 and is left
+                // empty.
                 int count = GameHotkeyConstant.HOTKEY_CONTINUOUS_CLICK_SPEED_MAX;
                 int defaultValue = GameHotkeyConstant.HOTKEY_CONTINUOUS_CLICK_SPEED_MIN;
                 int value;
                 if (!int.TryParse(tb.Text, out value))
                 {
                     value = defaultValue;
+                    if (tb.Text.Trim() != string.Empty)
+                    {
+                        tb.Text = value.ToString();
+                    }
                 }
                 if (value <= count && value >= defaultValue)
                 {
@@ -288,14 +293,15 @@ namespace EvlaZo.GameHotKey.Widget
 
         private void c_PlusBtn_Click(object sender, RoutedEventArgs e)
         {
-            // Goes through setSpeed, so a step past either limit is clamped back to it.
-            setSpeed(int.Parse(c_SpeedSlide.Text) + 1);
+            // Steps the stored speed (KeyUp keeps one for an empty box too) through setSpeed, so
+            // a step past either limit is clamped back to it.
+            setSpeed(m_speedValue + 1);
             m_setDlg.setStateChanged();
         }
 
         private void c_MinuBtn_Click(object sender, RoutedEventArgs e)
         {
-            setSpeed(int.Parse(c_SpeedSlide.Text) - 1);
+            setSpeed(m_speedValue - 1);
             m_setDlg.setStateChanged();
         }
 

@@ -273,14 +273,18 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 TextBox textBox = sender as TextBox;
 
-                // Typed speed is kept within 1 to 30. Non-numeric text counts as the minimum. For
-                // example, "45" becomes "30" and "0" becomes "1".
+                // Typed speed is kept within 1 to 30. Non-numeric text (a paste) becomes the
+                // minimum. For example, "45" becomes "30" and "0" becomes "1".
                 int max = 30;
                 int min = 1;
 
                 int value;
                 if (!int.TryParse(textBox.Text, out value))
+                {
                     value = min;
+                    if (textBox.Text.Trim() != string.Empty)
+                        textBox.Text = value + "";
+                }
                 if (value <= max && value >= min)
                 {
                     e.Handled = false;
@@ -413,15 +417,16 @@ namespace EvlaZo.GameHotKey.Widget
 
         private void c_PlusBtn_Click(object sender, RoutedEventArgs e)
         {
-            // setSpeed clamps the result, so pressing plus at the maximum keeps the current value.
-            this.setSpeed(int.Parse(c_SpeedSlide.Text) + 1);
+            // Steps the stored speed (KeyUp keeps one for an empty box too); setSpeed clamps the
+            // result, so pressing plus at the maximum keeps the current value.
+            this.setSpeed(this.m_speedValue + 1);
             this.m_setDlg.setStateChanged();
         }
 
         private void c_MinuBtn_Click(object sender, RoutedEventArgs e)
         {
             // Likewise, pressing minus at the minimum keeps the current value.
-            this.setSpeed(int.Parse(c_SpeedSlide.Text) - 1);
+            this.setSpeed(this.m_speedValue - 1);
             this.m_setDlg.setStateChanged();
         }
 

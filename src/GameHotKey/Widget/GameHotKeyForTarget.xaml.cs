@@ -164,12 +164,15 @@ namespace EvlaZo.GameHotKey.Widget
                 int maxval = 30;
                 int minval = 1;
                 int value;
-                // Unparsable text counts as 1, which is in range, so the text is left as it is. An
-                // empty box therefore reaches the empty-string branches below with its text
-                // unchanged.
+                // Unparsable text (a paste) counts as 1 and is replaced by it. An empty box is left
+                // empty and reaches the empty-string branches below.
                 if (!int.TryParse(tb.Text, out value))
                 {
                     value = minval;
+                    if (tb.Text.Trim() != string.Empty)
+                    {
+                        tb.Text = value.ToString();
+                    }
                 }
 
                 //检查当前输入值是否超过1～30的范围
@@ -404,10 +407,10 @@ namespace EvlaZo.GameHotKey.Widget
          */
         private void c_PlusBtn_Y_Click(object sender, RoutedEventArgs e)
         {
-            // This reads the current text, so an empty or non-numeric box makes int.Parse throw.
+            // This steps the stored value, which KeyUp keeps for an empty box too.
             // setSensitivityForY clamps the result, so pressing plus at the maximum keeps the
             // maximum.
-            setSensitivityForY("AIM_Y", (int.Parse(AIM_Y.Text) + 1));
+            setSensitivityForY("AIM_Y", (m_currentValueY + 1));
 
             m_setDlg.setStateChanged();
 
@@ -418,7 +421,7 @@ namespace EvlaZo.GameHotKey.Widget
          */
         private void c_MinuBtn_Y_Click(object sender, RoutedEventArgs e)
         {
-            setSensitivityForY("AIM_Y", (int.Parse(AIM_Y.Text) - 1));
+            setSensitivityForY("AIM_Y", (m_currentValueY - 1));
 
             m_setDlg.setStateChanged();
 
@@ -429,7 +432,7 @@ namespace EvlaZo.GameHotKey.Widget
          */
         private void c_PlusBtn_X_Click(object sender, RoutedEventArgs e)
         {
-            setSensitivityForX("AIM_X", (int.Parse(AIM_X.Text) + 1));
+            setSensitivityForX("AIM_X", (m_currentValueX + 1));
 
             m_setDlg.setStateChanged();
 
@@ -440,7 +443,7 @@ namespace EvlaZo.GameHotKey.Widget
          */
         private void c_MinuBtn_X_Click(object sender, RoutedEventArgs e)
         {
-            setSensitivityForX("AIM_X", (int.Parse(AIM_X.Text) - 1));
+            setSensitivityForX("AIM_X", (m_currentValueX - 1));
 
             m_setDlg.setStateChanged();
 

@@ -263,13 +263,17 @@ namespace EvlaZo.GameHotKey.Widget
             {
                 TextBox targetText = sender as TextBox;
                 // The speed is clamped to 1..30 on each key release. For example, "45" becomes
-                // "30", "0" becomes "1", and text that is not a number counts as 1.
+                // "30", "0" becomes "1", and text that is not a number (a paste) becomes "1".
                 int intMax = GameHotkeyConstant.SIDE_PERSPECTIVE_VAL_MAX;
                 int intMin = GameHotkeyConstant.SIDE_PERSPECTIVE_VAL_MIN;
                 int changeIntnum;
                 if (!int.TryParse(targetText.Text, out changeIntnum))
                 {
                     changeIntnum = intMin;
+                    if (targetText.Text.Trim() != string.Empty)
+                    {
+                        targetText.Text = changeIntnum.ToString();
+                    }
                 }
 
                 if (changeIntnum <= intMax && changeIntnum >= intMin)
@@ -386,9 +390,9 @@ namespace EvlaZo.GameHotKey.Widget
         /// </summary>
         private void c_PlusBtn_Click(object sender, RoutedEventArgs e)
         {
-            // One is added to the current text and then clamped by setSpeed, so pressing plus at
-            // the maximum keeps the maximum.
-            setSpeed(int.Parse(this.c_SpeedSlide.Text) + 1);
+            // One is added to the stored speed (KeyUp keeps one for an empty box too) and then
+            // clamped by setSpeed, so pressing plus at the maximum keeps the maximum.
+            setSpeed(this.m_speedValue + 1);
             this.m_setDlg.setStateChanged();
         }
 
@@ -399,7 +403,7 @@ namespace EvlaZo.GameHotKey.Widget
         {
             // One is subtracted and then clamped, so pressing minus at the minimum keeps the
             // minimum.
-            setSpeed(int.Parse(this.c_SpeedSlide.Text) - 1);
+            setSpeed(this.m_speedValue - 1);
             this.m_setDlg.setStateChanged();
         }
 
