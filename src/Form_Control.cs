@@ -1248,8 +1248,8 @@ namespace EvlaZo
                 Log.UserWarning("Recording did not complete stop");
                 return;
             }
-            // ConnectionLogicObj is dereferenced here without a null check.
-            if (ConnectionLogicObj.deviceInfo.EncodMode == 7){
+            // Before the first phone there is no connection, and StartMp4 below starts nothing.
+            if (ConnectionLogicObj != null && ConnectionLogicObj.deviceInfo.EncodMode == 7){
                 Log.UserWarning("Recording is not allowed because it is SFC encoding mode");
                 return;
             }

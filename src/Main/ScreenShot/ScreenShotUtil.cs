@@ -93,9 +93,8 @@ namespace EvlaZo.Main.ScreenShot
                     {
                         quality = StringHelper.ParseInt(imageQuality);
                     }
-                    // The format codes 3, 1 and 2 stored in type are only logged.
-                    // scr_snapshot2file is passed a literal 1 as its format argument, and the file
-                    // extension comes from fileType.
+                    // The format codes 3, 1 and 2 stored in type are passed to scr_snapshot2file,
+                    // and the file extension comes from fileType.
                     type = 3;
                 }
                 else if (SettingConstant.SCREEN_SHOT_OBJECT.IMAGE_FORMAT_BMP.ToString().Equals(pictureFormat))
@@ -146,7 +145,7 @@ namespace EvlaZo.Main.ScreenShot
                             tipDictonary.Add(id, SCREENSHOT_TYPE_FILE);
                         }
                         mainFrom.getConnectionLogic().ConnectApiPtr.scr_snapshot2file(
-                            id, name, 1, quality, 0, 0, 0, 0);
+                            id, name, (uint)type, quality, 0, 0, 0, 0);
                     }
                     catch (Exception e)
                     {
