@@ -243,7 +243,8 @@ namespace EvlaZo.GameHotKey.Control
 
         /// <summary>
         /// The END event is sent after releaseTime ms. calTwoPointsRad sets releaseTime as
-        /// speedMove times the last distance, so a longer drag waits longer before it is released.
+        /// speedMove times the last distance, so a longer drag waits longer before it is released;
+        /// a zero distance waits 1 ms, as a timer takes no zero interval.
         /// </summary>
         private void sendMouseMoveReleaseTimer()
         {
@@ -256,7 +257,7 @@ namespace EvlaZo.GameHotKey.Control
                 moveReleaseTimer.Enabled = true;
                 // One release per drag.
                 moveReleaseTimer.AutoReset = false;
-                moveReleaseTimer.Interval = releaseTime;
+                moveReleaseTimer.Interval = Math.Max(1, releaseTime);
                 moveReleaseTimer.Elapsed += doSendMouseMoveRelease;
                 moveReleaseTimer.Start();
             }

@@ -1306,13 +1306,14 @@ namespace EvlaZo.GameHotKey.Smartkeys
         private void doCheckWheelReleaseTimer()
         {
             // The previous timer is stopped before a new one is made, so only the most recent
-            // turn's countdown can fire a release.
+            // turn's countdown can fire a release, once.
             if (wheelReleaseCheckTimer != null)
             {
                 wheelReleaseCheckTimer.Stop();
                 wheelReleaseCheckTimer = null;
             }
             wheelReleaseCheckTimer = new System.Timers.Timer(releaseTime);
+            wheelReleaseCheckTimer.AutoReset = false;
             wheelReleaseCheckTimer.Enabled = true;
             wheelReleaseCheckTimer.Elapsed += new System.Timers.ElapsedEventHandler(WheelReleaseTimerRun);
             wheelReleaseCheckTimer.Start();
